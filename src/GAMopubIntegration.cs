@@ -1,0 +1,13 @@
+/*
+ * Provides a static ListenForImpressions hook that takes an Action<string> callback and returns
+ * nothing.
+ */
+using System;
+using UnityEngine;
+
+public class GAMopubIntegration
+{
+	public static void ListenForImpressions(Action<string> callback)
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Season2.MiniGames.Dentist.Script
+{
+    public class DeMouth : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,18 @@
+/*
+ * Node tags are numbered 1 to 7, so a zero tag matches no member.
+ */
+using System;
+
+namespace SimpleJSON
+{
+    public enum JSONBinaryTag
+    {
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7,
+    }
+}

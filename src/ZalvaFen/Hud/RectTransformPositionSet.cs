@@ -1,0 +1,28 @@
+using UnityEngine;
+using ZalvaFen.Character;
+
+namespace ZalvaFen.Hud
+{
+    public class RectTransformPositionSet : MonoBehaviour
+    {
+        [SerializeField] private RectTransform boardRectTransform;
+        [SerializeField] private Vector3 offset;
+        
+        private Camera newCamera;
+
+        private Vector2 pos;
+        private Vector2 viewportPoint;
+        
+        private void OnEnable()
+        {
+            newCamera = Camera.main;
+        }
+
+        private void Update()
+        {
+            pos = Player.Instance.transform.position+offset;
+            viewportPoint = newCamera.WorldToScreenPoint(pos);
+            boardRectTransform.position = viewportPoint;
+        }
+    }
+}

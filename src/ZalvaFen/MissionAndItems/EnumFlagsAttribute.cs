@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace ZalvaFen.MissionAndItems
+{
+    public class EnumFlagsAttribute : PropertyAttribute
+    {
+    }
+}

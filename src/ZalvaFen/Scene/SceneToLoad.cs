@@ -1,0 +1,47 @@
+using ZalvaFen.Managers;
+using static ZalvaFen.MissionAndItems.Missions;
+using UnityEngine;
+
+namespace ZalvaFen.Scene
+{
+    [System.Serializable]
+    public class SceneToLoad
+    {
+        [Tooltip("CurrentSceneName")] public ScenesList currentScene;
+        [Tooltip("Is next Scene Has Comic")] public bool isNextSceneComic;
+        [Tooltip("Next Scene To loading")] public ScenesList nextScene;
+        [Tooltip("Next Comic To loading")] public ComicList comicName;
+        [Tooltip("Next Scene To load after Comic Show")] public ScenesList sceneToLoadAfterComic;
+        [Tooltip("Next Position character have to load")] public ScenePos posToLoad;
+        [Tooltip("Current MiniGame is Nested")] public GameStatus gameStatus;
+        [Tooltip("Delay Time To Load Next Scene")] public float delayTime;
+
+        [Tooltip("After Select this Option mission will Done ")]
+        public bool afterSelectMissionWillDone;
+
+        public MissionName missionHasDone;
+
+        public void SetNextSceneInformation(ScenesList loadedScene, ComicList loadedComic,
+            ScenesList loadedSceneAfterComic, ScenePos loadedPos)
+        {
+            PlayerPrefsManager.SetCurrentScene((int) currentScene);
+            if (GameStatusData.Instance.StatusOfGame == GameStatus.InGame ||
+                GameStatusData.Instance.StatusOfGame == GameStatus.MiniGame||
+                GameStatusData.Instance.StatusOfGame == GameStatus.OptionPopupMode)
+            {
+                if (isNextSceneComic)
+                {
+                    PlayerPrefsManager.SetNextScene((int) nextScene);
+                    PlayerPrefsManager.SetNextComic((int) loadedComic);
+                    PlayerPrefsManager.SetNextScene((int) loadedSceneAfterComic);
+                    PlayerPrefsManager.SetCharacterPos((int) loadedPos);
+                }
+                else
+                {
+                    PlayerPrefsManager.SetNextScene((int) nextScene);
+                    PlayerPrefsManager.SetCharacterPos((int) loadedPos);
+                }
+            }
+        }
+    }
+}
