@@ -6,7 +6,7 @@
  */
 using System.Collections;
 using ZalvaFen.Managers;
-using ZalvaFen.MissionAndItems.Season2Missions;
+using static ZalvaFen.MissionAndItems.Season2Missions;
 using UnityEngine;
 using UnityEngine.Playables;
 

@@ -7,7 +7,7 @@ using  UnityEngine;
         public static void PrintFunction(this MonoBehaviour mono,StackTrace stackTrace, string message = null)
         {
             var method = stackTrace.GetFrame(0).GetMethod();
-            Debug.Log(method.Name  +" : " + message);
+            UnityEngine.Debug.Log(method.Name  +" : " + message);
         }
     }
 }

@@ -2,7 +2,6 @@ using ZalvaFen.Character;
 using ZalvaFen.GameCamera;
 using ZalvaFen.MissionAndItems;
 using ZalvaFen.Scene;
-using Gamekit2D;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -1,4 +1,5 @@
 using Assets.ZalvaFen.Scene;
+using ZalvaFen.Character;
 using ZalvaFen.Managers;
 using ZalvaFen.MissionAndItems;
 using ZalvaFen.Scene;

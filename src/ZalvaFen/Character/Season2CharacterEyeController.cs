@@ -1,5 +1,4 @@
 using ZalvaFen.Managers;
-using Season1.Managers;
 using Season2;
 using Spine.Unity;
 using UnityEngine;

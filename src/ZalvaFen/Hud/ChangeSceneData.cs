@@ -15,7 +15,7 @@ namespace ZalvaFen.Hud
         MissionName nameOfMission;
         bool itemIsTaken = false;
         
-        public void SetWinStatus( bool isItemTaken, MissionName missionName,  NameItem[] nameItem)
+        public void SetWinStatus( bool isItemTaken, MissionName missionName,  NameItem[] nameItem = null)
         {
             itemIsTaken = isItemTaken;
             nameOfMission = missionName;

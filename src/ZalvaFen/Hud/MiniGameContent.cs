@@ -1,11 +1,7 @@
-using ZalvaFen.Controllers;
-using ZalvaFen.DataStatistics;
 using ZalvaFen.Hud.Interfaces;
 using ZalvaFen.Managers;
-using ZalvaFen.MissionAndItems.Bike;
-using ZalvaFen.MissionAndItems.Missions;
-using ZalvaFen.MissionAndItems.Season2Missions;
-using ZalvaFen.Player;
+using static ZalvaFen.MissionAndItems.Missions;
+using static ZalvaFen.MissionAndItems.Season2Missions;
 using ZalvaFen.Scene;
 using ZalvaFen.Sound;
 using UnityEngine;
@@ -17,7 +13,7 @@ namespace ZalvaFen.Hud
     public class MiniGameContent : MonoBehaviour
     {
         public int SeasonIndex => (int)season;
-        [SerializeField] private Season season; 
+        [SerializeField] private ZalvaFen.Scene.Season season; 
         public MissionName missionToUnlockMiniGame;
         public S2MissionName s2MissionToUnlockMiniGame;
         public Image image;
@@ -39,12 +35,12 @@ namespace ZalvaFen.Hud
 
         private void UnlockMiniGame()
         {
-            if (season == Season.Season1 && PlayerPrefsManager.GetMiniGameStatus(missionToUnlockMiniGame))
+            if (season == ZalvaFen.Scene.Season.Season1 && PlayerPrefsManager.GetMiniGameStatus(missionToUnlockMiniGame))
             {
                 lockIcon.SetActive(false);
                 isLocked = false;
             }
-            else if (season == Season.Season2 && PlayerPrefsManager.GetMiniGameStatus(s2MissionToUnlockMiniGame))
+            else if (season == ZalvaFen.Scene.Season.Season2 && PlayerPrefsManager.GetMiniGameStatus(s2MissionToUnlockMiniGame))
             {
                 lockIcon.SetActive(false);
                 isLocked = false;

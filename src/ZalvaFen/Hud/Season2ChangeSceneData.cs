@@ -16,7 +16,7 @@ namespace ZalvaFen.Hud
 
         private bool itemIsTaken;
         
-        public void SetWinStatus(bool isItemTaken , Season2Missions.S2MissionName missionName , Season2Missions.NameItem[] nameItem)
+        public void SetWinStatus(bool isItemTaken , Season2Missions.S2MissionName missionName , Season2Missions.NameItem[] nameItem = null)
         {
             itemIsTaken = isItemTaken;
             nameOfMission = missionName;

@@ -10,10 +10,10 @@ namespace ZalvaFen.Hud
    public class Season2InGameNotification : MonoBehaviour
    {
       [SerializeField] private string messageDataPath = "Manager/MessageData";
-      [SerializeField] private string missionPath = "Mission/MissionItems";
+      [SerializeField] private string missionPath = "Mission/S2MissionItems";
 
       private MessageData messageData;
-      private Missions missions;
+      private Season2Missions missions;
       
       [SerializeField] private Season2Missions.S2MissionName s2MissionName;
       [SerializeField] private MessageType messageType;
@@ -24,7 +24,7 @@ namespace ZalvaFen.Hud
 
       private void Awake()
       {
-         missions = Resources.Load<Missions>(missionPath);
+         missions = Resources.Load<Season2Missions>(missionPath);
          
          messageData = Resources.Load<MessageData>(messageDataPath);
       }
@@ -42,7 +42,7 @@ namespace ZalvaFen.Hud
       {
          yield return Yielding.Get(1f);
 
-         if (missions.mission[(int)s2MissionName].infoForMission.missionIsDone)
+         if (missions.s2Mission[(int)s2MissionName].infoForMission.missionIsDone)
          {
             messageData.messageAction?.Invoke(isConfirmMessage, notification, messageType);
          }

@@ -1,5 +1,4 @@
 using ZalvaFen.ActionZone;
-using ZalvaFen.Cinematic;
 using ZalvaFen.Managers;
 using UnityEngine;
 using UnityEngine.Events;

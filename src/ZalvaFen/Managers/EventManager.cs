@@ -47,7 +47,7 @@ namespace ZalvaFen.Managers
                 for (int i = 0; i < missionsSource.mission[missionIndexToDone].items.Length; i++)
                 {
                     if (missionsSource.mission[missionIndexToDone].items[i].itemsName !=
-                        Missions.NameItem.NoneItem)
+                        Missions.NameItem.None)
                     {
                         PlayerPrefsManager.SetItem((int) missionsSource.mission[missionIndexToDone].items[i].itemsName);
                         MissionName =

@@ -10,7 +10,9 @@ namespace ZalvaFen.Managers
     {
         private static GameStatusData instance;
 
-        public UnityAction<GameStatus, float> responseGameStatus;
+        public delegate void GameStatusResponse(GameStatus status, float time = 0f);
+
+        public GameStatusResponse responseGameStatus;
         public UnityAction<Season> responseToSeason;
 
         public static GameStatusData Instance

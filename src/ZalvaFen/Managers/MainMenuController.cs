@@ -18,13 +18,13 @@ namespace ZalvaFen.Managers
             }
 
             if (PlayerPrefsManager.GetEndOfSeasonOneNotification() &&
-                PlayerPrefsManager.GetSeasonEndStatus((int) Scene.Season.Second) == false)
+                PlayerPrefsManager.GetSeasonEndStatus((int) Scene.Season.Season2) == false)
             {
-                if (PlayerPrefsManager.GetShowNextSeason((int) Scene.Season.First) == false)
+                if (PlayerPrefsManager.GetShowNextSeason((int) Scene.Season.Season1) == false)
                 {
                     contentInteraction = FindObjectOfType<ContentInteraction>();
                     StartCoroutine(GoRight());
-                    PlayerPrefsManager.SetShowNextSeason((int) Scene.Season.First, true);
+                    PlayerPrefsManager.SetShowNextSeason((int) Scene.Season.Season1, true);
                 }
                 else
                 {
@@ -32,13 +32,13 @@ namespace ZalvaFen.Managers
                 }
             }
             else if (PlayerPrefsManager.GetEndOfSeasonOneNotification() &&
-                     PlayerPrefsManager.GetSeasonEndStatus((int) Scene.Season.Second))
+                     PlayerPrefsManager.GetSeasonEndStatus((int) Scene.Season.Season2))
             {
-                if (PlayerPrefsManager.GetShowNextSeason((int) Scene.Season.Second) == false)
+                if (PlayerPrefsManager.GetShowNextSeason((int) Scene.Season.Season2) == false)
                 {
                     contentInteraction = FindObjectOfType<ContentInteraction>();
                     StartCoroutine(GoRight());
-                    PlayerPrefsManager.SetShowNextSeason((int) Scene.Season.Second, true);
+                    PlayerPrefsManager.SetShowNextSeason((int) Scene.Season.Season2, true);
                 }
                 else
                 {

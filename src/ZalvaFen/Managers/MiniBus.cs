@@ -1,5 +1,4 @@
 using UnityEngine;
-using Resources2DDL.Abstract;
 
 namespace ZalvaFen.Managers {
 	public class MiniBus : MonoBehaviour {

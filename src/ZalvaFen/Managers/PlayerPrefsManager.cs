@@ -1,7 +1,7 @@
 using UnityEngine;
 using ZalvaFen.MissionAndItems;
-using ZalvaFen.MissionAndItems.Missions;
-using ZalvaFen.MissionAndItems.TutorialItems;
+using static ZalvaFen.MissionAndItems.Missions;
+using static ZalvaFen.MissionAndItems.TutorialItems;
 using ZalvaFen.Scene;
 
 namespace ZalvaFen.Managers {

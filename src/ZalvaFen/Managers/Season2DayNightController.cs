@@ -1,8 +1,6 @@
-using ZalvaFen.EventHandling.EventArgs;
 using ZalvaFen.MissionAndItems;
 using UnityEngine;
 using ZalvaFen.Scene;
-using ZalvaFen.TimeControl;
 
 namespace ZalvaFen.Managers {
 	public class Season2DayNightController : MonoBehaviour {

@@ -1,4 +1,3 @@
-using ZalvaFen.EventHandling.EventArgs;
 using ZalvaFen.MissionAndItems;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,7 +24,7 @@ namespace ZalvaFen.Managers {
 			return missionsSource.s2Mission[(int) S2MissionName].items[index].itemsIcon;
 		}
 
-		public void SetMissionStatus (bool itemIsTaken, int missionIndexToDone, int itemIndex) {
+		public void SetMissionStatus (bool itemIsTaken, int missionIndexToDone, int itemIndex = 0) {
 			if (!missionsSource.s2Mission[missionIndexToDone].infoForMission.missionIsDone) {
 				missionsSource.s2Mission[missionIndexToDone].infoForMission.missionIsDone = true;
 				for (int i = 0; i < missionsSource.s2Mission[missionIndexToDone].items.Length; i++) {

@@ -1,4 +1,3 @@
-using Core.Inputs;
 using ZalvaFen.ActionZone;
 using ZalvaFen.Character;
 using ZalvaFen.MissionAndItems;

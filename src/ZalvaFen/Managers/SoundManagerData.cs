@@ -111,7 +111,7 @@ namespace ZalvaFen.Managers
         }
         
         
-        public void PlayFx(AudioData audioData, float delay)
+        public void PlayFx(AudioData audioData, float delay = 0f)
         {
             fxSource.clip = audioData.audioClip;
             fxSource.PlayDelayed(delay);
@@ -132,7 +132,7 @@ namespace ZalvaFen.Managers
             return fxSource.clip.length;
         }
         
-        public void PlayCharacterBg(AudioData audioData, float delay)
+        public void PlayCharacterBg(AudioData audioData, float delay = 0f)
         {
             dialogSource.clip = audioData.audioClip;
             dialogSource.PlayDelayed(delay);

@@ -1,6 +1,5 @@
-using Core.Utilities;
 using ZalvaFen.Network;
-using ZalsaZa.Network.Script;
+using Authentication = ZalsaZa.Network.Script.Authentication;
 using UnityEngine;
 
 namespace ZalvaFen.Managers

@@ -40,7 +40,7 @@ namespace ZalvaFen.MissionAndItems
         public void RemoveItem(Missions.NameItem unlockKeyName)
         {
             for (var i = 0; i < itemIndex.Count; i++)
-                if (itemIndex.Contains((int) unlockKeyName))
+                if (itemIndex[i] == (int) unlockKeyName)
                 {
                     itemImages[i].sprite = null;
                     itemImages[i].enabled = false;
@@ -54,7 +54,7 @@ namespace ZalvaFen.MissionAndItems
         public void RemoveSeason2Item(Season2Missions.NameItem unlockKeyName)
         {
             for (var i = 0; i < itemIndex.Count; i++)
-                if (itemIndex.Contains((int) unlockKeyName))
+                if (itemIndex[i] == (int) unlockKeyName)
                 {
                     itemImages[i].sprite = null;
                     itemImages[i].enabled = false;

@@ -11,8 +11,8 @@ namespace ZalvaFen.Scene
         private CameraStatus cameraStatus;
 
         public void GoNextScene(ScenesList nextScene, ScenePos nextScenePos,
-            ComicList nextComic, ScenesList nextSceneAfterComic, bool isBusStation, MiniBus miniBus,
-            bool nextZoneHasBusStation)
+            ComicList nextComic, ScenesList nextSceneAfterComic, bool isBusStation = false, MiniBus miniBus = null,
+            bool nextZoneHasBusStation = false)
         {
             PlayerPrefsManager.SetCharacterPos((int) nextScenePos);
             PlayerPrefsManager.SetEnterFromMiniGameMenu(false);

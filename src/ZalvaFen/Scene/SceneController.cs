@@ -17,7 +17,7 @@ namespace ZalvaFen.Scene
             assetLoader = GetComponent<AssetLoader>();
         }
         
-        public void LoadNextScene(int sceneIndex, float delayTimeToAction)
+        public void LoadNextScene(int sceneIndex, float delayTimeToAction = 0f)
         {
             index = sceneIndex;
             StartCoroutine(LoadAsync(sceneIndex,delayTimeToAction));

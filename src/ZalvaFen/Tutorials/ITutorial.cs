@@ -1,7 +1,7 @@
 /*
  * Declares a tutorial step with a settable follow-up action and item activation.
  */
-using ZalvaFen.MissionAndItems.TutorialItems;
+using static ZalvaFen.MissionAndItems.TutorialItems;
 using UnityEngine.Events;
 
 namespace ZalvaFen.Tutorials

@@ -87,10 +87,10 @@ namespace Season1.MiniGames.Bicycle.Script
                     CurrentSpeed = Mathf.Lerp(CurrentSpeed, MaxSpeed, Time.deltaTime);
                     
                 }
-                else if (IsBoostForward == false)
+                else
                 {
                     boostFrontTimer = Random.Range(5, 10);
-                    IsBoostForward = true;
+                    IsBoostForward = false;
                 }
 
                 if (racerAnimation.FastRidding == false)
@@ -120,10 +120,10 @@ namespace Season1.MiniGames.Bicycle.Script
                     CurrentSpeed = Mathf.Lerp(CurrentSpeed, ReduceSpeed, Time.deltaTime);
                     
                 }
-                else if (IsBoostBack == false)
+                else
                 {
                     boostBackTimer = 2f;
-                    IsBoostBack = true;
+                    IsBoostBack = false;
                 }
 
                 if (racerAnimation.Idle == false)

@@ -92,25 +92,25 @@ namespace Season1.MiniGames.BusInside.Script
 
         private static void LoadGameName()
         {
-            GameManager.Instance.sceneController.LoadNextScene((int)Scenes.GameNameGame);
+            GameManager.Instance.sceneController.LoadNextScene((int)ScenesList.GameName);
             PlayerPrefsManager.SetEnterFromMiniGameMenu(false);
         }
 
         private static void LoadSamePic()
         {
-            GameManager.Instance.sceneController.LoadNextScene((int)Scenes.SamePicGame);
+            GameManager.Instance.sceneController.LoadNextScene((int)ScenesList.SamePic);
             PlayerPrefsManager.SetEnterFromMiniGameMenu(false);
         }
 
         private static void LoadObnezo2Runner()
         {
-            GameManager.Instance.sceneController.LoadNextScene((int)Scenes.RunnerGame);
+            GameManager.Instance.sceneController.LoadNextScene((int)ScenesList.Obnezo2Runner);
             PlayerPrefsManager.SetEnterFromMiniGameMenu(false);
         }
 
         private static void LoadObnezo2Plumper()
         {
-            GameManager.Instance.sceneController.LoadNextScene((int)Scenes.BabyPlaging);
+            GameManager.Instance.sceneController.LoadNextScene((int)ScenesList.Obnezo2Plumper);
             PlayerPrefsManager.SetEnterFromMiniGameMenu(false);
         }
 
@@ -154,11 +154,10 @@ namespace Season1.MiniGames.BusInside.Script
         {
             if (PlayerPrefsManager.GetFirstBusInsideStatus() == false)
             {
-                StartCoroutine(ButtonsCome());
-                PlayerPrefsManager.SetFirstBusInsideStatus(true);
-                
                 //Plays start audio clip
                 SoundManagerData.Instance.PlayFx(startGameAudioData, 1f);
+                StartCoroutine(ButtonsCome());
+                PlayerPrefsManager.SetFirstBusInsideStatus(true);
             }
             else
             {

@@ -1,5 +1,5 @@
 using ZalvaFen.Managers;
-using ZalvaFen.MissionAndItems.Missions;
+using static ZalvaFen.MissionAndItems.Missions;
 using Spine;
 using Spine.Unity;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using System.Collections;
 using ZalvaFen.Managers;
-using ZalvaFen.MissionAndItems.Missions;
+using ZalvaFen.MissionAndItems;
 using ZalvaFen.Scene;
 using Spine.Unity;
 using UnityEngine;

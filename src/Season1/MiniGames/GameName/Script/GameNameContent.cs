@@ -45,7 +45,7 @@ namespace Season1.MiniGames.GameName.Script
                 cloneBox.gameObject.SetActive(true);
                 cloneBox.backToStart = true;
                 targetBox.AddToTrueWordsCount(this);
-                targetBox.TurnItOn();
+                targetBox.TurnItOn(true);
             }
         }
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
 using ZalvaFen.MissionAndItems;
-using ZalvaFen.MissionAndItems.Missions;
+using static ZalvaFen.MissionAndItems.Missions;
 using ZalvaFen.Scene;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -6,7 +6,7 @@
 using UnityEngine;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
-using ZalvaFen.MissionAndItems.Missions;
+using static ZalvaFen.MissionAndItems.Missions;
 using ZalvaFen.Scene;
 
 namespace Season1.MiniGames.OrganizeBag.Script

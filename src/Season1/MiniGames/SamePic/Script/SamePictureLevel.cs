@@ -228,6 +228,7 @@ namespace Season1.MiniGames.SamePic.Script
             
             // The popup is requested with a value of 1 once no box is left unfilled.
             GameStatusData.Instance.responseGameStatus.Invoke(GameStatus.WinPopup, 1f);
+            changeSceneData.SetWinStatus(false, sceneToLoad.missionHasDone);
         }
         
         public void IncreaseFilledBox()

@@ -45,6 +45,7 @@ namespace Season1.MiniGames.SamePic.Script
             if (TrueImageNumber == 0)
             {
                 SamePictureLevel.instance.DecreaseFilledBox();
+                isTargetFilled = true;
             }
         }
 

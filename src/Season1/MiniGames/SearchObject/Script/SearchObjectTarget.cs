@@ -37,6 +37,7 @@ namespace Season1.MiniGames.SearchObject.Script
 
         private void OnTriggerExit2D(Collider2D other)
         {
+            if (other.GetComponent<SearchObjectItems>())
             {
                 numberOfObjects -= 1;
 

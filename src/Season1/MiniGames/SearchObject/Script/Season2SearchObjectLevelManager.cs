@@ -6,6 +6,7 @@
  * and when the game moves on, the mission status is sent to the event manager for each item to
  * take.
  */
+using ZalvaFen;
 using ZalvaFen.GameCamera;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;

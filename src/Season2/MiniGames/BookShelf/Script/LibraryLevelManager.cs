@@ -1,7 +1,7 @@
 using ZalvaFen;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
-using ZalvaFen.MissionAndItems.Season2Missions;
+using static ZalvaFen.MissionAndItems.Season2Missions;
 using ZalvaFen.Network;
 using ZalvaFen.Scene;
 using UnityEngine;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ZalvaFen;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
-using ZalvaFen.MissionAndItems.Season2Missions;
+using static ZalvaFen.MissionAndItems.Season2Missions;
 using ZalvaFen.Network;
 using ZalvaFen.Scene;
 using UnityEngine;

@@ -7,7 +7,7 @@
  */
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
-using ZalvaFen.MissionAndItems.Season2Missions;
+using ZalvaFen.MissionAndItems;
 using ZalvaFen.Network;
 using ZalvaFen.Scene;
 using System.Collections;

@@ -5,7 +5,7 @@
  * screw drops out and the camera zooms out. CoolerGate then counts one removal.
  */
 using ZalvaFen.Managers;
-using ZalvaFen.MissionAndItems.Season2Missions;
+using static ZalvaFen.MissionAndItems.Season2Missions;
 using UnityEngine;
 
 namespace Season2.MiniGames.CoolerChannel.Script

@@ -1,8 +1,7 @@
 using System.Collections;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
-using ZalvaFen.Managers.GlobalSetting;
-using ZalvaFen.MissionAndItems.Season2Missions;
+using static ZalvaFen.MissionAndItems.Season2Missions;
 using ZalvaFen.Network;
 using ZalvaFen.Scene;
 using UnityEngine;

@@ -3,7 +3,6 @@
  * recompute power, and subclasses switch the optional light.
  */
 using System;
-using Season2.Script;
 using UnityEngine;
 
 namespace Season2.MiniGames.Electrification.Script

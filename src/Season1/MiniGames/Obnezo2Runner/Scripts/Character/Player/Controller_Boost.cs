@@ -87,7 +87,7 @@ namespace Season1.MiniGames.Obnezo2Runner.Scripts.Character.Player
                     tempColor.a = 1f;
                     BoostAvailable = true;
                     boostCharged = true;
-                    StartCoroutine(animScaleUpDown.StartChangeScale());
+                    animScaleUpDown.AutoStart = true;
                 }
 
                 boostImage.color = tempColor;

@@ -234,7 +234,7 @@ namespace Season1.MiniGames.Obnezo2Runner.Scripts.Character.Player
                 jumpPower = jumpMorghPower;
             }
             
-            _ = Manager_Camera.Instance.CameraJumpZoom();
+            Manager_Camera.Instance.CameraJumpZoom();
             playerRb.AddForce(new Vector2(0, jumpPower), ForceMode2D.Impulse);
             // EnableJump blocks another jump for Delay seconds and clears the ground flag. Only
             // the next collision enter sets that flag again.
@@ -266,7 +266,7 @@ namespace Season1.MiniGames.Obnezo2Runner.Scripts.Character.Player
             if (obnezoAnimationState == MahdiarStateEnum.MahdiarMorgh)
                 return;
             
-            _ = Manager_Camera.Instance.CameraSlideZoom();
+            Manager_Camera.Instance.CameraSlideZoom();
             Animator_SetState("Slide");
         }
 

@@ -8,7 +8,8 @@
 using UnityEngine;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
-using ZalvaFen.MissionAndItems.Missions;
+using ZalvaFen.MissionAndItems;
+using static ZalvaFen.MissionAndItems.Missions;
 using ZalvaFen.Scene;
 using UnityEngine.SceneManagement;
 

@@ -1,0 +1,7 @@
+namespace ZalvaFen.ActionZone
+{
+    public interface IOnClickAction
+    {
+        void SetActionBehaviour(ActionManager actionManager);
+    }
+}

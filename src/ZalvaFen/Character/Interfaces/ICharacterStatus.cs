@@ -1,0 +1,9 @@
+using System;
+
+namespace ZalvaFen.Character.Interfaces
+{
+    public interface ICharacterStatus
+    {
+        event Action<string> OnStateChange;
+    }
+}

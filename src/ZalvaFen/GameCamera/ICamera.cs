@@ -1,0 +1,6 @@
+namespace ZalvaFen.GameCamera
+{
+    public interface ICamera
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace ZalvaFen.Hud
+{
+    public enum MessageType
+    {
+        NewSeason,
+        NewMiniGame,
+        IAP,
+        InGamePurchaseMessage,
+        ExitGame,
+        Register,
+        LogIn
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZalvaFen.Managers
+{
+    public enum DifficultyOfGame
+    {
+        Easy,
+        Normal,
+        Hard
+    }
+}

@@ -1,0 +1,13 @@
+namespace ZalvaFen.Scene
+{
+    public enum MixerGroups
+    {
+        Ambiance,
+        Background,
+        Dialog,
+        Music,
+        CharacterFx,
+        ItemFx,
+        MainFx
+    }
+}
