@@ -16,10 +16,10 @@ namespace UnityEngine
     {
         // Stand-in's own records for checks: clips given to PlayClipAtPoint, and the last PlayOneShot clip.
         public static readonly List<AudioClip> ClipsPlayedAtPoint = new List<AudioClip>();
-        public AudioClip LastOneShot;
+        [System.NonSerialized] public AudioClip LastOneShot;
 
-        float delay;
-        bool paused;
+        [System.NonSerialized] float delay;
+        [System.NonSerialized] bool paused;
 
         public AudioClip clip { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
@@ -27,8 +27,8 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
-        public float time { get; set; }
-        public bool isPlaying { get; private set; }
+        [field: System.NonSerialized] public float time { get; set; }
+        [field: System.NonSerialized] public bool isPlaying { get; private set; }
 
         public void Play() => PlayDelayed(0f);
 

@@ -64,6 +64,10 @@ namespace UnityEngine
             SetScreen(1920, 1080);
             QuitRequested = false;
             OpenedUrls.Clear();
+            EventSystems.EventSystem.current = null;
+            EventSystems.EventSystem.PointerOverGameObject = false;
+            AudioSource.ClipsPlayedAtPoint.Clear();
+            Handheld.VibrateCount = 0;
         }
 
         #region Input

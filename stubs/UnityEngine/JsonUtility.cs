@@ -180,6 +180,7 @@ namespace UnityEngine
         internal static bool IsSupported(Type type)
         {
             if (type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type)) return true;
+            if (type.IsArray && type.GetArrayRank() > 1) return false; // no multidimensional array
             Type element = ElementType(type);
             if (element != null) return ElementType(element) == null && IsSupported(element);
             if (type.IsAbstract || type.IsInterface || typeof(Delegate).IsAssignableFrom(type) || type.IsGenericType) return false;

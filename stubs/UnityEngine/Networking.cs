@@ -16,17 +16,17 @@ namespace UnityEngine.Networking
 {
     public class UnityWebRequest
     {
-        public enum Result
+        internal enum Result
         {
             InProgress,
             Success,
             ConnectionError,
-            ProtocolError,
-            DataProcessingError
+            ProtocolError
         }
 
-        public const string DefaultServerUrl = "http://127.0.0.1:8765";
-        private static readonly HttpClient Client = new HttpClient {Timeout = Timeout.InfiniteTimeSpan};
+        private const string DefaultServerUrl = "http://127.0.0.1:8765";
+        private static readonly HttpClient Client =
+            new HttpClient(new HttpClientHandler {UseProxy = false}) {Timeout = Timeout.InfiniteTimeSpan};
 
         private volatile bool done;
         private volatile float progress;
@@ -35,14 +35,12 @@ namespace UnityEngine.Networking
         public int timeout { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public string error { get; private set; }
-        public Result result { get; private set; }
-        public long responseCode { get; private set; }
+        internal Result result { get; private set; }
         public bool isDone => done;
         public float downloadProgress => done ? 1f : progress;
         public bool isNetworkError => result == Result.ConnectionError;
-        public bool isHttpError => result == Result.ProtocolError;
 
-        public UnityWebRequest(string url, DownloadHandler downloadHandler)
+        internal UnityWebRequest(string url, DownloadHandler downloadHandler)
         {
             this.url = url;
             this.downloadHandler = downloadHandler;
@@ -55,7 +53,7 @@ namespace UnityEngine.Networking
 
         /// <summary>The address the request really goes to: the game's server URLs point at
         /// GAME_SERVER_URL; null for a local file.</summary>
-        public static Uri ServerUri(string requestUrl)
+        internal static Uri ServerUri(string requestUrl)
         {
             if (!Uri.TryCreate(requestUrl, UriKind.Absolute, out var uri) || uri.IsFile)
             {
@@ -112,10 +110,9 @@ namespace UnityEngine.Networking
         {
             using (var response = await Client.GetAsync(serverUri, HttpCompletionOption.ResponseHeadersRead, cancel))
             {
-                responseCode = (long) response.StatusCode;
                 if (!response.IsSuccessStatusCode)
                 {
-                    Fail(Result.ProtocolError, "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase);
+                    Fail(Result.ProtocolError, "HTTP/1.1 " + (int) response.StatusCode + " " + response.ReasonPhrase);
                 }
 
                 var length = response.Content.Headers.ContentLength ?? 0;
@@ -147,7 +144,7 @@ namespace UnityEngine.Networking
     {
         public UnityWebRequest webRequest { get; }
 
-        public UnityWebRequestAsyncOperation(UnityWebRequest webRequest)
+        internal UnityWebRequestAsyncOperation(UnityWebRequest webRequest)
         {
             this.webRequest = webRequest;
         }

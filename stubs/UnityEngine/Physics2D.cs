@@ -46,9 +46,9 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
-        bool sleeping;
+        [System.NonSerialized] bool sleeping;
 
-        public Vector2 velocity { get; set; }
+        [field: System.NonSerialized] public Vector2 velocity { get; set; }
         public float gravityScale { get; set; } = 1f;
         public float mass { get; set; } = 1f;
         public RigidbodyType2D bodyType { get; set; }

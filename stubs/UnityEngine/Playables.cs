@@ -18,8 +18,8 @@ namespace UnityEngine.Playables
 
         public PlayableAsset playableAsset { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public PlayState state { get; private set; }
-        public double time { get; set; }
+        [field: NonSerialized] public PlayState state { get; private set; }
+        [field: NonSerialized] public double time { get; set; }
         public double duration => playableAsset != null ? playableAsset.duration : 0d;
 
         // A director with no asset has nothing to play.

@@ -50,7 +50,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material shared;
-        Material instance;
+        [NonSerialized] Material instance;
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
@@ -119,10 +119,10 @@ namespace UnityEngine
         MinMaxCurve rate = 10f;
 
         public EmissionModule emission => new EmissionModule(this);
-        public bool isPlaying { get; private set; }
+        [field: NonSerialized] public bool isPlaying { get; private set; }
 
         // Stand-in's own count of the particles asked for with Emit.
-        public int EmittedCount;
+        [NonSerialized] public int EmittedCount;
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }

@@ -2,8 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using GameAnalyticsSDK;
 using Season1.MiniGames.Obnezo2Plumper.Scripts;
+using Season1.MiniGames.OrganizeBag.Script;
+using Season1.MiniGames.SamePic.Script;
+using Season1.MiniGames.SearchObject.Script;
+using Season1.Stadium.Script;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 using ZalvaFen.GameCamera;
 using ZalvaFen.Hud;
@@ -70,6 +77,7 @@ namespace Game.Tests
         /// scene loader, mission events, tablet and sound sources, and the main camera.</summary>
         protected GameManager Persistent()
         {
+            PlayerPrefsManager.SetFirstInformationStatus(true); // a player who has been through the first intro
             var go = Obj("GameManager", typeof(GameManager), typeof(GameHud), typeof(HudMenuStatus), typeof(FadeScreen), typeof(Animator),
                 typeof(SceneController), typeof(AssetLoader), typeof(Loading), typeof(EventManager), typeof(MissionInformationOnTablet), typeof(Inventory));
             var gm = go.GetComponent<GameManager>();
@@ -83,8 +91,38 @@ namespace Game.Tests
             gm.missionInformationOnTablet = go.GetComponent<MissionInformationOnTablet>();
             gm.inventory = go.GetComponent<Inventory>();
             foreach (var source in new[] {"musicSource", "fxSource", "dialogSource"}) Set(gm, source, Child(go, source, typeof(AudioSource)).GetComponent<AudioSource>());
-            Obj("Main Camera", typeof(Camera)).tag = "MainCamera";
             return gm;
+        }
+
+        protected GameObject MainCamera(params Type[] more)
+        {
+            var go = Obj("Main Camera", more.Prepend(typeof(Camera)).ToArray());
+            go.tag = "MainCamera";
+            return go;
+        }
+
+        protected GameObject Bound()
+        {
+            var bound = Obj<BoxCollider2D>("CameraBound");
+            bound.size = new Vector2(5000, 5000);
+            return bound.gameObject;
+        }
+
+        /// <summary>A press on an object: the pointer goes down on it and the engine sends OnMouseDown.</summary>
+        protected static void Press(GameObject go)
+        {
+            EngineHost.MousePosition = go.transform.position;
+            EngineHost.SetMouseButton(0, true);
+            go.SendMessage("OnMouseDown");
+        }
+
+        /// <summary>The pointer, held, moves to a point over some frames; then it is let go over the object.</summary>
+        protected static void DragTo(GameObject go, Vector3 to, float seconds = 0.5f)
+        {
+            EngineHost.MousePosition = to;
+            EngineHost.Run(seconds);
+            EngineHost.SetMouseButton(0, false);
+            go.SendMessage("OnMouseUp");
         }
 
         protected static AudioData Sound()
@@ -108,6 +146,7 @@ namespace Game.Tests
         public void SlidingThePipesIntoPlaceLetsTheWaterThroughEachLevelAndTheLastLevelWins()
         {
             Persistent();
+            MainCamera();
             var prefabs = new MiniGamePlumberPipeScript[7];
             for (var type = 0; type < prefabs.Length; type++)
             {
@@ -152,7 +191,261 @@ namespace Game.Tests
             GameManager.Instance.GoNextScene(); // the win popup's continue
             Assert.True(Mission(Missions.MissionName.PlayPlumper).infoForMission.missionIsDone);
             EngineHost.Run(3f);
-            Assert.Equal("SchoolIndoor", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            Assert.Equal("SchoolIndoor", SceneManager.GetActiveScene().name);
+        }
+    }
+
+    public class OrganizeBagTests : Season1GamesBTest
+    {
+        [Fact]
+        public void ItemsDraggedIntoTheBagWithoutOverlapWinTheGame()
+        {
+            Persistent();
+            MainCamera();
+            var bag = Obj<OrganizeBag>("Bag", typeof(BoxCollider2D));
+            bag.GetComponent<BoxCollider2D>().size = new Vector2(4, 4);
+            var items = new OrganizeBagItem[2];
+            for (var i = 0; i < items.Length; i++)
+            {
+                items[i] = Obj<OrganizeBagItem>("Item" + i, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(OrganizeBagCheckTrigger));
+                items[i].transform.position = new Vector3(10, 3 * i);
+                items[i].targetScale = new Vector2(1.1f, 1.1f);
+                var shadow = Child(items[i].gameObject, "Shadow");
+                Set(items[i], "shadow", shadow);
+                Set(items[i], "pickUpAudioData", Sound());
+                Set(items[i], "pickDownAudioData", Sound());
+                Set(items[i].GetComponent<OrganizeBagCheckTrigger>(), "spriteRenderer", items[i].GetComponent<SpriteRenderer>());
+                Set(items[i].GetComponent<OrganizeBagCheckTrigger>(), "shadow", shadow);
+            }
+
+            Set(bag, "items", items.Select(i => i.GetComponent<OrganizeBagCheckTrigger>()).ToArray());
+            bag.itemsCollider2D = items.Select(i => (Collider2D) i.GetComponent<BoxCollider2D>()).ToArray();
+            var level = Obj<OrganizeBagLevelManager>("LevelManager");
+            level.organizeBag = bag;
+            Set(level, "storySceneToLoad", new SceneToLoad {gameStatus = GameStatus.MiniGame, nextScene = ScenesList.ObnezoRoom, missionHasDone = Missions.MissionName.OrganizeBag});
+            Load();
+
+            Press(items[0].gameObject);
+            DragTo(items[0].gameObject, new Vector3(-1, 0));
+            Assert.Equal(new Vector3(-1, 0), items[0].transform.position);
+            void Overlap(string message, Vector3 to)
+            {
+                Press(items[1].gameObject);
+                EngineHost.MousePosition = to;
+                EngineHost.Frame();
+                items[0].SendMessage(message, items[1].GetComponent<Collider2D>()); // the physics step after the move
+                items[1].SendMessage(message, items[0].GetComponent<Collider2D>());
+                DragTo(items[1].gameObject, to);
+            }
+
+            Overlap("OnTriggerEnter2D", new Vector3(-0.5f, 0.5f)); // dropped over the other item
+            Assert.Equal(Color.red, items[1].GetComponent<SpriteRenderer>().color);
+            Assert.NotEqual(GameStatus.WinPopup, Status);
+            Overlap("OnTriggerExit2D", new Vector3(1, 1));
+            Assert.Equal(GameStatus.WinPopup, Status);
+            Assert.Equal(Color.white, items[1].GetComponent<SpriteRenderer>().color);
+            Press(items[0].gameObject); // no more dragging once won
+            DragTo(items[0].gameObject, new Vector3(9, 9));
+            Assert.Equal(new Vector3(-1, 0), items[0].transform.position);
+
+            GameManager.Instance.GoNextScene();
+            Assert.True(Mission(Missions.MissionName.OrganizeBag).infoForMission.missionIsDone);
+        }
+    }
+
+    public class SamePicTests : Season1GamesBTest
+    {
+        [Fact]
+        public void PicturesDroppedIntoTheBowlOfTheirCategoryFillAllThreeBowlsAndWin()
+        {
+            Persistent();
+            MainCamera();
+            var imageBox = Obj<SamePictureImages>("ImageBox", typeof(RectTransform), typeof(Image), typeof(BoxCollider2D));
+            imageBox.myImage = imageBox.GetComponent<Image>();
+            Set(imageBox, "audioData", Sound());
+            var boxes = new SamePictureTargetBox[3];
+            for (var i = 0; i < boxes.Length; i++)
+            {
+                boxes[i] = Obj<SamePictureTargetBox>("Bowl" + i, typeof(Image), typeof(BoxCollider2D));
+                Set(boxes[i], "titleImage", boxes[i].GetComponent<Image>());
+                Set(boxes[i], "targetPos", Child(boxes[i].gameObject, "Inside").transform);
+                Set(boxes[i], "audioData", Sound());
+            }
+
+            var level = Obj<SamePictureLevel>("Level");
+            var content = Child(level.gameObject, "Content");
+            Set(level, "imageBox", imageBox.gameObject);
+            Set(level, "content", content.transform);
+            Set(level, "targetBox", boxes);
+            Set(level, "missionName", Missions.MissionName.PlaySamePic);
+            Set(level, "sceneToLoad", new SceneToLoad {gameStatus = GameStatus.NestedMiniGame, nextScene = ScenesList.SchoolIndoor, missionHasDone = Missions.MissionName.PlaySamePic});
+            Set(level, "sceneToLoadInMiniGame", new SceneToLoad {nextScene = ScenesList.MiniGameMenu});
+            level.categoryList = Enumerable.Range(0, 3).Select(i => new SamePicsItems.SamePicContent {categoryIndex = i, categoryImage = new Sprite()}).ToArray();
+            level.categoryContents = Enumerable.Range(0, 18).Select(i => new SamePicsItems.CategoryContent {picIndex = i % 3, picture = new Sprite()}).ToArray();
+            Load();
+            var pictures = content.GetComponentsInChildren<SamePictureImages>();
+            Assert.Equal(18, pictures.Length);
+
+            SamePictureTargetBox Bowl(SamePictureImages picture, bool right) => boxes.First(b => (int) Get(b, "imageIndex") == picture.imageIndex == right);
+            void Drop(SamePictureImages picture, SamePictureTargetBox bowl)
+            {
+                picture.Click(); // pointer down on the picture
+                EngineHost.SetMouseButton(0, true);
+                EngineHost.MousePosition = bowl.transform.position + new Vector3(0, 0, -10);
+                EngineHost.Frame();
+                EngineHost.SetMouseButton(0, false);
+                picture.UnClick();
+                picture.SendMessage("OnTriggerStay2D", bowl.GetComponent<Collider2D>());
+            }
+
+            EngineHost.Run(2.5f);
+            var wrong = Bowl(pictures[0], false);
+            Drop(pictures[0], wrong); // a wrong picture goes in, shown black
+            var clone = wrong.GetComponentsInChildren<SamePictureImages>().Single();
+            Assert.Equal(Color.black, clone.myImage.color);
+            Assert.False(pictures[0].gameObject.activeSelf);
+            clone.Click(); // taken out again: the picture slides home and does not drop by itself
+            pictures[0].SendMessage("OnTriggerStay2D", wrong.GetComponent<Collider2D>());
+            Assert.True(pictures[0].gameObject.activeSelf);
+            foreach (var picture in pictures.Skip(1)) Drop(picture, Bowl(picture, true));
+            Assert.NotEqual(GameStatus.WinPopup, Status);
+            Drop(pictures[0], Bowl(pictures[0], true));
+            Assert.Equal(GameStatus.WinPopup, Status);
+            Assert.All(boxes, b => Assert.Equal(6, b.GetComponentsInChildren<SamePictureImages>().Count(p => p.myImage.color == Color.white)));
+
+            GameManager.Instance.GoNextScene();
+            Assert.True(Mission(Missions.MissionName.PlaySamePic).infoForMission.missionIsDone);
+        }
+    }
+
+    public class SearchObjectTests : Season1GamesBTest
+    {
+        /// <summary>The hidden-object scene: two items lie on the key; the camera zooms in on load as the
+        /// story scene before asked; season 2 uses the season 2 classes.</summary>
+        (GameObject[] items, GameObject key) Scene(bool season2)
+        {
+            Persistent();
+            PlayerPrefsManager.SetZoomStatus(true);
+            PlayerPrefsManager.SetFirstCameraZoom(6);
+            PlayerPrefsManager.SetTargetCameraZoom(4);
+            var camera = MainCamera(season2 ? typeof(Season2CameraController) : typeof(CameraController));
+            Set(camera.GetComponents<MonoBehaviour>()[0], "cameraBound", Bound().GetComponent<BoxCollider2D>());
+            Set(camera.GetComponents<MonoBehaviour>()[0], "cameraType", 2); // stand alone
+            var items = Enumerable.Range(0, 2).Select(i => Obj("Item" + i, season2 ? typeof(Season2SearchObjectItems) : typeof(SearchObjectItems))).ToArray();
+            foreach (var item in items) Set(item.GetComponents<MonoBehaviour>()[0], "itemAudioData", Sound());
+            items[1].transform.position = new Vector3(0.5f, 0);
+            var key = Obj("Key", typeof(BoxCollider2D), typeof(Animator), season2 ? typeof(Season2SearchObjectTarget) : typeof(SearchObjectTarget));
+            var level = Obj("Level", season2 ? typeof(Season2SearchObjectLevelManager) : typeof(SearchObjectLevelManager)).GetComponents<MonoBehaviour>()[0];
+            Set(key.GetComponents<MonoBehaviour>()[0], "glowingKey", key.GetComponent<Animator>());
+            Set(level, "cameraController", camera.GetComponents<MonoBehaviour>()[0]);
+            if (season2)
+            {
+                Set(level, "storySceneToLoad", new Season2SceneToLoad {season = ZalvaFen.Scene.Season.Season2, gameStatus = GameStatus.MiniGame, nextScene = ScenesList.GroceryIndoor, s2MissionHasDone = Season2Missions.S2MissionName.FindTorch});
+            }
+            else
+            {
+                Set(key.GetComponent<SearchObjectTarget>(), "levelManager", level);
+                Set(level, "storySceneToLoad", new SceneToLoad {gameStatus = GameStatus.MiniGame, nextScene = ScenesList.Depot, missionHasDone = Missions.MissionName.GetDepotKey});
+            }
+
+            Load();
+            foreach (var item in items) key.SendMessage("OnTriggerEnter2D", item.GetComponent<Collider2D>()); // they lie on the key
+            return (items, key);
+        }
+
+        /// <summary>Moves the items off the key (the engine reports each leaving its trigger) and taps the key.</summary>
+        static void Play(GameObject[] items, GameObject key)
+        {
+            Press(items[0]); // before the camera has zoomed in: nothing moves
+            DragTo(items[0], new Vector3(5, 3));
+            Assert.Equal(Vector3.zero, items[0].transform.position);
+            EngineHost.Run(2.5f);
+            for (var i = 0; i < items.Length; i++)
+            {
+                Press(items[i]);
+                DragTo(items[i], new Vector3(5, 3 * i));
+                Assert.True((items[i].transform.position - new Vector3(5, 3 * i)).magnitude < 1f);
+                key.SendMessage("OnTriggerExit2D", items[i].GetComponent<Collider2D>());
+                key.SendMessage("OnTriggerExit2D", key.GetComponent<Collider2D>()); // no item: not counted
+                EngineHost.Run(1.1f);
+                key.SendMessage("OnMouseDown");
+                Assert.Equal(i == 0 ? GameStatus.MiniGame : GameStatus.WinPopup, Status);
+            }
+
+            Assert.True(key.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GlowingKey"));
+        }
+
+        [Fact]
+        public void MovingTheItemsOffTheKeyAndTappingItWins()
+        {
+            var (items, key) = Scene(false);
+            Play(items, key);
+            Assert.Equal(GameStatus.MiniGame, GameStatusData.Instance.CurrentGameStatus);
+            GameManager.Instance.GoNextScene();
+            Assert.True(Mission(Missions.MissionName.GetDepotKey).infoForMission.missionIsDone);
+            Assert.False(PlayerPrefsManager.GetZoomStatus()); // the level's camera status for the next scene
+            EngineHost.Run(3f);
+            Assert.Equal("Depot", SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void Season2TheWinIsTimedByAnalyticsAndItsMissionIsDoneThroughTheSeason2Events()
+        {
+            GameAnalytics.Events.Clear();
+            Obj<Season2EventManager>();
+            PlayerPrefsManager.SetNextScene((int) ScenesList.GroceryIndoor);
+            var (items, key) = Scene(true);
+            Assert.Equal(ZalvaFen.Scene.Season.Season2, GameStatusData.Instance.Season);
+            Play(items, key);
+            Assert.Equal(new object[] {GAProgressionStatus.Start, "GroceryIndoor"}, GameAnalytics.Events[0].Args);
+            Assert.Equal(GAProgressionStatus.Complete, GameAnalytics.Events[1].Args[0]);
+            Assert.InRange(float.Parse((string) GameAnalytics.Events[1].Args[2]), 6f, 7f);
+
+            var mission = Resources.Load<Season2Missions>("Mission/S2MissionItems").s2Mission[(int) Season2Missions.S2MissionName.FindTorch];
+            Assert.False(mission.infoForMission.missionIsDone);
+            GameManager.Instance.GoNextScene();
+            Assert.True(mission.infoForMission.missionIsDone);
+            EngineHost.Run(3f);
+            Assert.Equal("GroceryIndoor", SceneManager.GetActiveScene().name);
+        }
+    }
+
+    public class StadiumTests : Season1GamesBTest
+    {
+        [Fact]
+        public void TheTimedCutSceneChangesTheMusicThenLeavesForTheNextScene()
+        {
+            var gm = Persistent();
+            PlayerPrefsManager.SetCameraPosStatus(true); // the camera moves on load, as the scene before asked
+            var camera = MainCamera(typeof(CameraController)).GetComponent<CameraController>();
+            camera.transform.position = new Vector3(0, 0, -10);
+            Set(camera, "cameraBound", Bound().GetComponent<BoxCollider2D>());
+            var target = Obj("CameraTarget").transform;
+            target.position = new Vector3(12, 0, -10);
+            Set(camera, "targetPosition", target);
+            Set(camera, "changePosSpeed", 0.1f);
+            Set(camera, "nextTypeAfterMoving", CameraController.CameraType.StandAlone);
+            Obj<LevelController>("LevelController");
+            var thunder = Sound();
+            var stadium = Obj<StadiumLevelManager>("Stadium", typeof(NextSceneStatus));
+            stadium.nextSceneStatus = stadium.GetComponent<NextSceneStatus>();
+            Set(stadium, "cameraController", camera);
+            Set(stadium, "thunderMusic", thunder);
+            Set(stadium, "sceneToLoad", new SceneToLoad {gameStatus = GameStatus.InGame, nextScene = ScenesList.Escape, posToLoad = (ScenePos) 2});
+            Load();
+            var music = (AudioSource) Get(gm, "musicSource");
+            var fx = (AudioSource) Get(gm, "fxSource");
+            music.Play();
+
+            EngineHost.Run(12.6f);
+            Assert.False(music.isPlaying);
+            EngineHost.Run(6f);
+            Assert.Same(thunder.audioClip, fx.clip);
+            Assert.Equal("", SceneManager.GetActiveScene().name);
+            EngineHost.Run(10f);
+            Assert.Equal("Escape", SceneManager.GetActiveScene().name);
+            Assert.Equal(2, PlayerPrefsManager.GetCharacterPos());
+            Assert.False(PlayerPrefsManager.GetEnterFromMiniGameMenu());
         }
     }
 }

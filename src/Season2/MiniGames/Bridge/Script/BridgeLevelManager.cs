@@ -59,11 +59,10 @@ namespace Season2.MiniGames.Bridge.Script
             if (!endGame) return;
 
             timer += Time.deltaTime;
-            if (!(timer >= delayTime) || counter >= _bridgeItemsCash.Count - 1) return;
+            if (!(timer >= delayTime) || counter >= _bridgeItemsCash.Count) return;
 
             timer = 0;
-            counter++;
-            _bridgeItemsCash[counter].PlayParticle();
+            _bridgeItemsCash[counter++].PlayParticle();
         }
 
         private void GoNextScene()

@@ -1,0 +1,179 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Example;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using ZalvaFen.Hud;
+using ZalvaFen.Managers;
+using ZalvaFen.Scene;
+using Season1.ComicScene.Script;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests
+{
+    /// <summary>The start (scene 0 as the example builds it), the content download, scene loading, pause and quit.</summary>
+    public class StartTests : GameTest
+    {
+        public StartTests()
+        {
+            // No server listens here unless a test starts one.
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + FreePort());
+        }
+
+        public override void Dispose()
+        {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+            base.Dispose();
+        }
+
+        /// <summary>Unity's part: the build's scenes, scene 0 loaded, its first frames run.</summary>
+        private static void StartGame()
+        {
+            SceneZero.Register();
+            SceneManager.LoadScene(0);
+            EngineHost.Run(0.05f);
+        }
+
+        private static bool Shown(string canvas)
+        {
+            return Object.FindObjectsOfType<GameObject>().Any(go => go.name == canvas);
+        }
+
+        /// <summary>Frames at real pace until the condition holds (downloads take real time).</summary>
+        private static void RunUntil(Func<bool> condition)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!condition() && clock.Elapsed < TimeSpan.FromSeconds(15))
+            {
+                EngineHost.Frame();
+                Thread.Sleep(5);
+            }
+
+            Assert.True(condition());
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint) listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        [Fact]
+        public void StartRoutesToTheMatchingMenu()
+        {
+            PlayerPrefsManager.SetFirstInformationStatus(true);
+            StartGame();
+            Assert.Equal(GameStatus.MainMenu, GameStatusData.Instance.StatusOfGame);
+            Assert.True(Shown("MainMenuCanvas"));
+            Assert.False(Shown("SeasonMenuCanvas"));
+
+            EngineHost.Reset();
+            PlayerPrefsManager.SetFirstInformationStatus(true);
+            PlayerPrefsManager.SetEnterFromMiniGameMenu(true);
+            StartGame();
+            Assert.Equal(GameStatus.MiniGameMenu, GameStatusData.Instance.StatusOfGame);
+            Assert.True(Shown("MiniGameMenuCanvas"));
+
+            EngineHost.Reset();
+            PlayerPrefsManager.SetFirstInformationStatus(true);
+            PlayerPrefsManager.SetEndOfSeasonOneStatus(true);
+            StartGame();
+            Assert.Equal(GameStatus.SeasonMenu, GameStatusData.Instance.StatusOfGame);
+            Assert.True(Shown("SeasonMenuCanvas"));
+            EngineHost.Run(1.1f);
+            Assert.Equal(1, Object.FindObjectOfType<ShowDots>().IndexNow);
+            Assert.True(PlayerPrefsManager.GetShowNextSeason((int) ZalvaFen.Scene.Season.Season1));
+        }
+
+        [Fact]
+        public void ContentIsDownloadedAndKept()
+        {
+            using (var server = ContentServer.Start(FreePort()))
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+                StartGame();
+                RunUntil(() => PlayerPrefsManager.GetVideoCashStatus("Season1") == 1);
+            }
+
+            Assert.Contains("season1_scene_v3", PlayerPrefsManager.GetDataStatus());
+            Assert.Equal("season1_scene_v3", AssetLoader.Instance.sceneAssetBundle.name);
+            Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Season1")));
+            RunUntil(() => Resources.Load<ClipData>("Clip/ClipData").clips.Count > 0);
+            Assert.Equal("season1_clips_v3", AssetLoader.Instance.clipAssetBundle.name);
+        }
+
+        [Fact]
+        public void WithoutServerTheCachedListIsUsedElseQuitIsOffered()
+        {
+            StartGame();
+            RunUntil(() => Shown("MessageCanvas"));
+            Assert.True(SceneZero.Tap("confirmButtonAction"));
+            Assert.True(EngineHost.QuitRequested);
+
+            EngineHost.Reset();
+            PlayerPrefsManager.SetDataStatus("[{\"Title\":\"\",\"Asset\":\"\",\"Music\":\"\",\"Version\":1}]");
+            StartGame();
+            RunUntil(() => AssetLoader.Instance.dataItems.Count == 1);
+            Assert.False(Shown("MessageCanvas"));
+        }
+
+        [Fact]
+        public void LoadingASceneFadesShowsTheLoadingPanelAndLoadsItByName()
+        {
+            StartGame();
+            var fade = Object.FindObjectOfType<FadeScreen>().GetComponent<Animator>();
+            GameManager.Instance.sceneController.LoadNextScene((int) ScenesList.BicycleMatch);
+            EngineHost.Run(0.5f);
+            Assert.True(fade.GetCurrentAnimatorStateInfo(0).IsName("FadeIn"));
+            Assert.True(Shown("LoadingCanvas"));
+            Assert.True(Shown("Bike"));
+            Assert.False(Shown("Obnezo"));
+
+            EngineHost.Run(2f);
+            Assert.Equal("BicycleMatch", SceneManager.GetActiveScene().name);
+            Assert.False(Shown("LoadingCanvas"));
+            Assert.NotNull(GameManager.Instance.gameHud);
+            Assert.Null(Object.FindObjectOfType<MainMenuController>());
+        }
+
+        [Fact]
+        public void PauseResumeAndQuit()
+        {
+            PlayerPrefsManager.SetFirstInformationStatus(true);
+            StartGame();
+            GameStatusData.Instance.responseGameStatus(GameStatus.InGame);
+            EngineHost.Frame();
+            Assert.True(SceneZero.Tap("PauseButton"));
+            EngineHost.Frame();
+            Assert.Equal(GameStatus.PausePopup, GameStatusData.Instance.StatusOfGame);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(Shown("PausePopupCanvas"));
+            Assert.True(Shown("GrayCanvas"));
+
+            EngineHost.SetKey(KeyCode.Escape, true);
+            EngineHost.Frame();
+            EngineHost.Frame();
+            Assert.Equal(GameStatus.InGame, GameStatusData.Instance.StatusOfGame);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(Shown("GrayCanvas"));
+
+            EngineHost.SetKey(KeyCode.Escape, false);
+            GameStatusData.Instance.responseGameStatus(GameStatus.None);
+            EngineHost.SetKey(KeyCode.Escape, true);
+            EngineHost.Frame();
+            Assert.True(Shown("MessageCanvas"));
+            Assert.True(SceneZero.Tap("yesButton"));
+            Assert.True(EngineHost.QuitRequested);
+        }
+    }
+}
