@@ -21,7 +21,7 @@ namespace UnityEngine
         internal static void RaiseSceneLoaded(string name) { SceneLoaded?.Invoke(name); }
 
         // One frame: time advances; pending Start calls; FixedUpdate (then WaitForFixedUpdate
-        // resumes); Update; coroutines and Invoke timers; LateUpdate; end of frame (WaitForEndOfFrame
+        // resumes); Update; coroutines and Invoke timers; LateUpdate; OnGUI; end of frame (WaitForEndOfFrame
         // resumes, due Destroy calls, pending scene loads, this frame's input Down/Up cleared).
         public static void Frame(float deltaTime = 1f / 60f)
         {
@@ -33,6 +33,8 @@ namespace UnityEngine
             Coroutines.Resume(false, false);
             Coroutines.RunInvokes();
             Lifecycle.Broadcast("LateUpdate");
+            GUI.Labels.Clear();
+            Lifecycle.Broadcast("OnGUI");
             Coroutines.Resume(false, true);
             Object.DestroyDue();
             SceneManager.LoadPending();
@@ -48,7 +50,7 @@ namespace UnityEngine
         }
 
         // Everything goes, without messages: objects (DontDestroyOnLoad ones too), coroutines,
-        // loaded assets, PlayerPrefs (and their file), time, input, scenes, quit and opened URLs.
+        // loaded assets, PlayerPrefs (and their file), the bundle cache, time, input, scenes, quit and opened URLs.
         public static void Reset()
         {
             foreach (Object o in Object.Live) o.destroyed = true;
@@ -58,6 +60,7 @@ namespace UnityEngine
             Coroutines.Reset();
             Resources.Reset();
             PlayerPrefs.Reset();
+            Caching.ClearCache();
             Time.Reset();
             Input.Reset();
             SceneManager.Reset();
@@ -68,6 +71,7 @@ namespace UnityEngine
             EventSystems.EventSystem.PointerOverGameObject = false;
             AudioSource.ClipsPlayedAtPoint.Clear();
             Handheld.VibrateCount = 0;
+            GUI.Labels.Clear();
         }
 
         #region Input

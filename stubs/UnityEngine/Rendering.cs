@@ -24,10 +24,12 @@ namespace UnityEngine
     public class Material : Object
     {
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; name = source.name; }
+        public Material(Material source) { shader = source.shader; color = source.color; name = source.name; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; }
 
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
+        public Vector2 mainTextureOffset { get; set; }
+        public Vector2 mainTextureScale { get; set; } = Vector2.one;
     }
 
     public class Sprite : Object
@@ -145,7 +147,10 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        // Stand-in's own record of the label texts drawn in this frame's OnGUI.
+        public static readonly List<string> Labels = new List<string>();
+
+        public static void Label(Rect position, string text, GUIStyle style) { Labels.Add(text); }
     }
 
     public static class Gizmos

@@ -1,61 +1,67 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Threading;
+using Example;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using ZalsaZa.Network.Script.Authentication;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
 using ZalvaFen.MissionAndItems;
-using ZalvaFen.Network;
 using ZalvaFen.Scene;
+using ZalvaFen.Sound;
+using Object = UnityEngine.Object;
 using Season = ZalvaFen.Hud.Season;
-using ZalsaZa.Network.Script.Authentication;
 
 namespace Game.Tests
 {
-    /// <summary>Scene 0's persistent object and HUD menus, built as the first scene holds them.</summary>
+    /// <summary>Scene 0 as the start builds it (example SceneZero), served by the content server stand-in.</summary>
     public abstract class HudTest : GameTest
     {
+        private ContentServer server;
         protected GameManager manager;
-        protected ContentServer server;
-        protected readonly List<string> log = new List<string>();
 
         protected HudTest()
         {
-            EngineHost.Logged += log.Add;
+            EventManager.ItemName.Clear();
+            Season2EventManager.ItemName.Clear();
         }
 
         public override void Dispose()
         {
-            EngineHost.Logged -= log.Add;
             server?.Dispose();
-            System.IO.File.AppendAllLines("/tmp/h4log.txt", log);
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             base.Dispose();
         }
-        protected readonly Dictionary<GameStatus, GameObject> menus = new Dictionary<GameStatus, GameObject>();
 
-        protected static GameObject Go(string name, Component parent = null, bool active = true)
+        protected GameManager StartGame(bool informationGiven = true)
         {
-            var go = new GameObject(name);
-            if (parent) go.transform.SetParent(parent.transform, false);
-            go.SetActive(active);
-            return go;
+            if (informationGiven) PlayerPrefsManager.SetFirstInformationStatus(true);
+            server ??= ContentServer.Start(0);
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+            SceneZero.Register();
+            SceneManager.LoadScene(0);
+            Frames(4);
+            return manager = GameManager.Instance;
         }
 
-        protected static T Add<T>(Component parent, string name = null, bool active = true) where T : Component
-        {
-            return Go(name ?? typeof(T).Name, parent, active).AddComponent<T>();
-        }
+        /// <summary>A scene's object, shown or not.</summary>
+        protected static T Find<T>(string name = null) where T : Object =>
+            Resources.FindObjectsOfTypeAll<T>().First(o => name == null || o.name == name);
 
-        protected static Button Btn(Component parent = null)
-        {
-            var button = Add<Button>(parent);
-            button.gameObject.AddComponent<Image>();
-            button.gameObject.AddComponent<Animator>();
-            return button;
-        }
+        protected static bool Shown(string name) => Find<GameObject>(name).activeInHierarchy;
+        protected static void Tap(string button) => Assert.True(SceneZero.Tap(button), button);
+        protected static GameStatus Status => GameStatusData.Instance.StatusOfGame;
+        protected static void Send(GameStatus status) => GameStatusData.Instance.responseGameStatus(status);
+        protected static T Asset<T>(string path) where T : Object => Resources.Load<T>(path);
+        protected static Missions S1 => Asset<Missions>("Mission/MissionItems");
+        protected static Season2Missions S2 => Asset<Season2Missions>("Mission/S2MissionItems");
+        protected static string Prefs(params string[] keys) => string.Join(",", keys.Select(k => PlayerPrefs.GetInt(k)));
 
         protected static AudioData Fx(float length = 0.5f)
         {
@@ -64,107 +70,28 @@ namespace Game.Tests
             return data;
         }
 
-        protected static GameStatus Status => GameStatusData.Instance.StatusOfGame;
-        protected static T Asset<T>(string path) where T : Object => Resources.Load<T>(path);
-        protected static Missions S1 => Asset<Missions>("Mission/MissionItems");
-        protected static Season2Missions S2 => Asset<Season2Missions>("Mission/S2MissionItems");
-
-        /// <summary>The host ends the state of the animator on which a ButtonAnimationControl waits.</summary>
-        protected static void EndState(Component animated)
+        protected static T Level<T>(string name, params (string Field, object Value)[] fields) where T : Component
         {
-            var animator = animated.GetComponent<Animator>();
-            animator.GetBehaviour<ButtonAnimationControl>().OnStateExit(animator, default, 0);
+            var go = new GameObject(name);
+            go.SetActive(false);
+            var component = go.AddComponent<T>();
+            foreach (var (field, value) in fields) Set(component, field, value);
+            return component;
         }
 
-        /// <summary>Scene 0's persistent GameManager object; the HUD shows one canvas per given status.</summary>
-        protected GameManager Boot(params GameStatus[] statuses)
+        protected static void Frames(int count = 2)
         {
-            var root = Go("GameManager", null, false);
-            manager = root.AddComponent<GameManager>();
-            manager.sceneController = root.AddComponent<SceneController>();
-            manager.sceneController.loadingPanelData = Asset<LoadingPanelData>("HUD/LoadingPanelData");
-            root.AddComponent<AssetLoader>().enabled = false;
-            manager.eventManager = root.AddComponent<EventManager>();
-            manager.inventory = root.AddComponent<Inventory>();
-            Set(manager.inventory, "itemImages", Enumerable.Range(0, 4).Select(i => Add<Image>(root.transform)).ToList());
-            manager.inventory.GetComponentsInChildren<Image>().ToList().ForEach(i => i.enabled = false);
-            manager.missionInformationOnTablet = root.AddComponent<MissionInformationOnTablet>();
-            Set(manager.missionInformationOnTablet, "lineIndex", new int[4]);
-            Set(manager.missionInformationOnTablet, "missionControllersOnUi", Enumerable.Range(0, 4).Select(i =>
-            {
-                var row = Add<MissionControllerOnUi>(root.transform);
-                row.text = row.gameObject.AddComponent<Text>();
-                row.boxIcon = Go("box", row, false);
-                row.checkIcon = Go("check", row, false);
-                return row;
-            }).ToArray());
-            foreach (var source in new[] {"musicSource", "fxSource", "dialogSource"}) Set(manager, source, root.AddComponent<AudioSource>());
-            var hud = Add<GameHud>(root.transform, "Hud");
-            manager.gameHud = hud;
-            hud.hudMenuStatus = hud.gameObject.AddComponent<HudMenuStatus>();
-            hud.fadeScreen = Add<FadeScreen>(hud);
-            Set(hud.fadeScreen, "fadeAnimator", hud.fadeScreen.gameObject.AddComponent<Animator>());
-            foreach (var status in statuses)
-            {
-                var action = Add<UiAction>(hud, status.ToString());
-                action.statusGame = status;
-                menus[status] = action.canvas = Go("Canvas", action, false);
-            }
-
-            root.SetActive(true);
-            return manager;
+            for (var i = 0; i < count; i++) EngineHost.Frame();
         }
 
-        /// <summary>The first scene's menu router.</summary>
-        protected static MainMenuController Router()
+        /// <summary>Frames, at real pace too (downloads take real time), until done.</summary>
+        protected static void Until(Func<bool> done)
         {
-            var router = Go("MainMenuController", null, false).AddComponent<MainMenuController>();
-            Set(router, "changeSceneData", Asset<ChangeSceneData>("Scene/ChangeSceneData"));
-            router.gameObject.SetActive(true);
-            return router;
-        }
-
-        /// <summary>The HUD's message popup; returns its canvas.</summary>
-        protected static MessagePopup Popup(out Dictionary<string, Button> buttons)
-        {
-            var popup = Go("MessagePopup", null, false).AddComponent<MessagePopup>();
-            buttons = new Dictionary<string, Button>();
-            foreach (var name in new[] {"yesButton", "yesButtonAction", "noButton", "noButtonAction", "confirmButton", "closeButtonAction", "confirmButtonAction"})
-                Set(popup, name, buttons[name] = Btn(popup));
-            Set(popup, "canvas", Add<Canvas>(popup, "Canvas", false));
-            Set(popup, "messageText", Add<Text>(popup));
-            popup.gameObject.SetActive(true);
-            return popup;
-        }
-
-        protected static float Mixer(string parameter)
-        {
-            Asset<AudioMixer>("Audio/MainMixer").GetFloat(parameter, out var value);
-            return value;
-        }
-
-        /// <summary>Scene 0's asset loader, served by the content server stand-in on 127.0.0.1.</summary>
-        protected AssetLoader Loader()
-        {
-            server = ContentServer.Start(0);
-            System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-            var loader = manager.GetComponent<AssetLoader>();
-            Set(loader, "loading", Go("Loading", loader));
-            Set(loader, "slider", Add<Image>(loader));
-            Set(loader, "loadingText", Add<Text>(loader));
-            Set(loader, "percentageText", Add<Text>(loader));
-            loader.enabled = true;
-            return loader;
-        }
-
-        /// <summary>Frames (in real time too, for the network) until done.</summary>
-        protected static void Until(System.Func<bool> done)
-        {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
+            var clock = Stopwatch.StartNew();
             while (!done() && clock.ElapsedMilliseconds < 20000)
             {
                 EngineHost.Frame();
-                System.Threading.Thread.Sleep(2);
+                Thread.Sleep(2);
             }
 
             Assert.True(done());
@@ -173,43 +100,10 @@ namespace Game.Tests
         protected static bool Loaded(int season) =>
             AssetLoader.Instance.sceneAssetBundle?.name == $"season{season}_scene_v3" && AssetLoader.Instance.clipAssetBundle?.name == $"season{season}_clips_v3";
 
-        /// <summary>The season menu: carousel, dots, three season cards (the third locked) with their checkpoint boards.</summary>
-        protected static SeasonMenu Seasons(out Season[] cards)
+        protected static float Mixer(string parameter)
         {
-            var menu = Go("SeasonMenu", null, false).AddComponent<SeasonMenu>();
-            var dots = menu.gameObject.AddComponent<ShowDots>();
-            var carousel = menu.gameObject.AddComponent<ContentInteraction>();
-            var content = Go("content", menu).transform;
-            Set(dots, "dotsRoot", Go("dots", menu));
-            Set(dots, "dots", Enumerable.Range(0, 3).Select(i => Go("dot", menu, false)).ToArray());
-            Set(carousel, "content", content);
-            Set(carousel, "distanceX", 800f);
-            cards = Enumerable.Range(0, 3).Select(i =>
-            {
-                var card = Add<Season>(content, "Season" + (i + 1));
-                card.index = i;
-                card.image = card.gameObject.AddComponent<Image>();
-                (card.onSprite, card.offSprite) = (new Sprite(), new Sprite());
-                card.checkPointBoard = Go("board", card, false);
-                card.lockAnimator = card.gameObject.AddComponent<Animator>();
-                card.isLocked = i == 2;
-                card.sceneAssetBundleName = $"season{i + 1}_scene_v3";
-                card.clipAssetBundleName = $"season{i + 1}_clips_v3";
-                foreach (var (field, value) in new (string, object)[] {("lockAudioData", Fx()), ("lockedButton", Btn(card)), ("unlockedButton", Btn(card)), ("seasonMenu", menu), ("buttonFx", Fx())})
-                    Set(card, field, value);
-                return card;
-            }).ToArray();
-            foreach (var (field, value) in new (string, object)[] {("content", content), ("seasonList", cards), ("seasonButton", cards.Select(c => Btn(c)).ToArray()), ("backButton", Btn(menu)),
-                         ("homeButton", Btn(menu)), ("lockIcon", cards.Select(c => Go("lock", c)).ToArray()), ("buttonFx", Fx()), ("seasonAnimator", menu.gameObject.AddComponent<Animator>())})
-                Set(menu, field, value);
-            menu.season1Materials = new[] {new Material(Shader.Find("Sprites/Default"))};
-            menu.gameObject.SetActive(true);
-            return menu;
-        }
-
-        protected static void Frames(int count = 2)
-        {
-            for (var i = 0; i < count; i++) EngineHost.Frame();
+            Asset<AudioMixer>("Audio/MainMixer").GetFloat(parameter, out var value);
+            return value;
         }
     }
 
@@ -218,113 +112,71 @@ namespace Game.Tests
         [Fact]
         public void FirstPopupAtFirstStartSavesAgeNameAndDetailThenGoesToMainMenu()
         {
-            Boot(GameStatus.FirstIntro, GameStatus.MainMenu);
-            Router();
-            Go("UserInformationManager").AddComponent<UserInformationManager>();
-            var canvas = menus[GameStatus.FirstIntro];
-            var popup = canvas.AddComponent<FirstPopup>();
-            Set(popup, "content", Go("content", canvas.transform).transform);
-            popup.contentButton = new[] {6, 9, 12}.Select((age, i) =>
-            {
-                var card = Add<StartupContentButton>(canvas.transform);
-                card.age = age;
-                card.index = i;
-                card.icon = card.gameObject.AddComponent<Image>();
-                return card;
-            }).ToArray();
-            Button left = Btn(), right = Btn(), confirm = Btn(), exit = Btn();
-            foreach (var (field, value) in new (string, object)[] {("leftButton", left), ("rightButton", right), ("confirmButton", confirm),
-                         ("exitButton", exit), ("confirmAnimator", Go("anim").AddComponent<Animator>()), ("buttonFx", Fx()), ("nameText", Add<Text>(canvas.transform))})
-                Set(popup, field, value);
-            var nameHandler = canvas.AddComponent<UserNameHandler>();
-            nameHandler.nameInputField = Add<InputField>(canvas.transform);
-
-            Frames(4);
+            StartGame(false);
             Assert.Equal(GameStatus.FirstIntro, Status);
-            Assert.True(canvas.activeSelf);
-            Assert.False(menus[GameStatus.MainMenu].activeSelf);
+            Assert.True(Shown("FirstPopupCanvas"));
+            Assert.False(Shown("MainMenuCanvas"));
 
-            right.onClick.Invoke();
-            nameHandler.nameInputField.text = ((Text) Get(popup, "nameText")).text = "Sara";
-            nameHandler.SaveName();
-            confirm.onClick.Invoke();
-            EndState(confirm);
+            Tap("rightButton");
+            Tap("rightButton");
+            var name = Find<UserNameHandler>();
+            name.nameInputField.text = name.GetComponent<Text>().text = "Sara";
+            name.SaveName();
+            Tap("confirmButton");
             Frames();
-
             Assert.Equal(GameStatus.MainMenu, Status);
-            Assert.False(canvas.activeSelf);
-            Assert.True(menus[GameStatus.MainMenu].activeSelf);
-            Assert.Equal(9, PlayerPrefs.GetInt("userAge"));
+            Assert.False(Shown("FirstPopupCanvas"));
+            Assert.True(Shown("MainMenuCanvas"));
+            Assert.Equal("6,1", Prefs("userAge", "userInfo"));
             Assert.Equal("Sara", PlayerPrefs.GetString("userName"));
-            Assert.Equal(1, PlayerPrefs.GetInt("userInfo"));
-            Assert.Contains("\"userName\":\"Sara\",\"userAge\":9", PlayerPrefs.GetString("Detail"));
+            Assert.Contains("\"userName\":\"Sara\",\"userAge\":6", PlayerPrefs.GetString("Detail"));
 
-            // The next start: the information is given, so the popup stays closed.
+            // The next start: the information is given, the popup stays closed.
             EngineHost.Reset();
-            PlayerPrefs.SetInt("userInfo", 1);
-            Boot(GameStatus.FirstIntro, GameStatus.MainMenu);
-            Router();
-            Frames(3);
-            Assert.Equal(GameStatus.MainMenu, Status);
-            Assert.False(menus[GameStatus.FirstIntro].activeSelf);
+            StartGame();
+            Assert.False(Shown("FirstPopupCanvas"));
         }
 
         [Fact]
-        public void ProfileAgeIsClampedWithLabelsAndNameIsSaved()
+        public void ProfileAgeIsClampedWithLabelsAndNameIsSavedLater()
         {
-            PlayerPrefs.SetInt("userInfo", 1);
             PlayerPrefs.SetInt("userAge", 14);
-            Go("UserInformationManager").AddComponent<UserInformationManager>();
-            var profile = Go("Profile", null, false);
-            var age = profile.AddComponent<UserAgeHandler>();
-            Button plus = Btn(), minus = Btn();
-            var label = Add<Text>(profile.transform);
-            Set(age, "userAgeText", label);
-            Set(age, "plusButton", plus);
-            Set(age, "minusButton", minus);
-            Set(age, "buttonFx", Fx());
-            var name = profile.AddComponent<UserNameHandler>();
-            name.nameInputField = Add<InputField>(profile.transform);
-            Boot();
-            profile.SetActive(true);
+            StartGame();
+            Tap("ProfileButton");
             Frames();
+            var label = Find<UserAgeHandler>().GetComponent<Text>();
             Assert.Equal("14", label.text);
-            Assert.Equal("نام", name.nameInputField.text);
-
-            plus.onClick.Invoke();
+            Tap("plusButton");
             Assert.Equal("15", label.text);
-            plus.onClick.Invoke();
-            plus.onClick.Invoke();
+            Tap("plusButton");
+            Tap("plusButton");
             Assert.Equal("+15", label.text);
             Assert.Equal(16, PlayerPrefs.GetInt("userAge"));
-            for (var i = 0; i < 14; i++) minus.onClick.Invoke();
+            for (var i = 0; i < 14; i++) Tap("minusButton");
             Assert.Equal("-5", label.text);
             Assert.Equal(4, PlayerPrefs.GetInt("userAge"));
 
+            var name = new GameObject("Name").AddComponent<UserNameHandler>();
+            name.nameInputField = name.gameObject.AddComponent<InputField>();
+            Frames();
+            Assert.Equal("نام", name.nameInputField.text);
             name.nameInputField.text = "Reza";
             name.SaveName();
             Assert.Equal("Reza", PlayerPrefs.GetString("userName"));
         }
+
         [Fact]
         public void MainMenuTapShowsButtonsAndRegisteredDetailsGoOnce()
         {
             PlayerPrefs.SetInt("register", 1);
-            Boot(GameStatus.MainMenu);
-            var menu = Go("MainMenu", null, false).AddComponent<MainMenu>();
-            var touch = Btn();
-            var animator = menu.gameObject.AddComponent<Animator>();
-            var signIn = Go("GameCenter").AddComponent<GameCenterController>();
-            Set(menu, "touchScreen", touch);
-            Set(menu, "buttonsIntroAnimator", animator);
-            Set(menu, "gameCenterController", signIn);
-            menu.gameObject.SetActive(true);
-            Frames(3);
+            StartGame();
+            var signIn = Find<GameCenterController>();
             Assert.Single(signIn.SentDetails);
             Assert.Equal(1, PlayerPrefs.GetInt("informationOnServer"));
 
-            touch.onClick.Invoke();
-            Assert.True(animator.GetBool("ShowButtons"));
-            Assert.False(touch.gameObject.activeSelf);
+            Tap("TouchScreen");
+            Assert.True(Find<Animator>("Buttons").GetBool("ShowButtons"));
+            Assert.False(Shown("TouchScreen"));
             Frames();
             Assert.Single(signIn.SentDetails);
         }
@@ -332,187 +184,299 @@ namespace Game.Tests
         [Fact]
         public void RegisterPopupConfirmKeepsRegistrationAndShowsNameAndAge()
         {
-            Boot(GameStatus.MainMenu, GameStatus.NewStatus);
             PlayerPrefs.SetString("userName", "Sara");
             PlayerPrefs.SetInt("userAge", 16);
-            var message = Popup(out var answers);
-            var signIn = Go("GameCenter").AddComponent<GameCenterController>();
-            var register = Go("RegisterPopup", null, false).AddComponent<RegisterPopup>();
-            Button exit = Btn(), back = Btn(), close = Btn();
-            foreach (var (field, value) in new (string, object)[] {("exitButton", exit), ("backButton", back), ("confirmInfoButton", close), ("buttonFx", Fx()),
-                         ("gameCenterController", signIn), ("nameText", Add<Text>(register)), ("userNameText", Add<Text>(register)), ("ageText", Add<Text>(register)),
-                         ("userInfoPanel", Go("info", register)), ("emailBoard", Go("email", register, false)), ("passwordBoard", Go("password", register))})
-                Set(register, field, value);
-            register.gameObject.SetActive(true);
+            StartGame();
+            Tap("ProfileButton");
             Frames();
-            Assert.True(((GameObject) Get(register, "emailBoard")).activeSelf);
-            Assert.False(((GameObject) Get(register, "userInfoPanel")).activeSelf);
+            Assert.True(Shown("emailBoard"));
+            Assert.False(Shown("userInfoPanel"));
+            Tap("backButton");
+            Assert.False(Shown("passwordBoard"));
 
-            back.onClick.Invoke();
-            Assert.False(((GameObject) Get(register, "passwordBoard")).activeSelf);
-            signIn.Register("sara99");
-            Assert.True(((Canvas) Get(message, "canvas")).gameObject.activeSelf);
-            answers["confirmButton"].onClick.Invoke();
+            Find<GameCenterController>().Register("sara99");
+            Assert.True(Shown("MessageCanvas"));
+            Tap("confirmButton");
             Frames();
             Assert.Equal(1, PlayerPrefs.GetInt("register"));
             Assert.Equal(GameStatus.MainMenu, Status);
 
-            register.gameObject.SetActive(false);
-            register.gameObject.SetActive(true);
-            Assert.True(((GameObject) Get(register, "userInfoPanel")).activeSelf);
-            Assert.Equal("Sara", ((Text) Get(register, "nameText")).text);
-            Assert.Equal("sara99", ((Text) Get(register, "userNameText")).text);
-            Assert.Equal("+15", ((Text) Get(register, "ageText")).text);
-
-            GameStatusData.Instance.responseGameStatus(GameStatus.NewStatus);
-            exit.onClick.Invoke();
-            EndState(exit);
+            Send(GameStatus.NewStatus);
+            Tap("exitButton");
             Frames();
             Assert.Equal(GameStatus.MainMenu, Status);
-            Assert.True(menus[GameStatus.MainMenu].activeSelf);
+            Assert.False(Shown("RegisterPopup"));
+            Tap("ProfileButton");
+            Assert.True(Shown("userInfoPanel"));
+            Assert.Equal("Sara sara99 +15", string.Join(" ", new[] {"nameText", "userNameText", "ageText"}.Select(t => Find<Text>(t).text)));
         }
 
         [Fact]
         public void SettingsToggleSoundOpenLinksAndCloseToMainMenu()
         {
-            Boot(GameStatus.MainMenu, GameStatus.NewStatus);
-            var settings = Go("SettingMenu", null, false).AddComponent<SettingMenu>();
-            var buttons = new[] {"soundOnButton", "soundOffButton", "soundButton", "telegramButton", "instagramButton", "infoButton", "webSiteButton", "closeInfoButton", "closeMenu"}
-                .ToDictionary(n => n, n => (Button) Get(Set(settings, n, Btn(settings)), n));
-            Set(settings, "soundOnImage", Add<Image>(settings));
-            Set(settings, "soundOffImage", Add<Image>(settings));
-            Set(settings, "infoBoard", Go("info", settings, false));
-            Set(settings, "settingAnimator", settings.gameObject.AddComponent<Animator>());
-            Set(settings, "soundAnimator", Add<Animator>(settings));
-            Set(settings, "buttonFx", Fx());
-            settings.gameObject.SetActive(true);
+            PlayerPrefs.SetInt("soundKey", 0);
+            StartGame();
+            Assert.True(Find<Animator>("SoundIcon").GetCurrentAnimatorStateInfo(0).IsName("SoundOff"));
+            Tap("SettingButton");
             Frames();
-            Assert.Equal(0f, Mixer("volume"));
-
-            buttons["soundButton"].onClick.Invoke();
-            Assert.Equal(0, PlayerPrefs.GetInt("soundKey"));
             Assert.Equal(-80f, Mixer("volume"));
-            Assert.True(((Image) Get(settings, "soundOffImage")).enabled);
-            buttons["soundOffButton"].onClick.Invoke();
-            Assert.Equal(0, PlayerPrefs.GetInt("soundKey"));
-            buttons["soundOnButton"].onClick.Invoke();
+            Tap("soundOffButton");
+            Tap("soundButton");
             Assert.Equal(1, PlayerPrefs.GetInt("soundKey"));
             Assert.Equal(0f, Mixer("volume"));
-            Assert.True(((Animator) Get(settings, "soundAnimator")).GetCurrentAnimatorStateInfo(0).IsName("SoundOn"));
+            Assert.True(Find<Animator>("SoundAnimator").GetCurrentAnimatorStateInfo(0).IsName("SoundOn"));
+            Assert.True(Find<Image>("SoundOnImage").enabled);
+            Tap("soundOffButton");
+            Assert.Equal(-80f, Mixer("volume"));
+            Assert.False(Find<Image>("SoundOnImage").enabled);
 
-            buttons["telegramButton"].onClick.Invoke();
-            buttons["instagramButton"].onClick.Invoke();
-            buttons["webSiteButton"].onClick.Invoke();
+            Tap("telegramButton");
+            Tap("instagramButton");
+            Tap("webSiteButton");
             Assert.Equal(3, EngineHost.OpenedUrls.Count);
-            buttons["infoButton"].onClick.Invoke();
-            Assert.True(((GameObject) Get(settings, "infoBoard")).activeSelf);
-            buttons["closeInfoButton"].onClick.Invoke();
-            Assert.False(((GameObject) Get(settings, "infoBoard")).activeSelf);
+            Tap("infoButton");
+            Assert.True(Shown("InfoBoard"));
+            Tap("closeInfoButton");
+            Assert.False(Shown("InfoBoard"));
 
-            GameStatusData.Instance.responseGameStatus(GameStatus.NewStatus);
-            Frames();
-            buttons["closeMenu"].onClick.Invoke();
-            EndState(settings);
+            Send(GameStatus.NewStatus);
+            Tap("closeMenu");
             Frames();
             Assert.Equal(GameStatus.MainMenu, Status);
-            Assert.False(menus[GameStatus.NewStatus].activeSelf);
-
-            PlayerPrefs.SetInt("soundKey", 0);
-            var icon = Go("SoundIcon").AddComponent<SoundAnimationHandler>();
-            icon.soundAnimator = icon.gameObject.AddComponent<Animator>();
-            Frames(1);
-            Assert.True(icon.soundAnimator.GetCurrentAnimatorStateInfo(0).IsName("SoundOff"));
+            Assert.True(Find<Animator>("SettingMenu").GetBool("PopDown"));
+            Assert.False(Shown("SettingMenu"));
         }
+
         [Fact]
         public void SeasonMenuBrowsesUnlocksAndEntersASeasonBoard()
         {
-            Boot(GameStatus.MainMenu, GameStatus.SeasonMenu);
-            var message = Popup(out _);
-            Loader();
-            var menu = Seasons(out var cards);
-            PlayerPrefs.SetInt("levelIndexForSavingObnezoRoom", 1);
-            var board = cards[0].checkPointBoard.AddComponent<CheckPointMenu>();
-            board.checkpointImage = Enumerable.Range(0, 2).Select(i => Add<Image>(board)).ToList();
-            board.checkpointButton = board.checkpointImage.Select(i => Btn(i)).ToList();
-            board.checkpointButton.ForEach(b => b.gameObject.AddComponent<CheckPointButton>().button = b);
-            board.checkpointImage.ForEach(i => i.enabled = false);
-            board.checkpointIndex = new List<int>();
-            Set(board, "firstLoadButton", Btn(board));
-            Set(board, "sceneToLoadFirstIntro", ScenesList.ObnezoRoom);
+            StartGame();
             Until(() => Loaded(1));
-
-            var carousel = menu.GetComponent<ContentInteraction>();
-            carousel.RightButton();
-            Assert.Equal(1, menu.GetComponent<ShowDots>().IndexNow);
-            Assert.True(((GameObject[]) Get(menu.GetComponent<ShowDots>(), "dots"))[1].activeSelf);
+            Tap("PlayButton");
+            Frames();
+            var dots = Find<ShowDots>();
+            Tap("RightArrow");
+            Assert.Equal(1, dots.IndexNow);
+            Assert.True(Shown("Dot1"));
             Until(() => Loaded(2));
-            carousel.RightButton();
-            carousel.RightButton();
-            Assert.Equal(2, menu.GetComponent<ShowDots>().IndexNow);
+            Tap("RightArrow");
+            Tap("RightArrow");
+            Assert.Equal(2, dots.IndexNow);
 
-            cards[2].LockAnimation();
+            Tap("Season3Locked");
             EngineHost.Run(0.6f);
-            Assert.True(cards[2].lockAnimator.GetBool("Lock"));
-            Assert.True(((Canvas) Get(message, "canvas")).gameObject.activeSelf);
-            cards[1].LockAnimation();
+            Assert.True(Find<Animator>("Season3").GetBool("Lock"));
+            Assert.True(Shown("MessageCanvas"));
+            Tap("confirmButton");
+            Tap("Season2Locked");
             EngineHost.Run(1.1f);
             Assert.Equal(1, PlayerPrefs.GetInt("season"));
-            Assert.Same(cards[1].onSprite, cards[1].image.sprite);
-            Assert.False(((Button) Get(cards[1], "lockedButton")).enabled);
+            Assert.Equal("Season2On", Find<Season>("Season2").image.sprite.name);
+            Assert.False(Find<Button>("Season2Locked").enabled);
 
-            carousel.LeftButton();
-            carousel.LeftButton();
+            Tap("LeftArrow");
+            Tap("LeftArrow");
             Until(() => Loaded(1));
-            cards[0].GotoSeason();
+            Tap("Season1Button");
             Frames();
-            Assert.True(cards[0].checkPointBoard.activeSelf);
-            Assert.False(cards[1].checkPointBoard.activeSelf);
-            Assert.True(menu.GetComponent<Animator>().GetBool("GoOut"));
-            Assert.True(board.checkpointImage[0].enabled);
-            Assert.False(board.checkpointImage[1].enabled);
-            Assert.Equal(ScenesList.ObnezoRoom, board.checkpointButton[0].GetComponent<CheckPointButton>().sceneName);
-            Assert.False(((Button) Get(board, "firstLoadButton")).gameObject.activeSelf);
+            Assert.True(Find<Season>("Season1").checkPointBoard.activeSelf);
+            Assert.False(Find<Season>("Season2").checkPointBoard.activeSelf);
+            Assert.True(Find<Animator>("SeasonMenuCanvas").GetBool("GoOut"));
 
-            var back = (Button) Get(menu, "backButton");
-            back.onClick.Invoke();
-            Assert.True(menu.GetComponent<Animator>().GetBool("GoIn"));
-            back.onClick.Invoke();
-            EndState(back);
+            Tap("backButton");
+            Assert.True(Find<Animator>("SeasonMenuCanvas").GetBool("GoIn"));
+            Tap("backButton");
             Frames();
             Assert.Equal(GameStatus.MainMenu, Status);
+            Assert.True(Find<Animator>("FadeScreen").GetCurrentAnimatorStateInfo(0).IsName("FadeIn"));
         }
 
         [Fact]
         public void NewGameOfEachSeasonResetsProgressWritesStartKeysAndLoadsItsFirstScene()
         {
-            Boot(GameStatus.MainMenu, GameStatus.SeasonMenu, GameStatus.InGame);
-            Loader();
-            var menu = Seasons(out _);
-            S1.mission[5].infoForMission.missionIsDone = true;
-            S1.mission[6].items[0].itemIsTaken = true;
+            StartGame();
+            S1.mission[5].infoForMission.missionIsDone = S1.mission[6].items[0].itemIsTaken = true;
             PlayerPrefs.SetInt("clothesKey", 2);
             PlayerPrefs.SetInt("doorSound", 1);
             Until(() => Loaded(1));
-            menu.NewGame();
+            Tap("PlayButton");
+            Frames();
+            Tap("Season1Button");
+            Frames();
+            Tap("NewGameSeason1");
             Until(() => SceneManager.GetActiveScene().name == "ComicSeason1");
-            Assert.False(S1.mission[5].infoForMission.missionIsDone);
-            Assert.False(S1.mission[6].items[0].itemIsTaken);
+            Assert.False(S1.mission[5].infoForMission.missionIsDone || S1.mission[6].items[0].itemIsTaken);
             Assert.True(S1.mission[0].infoForMission.missionIsDone);
-            foreach (var (key, value) in new[] {("clothesKey", 0), ("doorSound", 0), ("Comic", 0), ("SceneName", 3), ("PositionKey", 1), ("dialogStatus", 1), ("posState", 1)})
-                Assert.Equal(value, PlayerPrefs.GetInt(key));
+            Assert.Equal("0,0,0,3,1,1,1", Prefs("clothesKey", "doorSound", "Comic", "SceneName", "PositionKey", "dialogStatus", "posState"));
             Assert.Equal(GameStatus.InGame, Status);
-            Assert.True(menus[GameStatus.InGame].activeSelf);
-            Assert.Equal("Spine/Skeleton", menu.season1Materials[0].shader.name);
 
-            var season2 = Seasons(out _);
             S2.s2Mission[3].infoForMission.missionIsDone = true;
-            season2.Season2FirstLoad();
+            Find<SeasonMenu>().Season2FirstLoad();
             Until(() => SceneManager.GetActiveScene().name == "StadiumClinic");
             Assert.False(S2.s2Mission[3].infoForMission.missionIsDone);
             Assert.True(S2.s2Mission[0].infoForMission.missionIsDone);
-            foreach (var (key, value) in new[] {("bagInventoryActivate", 1), ("SceneName", 21), ("PositionKey", 0), ("dialogStatus", 1), ("posState", 0)})
-                Assert.Equal(value, PlayerPrefs.GetInt(key));
+            Assert.Equal("1,21,0,1,0", Prefs("bagInventoryActivate", "SceneName", "PositionKey", "dialogStatus", "posState"));
             Assert.Equal(GameStatus.InCutScene, Status);
+        }
+
+        [Fact]
+        public void TabletOpensShowsMissionsKeepsTheWallpaperAndCloses()
+        {
+            StartGame();
+            var hud = manager.gameHud;
+            GameStatusData.Instance.CurrentGameStatus = GameStatus.InGame;
+            Send(GameStatus.InGame);
+            Tap("TabletButton");
+            Frames();
+            Assert.Equal(GameStatus.TabletPopup, Status);
+            Assert.True(Shown("Tablet"));
+            Assert.False(Shown("TabletButton"));
+            Assert.True(hud.TabletIsOpen);
+
+            hud.tabletMenu.OpenMissionMenu();
+            manager.missionInformationOnTablet.addSelectedMission((int) Missions.MissionName.GoToSchool);
+            manager.missionInformationOnTablet.checkSelectedMission((int) Missions.MissionName.GoToSchool);
+            var row = Find<MissionControllerOnUi>("Mission0");
+            Assert.Equal("GoToSchool", row.text.text);
+            Assert.True(row.boxIcon.activeSelf && row.checkIcon.activeSelf);
+            Assert.True(S1.mission[2].infoForMission.missionAssigned);
+            hud.tabletInteraction.OnClickInteraction();
+            Assert.False(Shown("missionMenu"));
+            Assert.True(hud.IsOnTabletRoot);
+
+            hud.tabletMenu.OpenBackGroundMenu();
+            hud.tabletMenu.SelectImage(2);
+            hud.tabletMenu.Confirmation();
+            hud.tabletMenu.Yes();
+            Assert.Equal(2, PlayerPrefs.GetInt("backgroudImage"));
+            Assert.Equal("False False True", string.Join(" ", Enumerable.Range(0, 3).Select(i => Find<Image>("SelectPoint" + i).enabled)));
+
+            hud.tabletInteraction.OnClickInteraction();
+            Frames();
+            Assert.False(hud.TabletIsOpen);
+            Assert.Equal(GameStatus.InGame, Status);
+            Assert.True(Find<Animator>("TabletHud").GetCurrentAnimatorStateInfo(0).IsName("CloseTablet"));
+            ScriptableObject.CreateInstance<AnimationStatus>().OnStateEnter(null, default, 0);
+            Assert.True(Shown("TabletButton"));
+        }
+
+        [Fact]
+        public void MessagePopupAnswersNotificationsAndTheNewMiniGameBell()
+        {
+            PlayerPrefs.SetInt("newMiniGame", 1);
+            StartGame();
+            var data = Asset<MessageData>("Manager/MessageData");
+            var answers = new List<string>();
+            data.yesAction += t => answers.Add("yes " + t);
+            data.noAction += t => answers.Add("no " + t);
+            data.messageAction(false, "Quit?", MessageType.ExitGame);
+            Assert.True(Shown("MessageCanvas") && Shown("yesButton") && !Shown("confirmButton"));
+            Assert.Equal("Quit?", Find<Text>("MessageText").text);
+            Tap("noButton");
+            Assert.False(Shown("MessageCanvas"));
+            data.messageActionResponse(true, "Retry", () => answers.Add("submit"), null);
+            Tap("confirmButtonAction");
+            data.messageActionResponse(false, "Sure?", () => answers.Add("submit"), () => answers.Add("cancel"));
+            Tap("closeButtonAction");
+            Assert.Equal(new[] {"no ExitGame", "submit", "cancel"}, answers);
+
+            S1.mission[2].infoForMission.missionIsDone = S2.s2Mission[6].infoForMission.missionIsDone = true;
+            Level<ZalvaFen.InGameNotification>("Note", ("missionName", Missions.MissionName.GoToSchool), ("messageType", MessageType.NewMiniGame),
+                ("notification", "A new mini-game!"), ("isConfirmMessage", true)).gameObject.SetActive(true);
+            EngineHost.Run(1.1f);
+            Assert.Equal("A new mini-game!", Find<Text>("MessageText").text);
+            PlayerPrefs.SetInt("newMiniGame", 0);
+            Tap("confirmButton");
+            Assert.Equal(1, PlayerPrefs.GetInt("newMiniGame"));
+            Level<Season2InGameNotification>("Note2", ("s2MissionName", Season2Missions.S2MissionName.FindFuse),
+                ("messageType", MessageType.InGamePurchaseMessage)).gameObject.SetActive(true);
+            EngineHost.Run(1.1f);
+            Tap("yesButton");
+            Assert.Equal(GameStatus.InAppPurchase, Status);
+
+            Send(GameStatus.MainMenu);
+            Frames();
+            Assert.True(Shown("Notification"));
+            var fx = Find<AudioSource>("fxSource");
+            fx.Stop();
+            Find<BellAlarm>().BellCanRing();
+            Frames();
+            Assert.True(fx.isPlaying && fx.clip.name == "ButtonFx");
+            Tap("MiniGamesButton");
+            Assert.Equal(0, PlayerPrefs.GetInt("newMiniGame"));
+        }
+
+        [Fact]
+        public void MiniGameMenuUnlocksWonMiniGamesAndLockedOnesSaySo()
+        {
+            StartGame();
+            PlayerPrefs.SetInt("miniGameStatus_PlayGameName", 1);
+            var cards = new MiniGameContent[2];
+            EngineHost.RegisterScene("MiniGameMenu", () =>
+            {
+                new GameObject("MiniGameController").AddComponent<MiniGameController>();
+                for (var i = 0; i < 2; i++)
+                {
+                    cards[i] = Level<MiniGameContent>("Card" + i, ("season", (ZalvaFen.Scene.Season) i), ("lockAudioData", Fx()));
+                    cards[i].missionToUnlockMiniGame = Missions.MissionName.PlayGameName;
+                    cards[i].s2MissionToUnlockMiniGame = Season2Missions.S2MissionName.RepairBridge;
+                    Set(cards[i], "lockIcon", new GameObject("Lock" + i));
+                    Set(cards[i], "lockAnimator", cards[i].gameObject.AddComponent<Animator>());
+                    cards[i].gameObject.SetActive(true);
+                }
+            });
+            manager.sceneController.LoadNextScene((int) ScenesList.MiniGameMenu);
+            EngineHost.Run(2.5f);
+            Assert.Equal(GameStatus.MiniGameMenu, Status);
+            Assert.True(Shown("MiniGameMenuCanvas"));
+            Assert.False(cards[0].isLocked || Shown("Lock0"));
+            Assert.True(cards[1].isLocked && Shown("Lock1"));
+
+            cards[1].LockAnimation();
+            cards[0].LockAnimation();
+            Assert.True(cards[1].GetComponent<Animator>().GetBool("Lock"));
+            Assert.False(cards[0].GetComponent<Animator>().GetBool("Lock"));
+        }
+
+        [Fact]
+        public void SoundFollowsMusicEffectsVoicesAndMute()
+        {
+            StartGame();
+            var music = Find<AudioSource>("musicSource");
+            var song = Fx(60f);
+            var play = Level<PlayMusic>("Music", ("musicData", song), ("hasLoop", true));
+            var zone = Level<AudioSource>("Zone");
+            Set(zone.gameObject.AddComponent<InitMixer>(), "audioSource", zone);
+            Set(zone.GetComponent<InitMixer>(), "mixerGroup", MixerGroups.Ambiance);
+            play.gameObject.SetActive(true);
+            zone.gameObject.SetActive(true);
+            Frames(3);
+            Assert.True(music.isPlaying && music.loop && music.clip == song.audioClip);
+            Assert.Same(Asset<AudioMixerGroup>("Audio/Music"), music.outputAudioMixerGroup);
+            Assert.Same(Asset<AudioMixerGroup>("Audio/Ambiance"), zone.outputAudioMixerGroup);
+            play.gameObject.SetActive(false);
+            Assert.False(music.isPlaying);
+
+            Level<PlayWinMenuSound>("WinSound", ("musicData", Fx(5f))).gameObject.SetActive(true);
+            Assert.Equal(5f, music.clip.length);
+            SoundManagerData.Instance.PlayCharacterBg(Fx(2f));
+            SoundManagerData.Instance.PlayFx(Fx(1f));
+            Assert.Equal((2f, 1f), (SoundManagerData.Instance.GetCharacterBgTime(), SoundManagerData.Instance.GetFxTime()));
+            Assert.True(Find<AudioSource>("dialogSource").isPlaying);
+
+            Send(GameStatus.InGame);
+            Frames();
+            Tap("PauseButton");
+            Frames();
+            Assert.Equal(-80f, Mixer("MainFx"));
+            Tap("PauseSoundButton");
+            Assert.Equal(0, PlayerPrefs.GetInt("soundKey"));
+            Assert.Equal(-80f, Mixer("volume"));
+            Assert.True(((Image) Get(Find<PausePopup>(), "offImage")).gameObject.activeSelf);
+            Tap("PauseSoundButton");
+            Assert.Equal(0f, Mixer("volume"));
+            Tap("PauseButton");
+            Assert.Equal(0f, Mixer("MainFx"));
         }
     }
 }

@@ -1,9 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Assets.Season2.MiniGames.ForgingDepot.Script;
 using Season1.MiniGames.Bicycle.Script;
 using Season1.MiniGames.BusInside.Script;
 using Season1.MiniGames.Depot_HiddenObject.Script;
+using Season1.MiniGames.Dodge.Script;
+using Season1.MiniGames.Dresser.Script;
+using Season1.MiniGames.Escape.Script;
+using Season1.MiniGames.GameName.Script;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -33,7 +39,7 @@ namespace Game.Tests
 
         void OnLog(string line)
         {
-            if (line.StartsWith("Error")) errors.Add(line); System.Console.WriteLine("LOG " + line);
+            if (line.StartsWith("Error")) errors.Add(line);
         }
 
         public override void Dispose()
@@ -105,8 +111,9 @@ namespace Game.Tests
             gm.missionInformationOnTablet = go.GetComponent<MissionInformationOnTablet>();
             gm.inventory = go.GetComponent<Inventory>();
             foreach (var source in new[] {"musicSource", "fxSource", "dialogSource"}) Set(gm, source, Child<AudioSource>(go, source));
-            Set(gm.inventory, "itemImages", Enumerable.Range(0, 4).Select(i => Child<Image>(go, "Item" + i)).ToList());
-            gm.inventory.GetComponentsInChildren<Image>().ToList().ForEach(image => image.enabled = false);
+            var images = Enumerable.Range(0, 4).Select(i => Child<Image>(go, "Item" + i)).ToList();
+            images.ForEach(image => image.enabled = false);
+            Set(gm.inventory, "itemImages", images);
             Obj("Main Camera", typeof(Camera)).tag = "MainCamera";
             return gm;
         }
@@ -119,6 +126,16 @@ namespace Game.Tests
             Set(level.GetComponent<CheckPointStatus>(), "currentSceneToSave", scene);
             Set(level.GetComponent<CheckPointStatus>(), "lastMissionDoneToSave", lastMission);
             return level;
+        }
+
+        protected static void Swipe(float fromY, float toY)
+        {
+            EngineHost.MousePosition = new Vector3(500f, fromY);
+            EngineHost.SetMouseButton(0, true);
+            EngineHost.Frame();
+            EngineHost.MousePosition = new Vector3(500f, toY);
+            EngineHost.SetMouseButton(0, false);
+            EngineHost.Frame();
         }
 
         protected static AudioData Sound(float length = 0.5f)
@@ -198,16 +215,6 @@ namespace Game.Tests
             Set(manager, "storySceneToLoad", new SceneToLoad {gameStatus = GameStatus.MiniGame, nextScene = ScenesList.ObnezoRoom, missionHasDone = Missions.MissionName.WinBicycleMatch});
             Set(Obj<BicycleEmojiController>(), "racers", racers);
             return manager;
-        }
-
-        static void Swipe(float fromY, float toY)
-        {
-            EngineHost.MousePosition = new Vector3(500f, fromY);
-            EngineHost.SetMouseButton(0, true);
-            EngineHost.Frame();
-            EngineHost.MousePosition = new Vector3(500f, toY);
-            EngineHost.SetMouseButton(0, false);
-            EngineHost.Frame();
         }
 
         [Fact]
@@ -373,6 +380,8 @@ namespace Game.Tests
             camera.enabled = false;
             Set(camera, "cameraType", CameraController.CameraType.StandAlone);
             Set(camera, "cameraBound", Child<BoxCollider2D>(camera.gameObject));
+            Set(camera, "targetPosition", camera.transform); // from the mini-game menu it moves there first
+            Set(camera, "nextTypeAfterMoving", CameraController.CameraType.StandAlone);
 
             items = Enumerable.Range(0, Math.Max(baseItems, menuItems)).Select(Item).ToArray();
             var data = ScriptableObject.CreateInstance<HiddenObjectItemsData>();
@@ -471,6 +480,363 @@ namespace Game.Tests
             GameManager.Instance.GoNextScene();
             EngineHost.Run(3f);
             Assert.Equal("MiniGameMenu", ActiveScene);
+        }
+    }
+
+    public class Season2HiddenObjectTests : Season1GamesATest
+    {
+        [Fact]
+        public void FoundItemsMarkTheirIconsAndTheLastOneWinsThroughTheSeason2LevelManager()
+        {
+            Persistent();
+            Obj<Season2EventManager>();
+            var items = Enumerable.Range(0, 2).Select(i =>
+            {
+                var item = Obj<Season2HiddenObjectItems>("Item" + i, typeof(Animator));
+                item.transform.position = new Vector3(3f * i, 2f);
+                item.itemIndex = i;
+                return item;
+            }).ToArray();
+            var data = ScriptableObject.CreateInstance<HiddenObjectItemsData>();
+            data.itemInfo = items.Select(item =>
+            {
+                var icon = Prefab<Season2HiddenObjectUiItems>("Icon" + item.itemIndex, typeof(Image));
+                icon.itemIndex = item.itemIndex;
+                Set(icon, "image", icon.GetComponent<Image>()).GetComponent<Image>().color = Color.black;
+                return new ItemInfo {prefabs = icon.gameObject, index = item.itemIndex};
+            }).ToArray();
+            var sound = Obj<Season2HiddenObjectSoundHandler>("Sound", typeof(Animator));
+            foreach (var field in new[] {"startAudioDatas", "itemBarAudioData", "lastAudioDatas"}) Set(sound, field, Sound());
+            Set(sound, "searchAudioDatas", new[] {Sound(), Sound()});
+            Set(sound, "itemBarAnimator", sound.GetComponent<Animator>());
+
+            var handler = Obj<Season1.MiniGames.Depot_HiddenObject.Script.Season2HiddenObjectItemHandler>("Handler", typeof(Season2HiddenObjectParticle));
+            Set(handler, "objectsForBaseGame", items);
+            Set(handler, "uiPrefabs", new List<Season2HiddenObjectUiItems>());
+            Set(handler, "content", Child<RectTransform>(handler.gameObject, "Content"));
+            Set(handler, "hiddenObjectItemsData", data);
+            Set(handler, "soundHandler", sound);
+            Set(handler, "hintAudioData", Sound());
+            var particle = handler.GetComponent<Season2HiddenObjectParticle>();
+            particle.startBurstParticle = Child<ParticleSystem>(handler.gameObject, "Start");
+            particle.movingParticle = Prefab<S2MovingParticle>("Moving");
+            particle.movingParticle.targetBurstPrefab = Prefab<ParticleSystem>("TargetBurst");
+            Set(particle, "starAudioData", Sound());
+
+            var manager = Obj<S2HiddenObjectLevelManager>("LevelManager");
+            Set(manager, "storySceneToLoad", new Season2SceneToLoad {currentScene = ScenesList.ForgingDepot, nextScene = ScenesList.Bridge, gameStatus = GameStatus.MiniGame, season = ZalvaFen.Scene.Season.Season2, s2MissionHasDone = Season2Missions.S2MissionName.FindBridgeItems});
+            Set(manager, "miniGameSceneToLoad", new Season2SceneToLoad {nextScene = ScenesList.MiniGameMenu});
+            Set(manager, "cameraStatus", new CameraStatus());
+            Set(manager, "itemToTake", new[] {Season2Missions.NameItem.BridgeItem});
+            Load();
+
+            void Tap(Component item)
+            {
+                EngineHost.MousePosition = item.transform.position;
+                item.gameObject.SendMessage("OnMouseDown");
+            }
+
+            Image Icon(int index) => ((List<Season2HiddenObjectUiItems>) Get(handler, "uiPrefabs")).Single(icon => icon.itemIndex == index).GetComponent<Image>();
+            Tap(items[0]); // the item bar is not in yet
+            EngineHost.Run(1f);
+            Assert.True(items[0].gameObject.activeSelf);
+            Tap(items[0]);
+            EngineHost.Run(2f);
+            Assert.False(items[0].gameObject.activeSelf);
+            Assert.Equal(Color.white, Icon(0).color);
+            Assert.Equal(Color.black, Icon(1).color);
+            Tap(items[1]);
+            Assert.Equal(GameStatus.WinPopup, Status);
+            Assert.True(PlayerPrefsManager.GetMiniGameStatus(Season2Missions.S2MissionName.FindBridgeItems));
+            GameManager.Instance.GoNextScene(); // the win popup's continue
+            Assert.True(Resources.Load<Season2Missions>("Mission/S2MissionItems").s2Mission[(int) Season2Missions.S2MissionName.FindBridgeItems].infoForMission.missionIsDone);
+            Assert.Contains((int) Season2Missions.NameItem.BridgeItem, GameManager.Instance.inventory.itemIndex);
+            EngineHost.Run(3f);
+            Assert.Equal("Bridge", ActiveScene);
+        }
+    }
+
+    public class DodgeTests : Season1GamesATest
+    {
+        Transform character;
+        HealthBar healthBar;
+        Collider obstacle;
+
+        DodgeLevelManager MakeDodge()
+        {
+            Persistent();
+            Level(ScenesList.Dodge);
+            var manager = Obj<DodgeLevelManager>("Dodge", typeof(TouchManager), typeof(CharacterDoge), typeof(DogeCharacterMove), typeof(NextSceneStatus));
+            var go = manager.gameObject;
+            character = Child<CharacterHit>(go, "Character").transform;
+            var skeleton = Child<SkeletonAnimation>(character.gameObject, "Skeleton", typeof(MeshRenderer));
+            var endZone = Child<Transform>(go, "EndZone");
+            endZone.position = new Vector3(-10f, 0f);
+            var touch = go.GetComponent<TouchManager>();
+            touch.enabled = false;
+            var doge = go.GetComponent<CharacterDoge>();
+            touch.swipeUp.AddListener(doge.GoUp);
+            touch.swipeDown.AddListener(doge.GoDown);
+            Set(doge, "character", character);
+            Set(doge, "points", Enumerable.Range(0, 3).Select(i => Child<Transform>(go, "Point" + i)).ToArray());
+            for (var i = 0; i < 3; i++) ((Transform[]) Get(doge, "points"))[i].position = new Vector3(0f, 0f, i - 1f);
+            Set(doge, "speed", 10f);
+            Set(doge, "skeletonAnimation", skeleton);
+            Set(doge, "birdSprite", Child<SpriteRenderer>(go, "Bird"));
+            Set(go.GetComponent<DogeCharacterMove>(), "character", character);
+            Set(manager, "storySceneToLoad", new SceneToLoad {currentScene = ScenesList.Dodge, nextScene = ScenesList.ComicSeason1, gameStatus = GameStatus.MiniGame, missionHasDone = Missions.MissionName.SaveBird});
+            Set(manager, "endOfSeasonMission", Missions.MissionName.EndOfSeason1);
+            Set(manager, "nameOfTutorial", new TutorialItems.CategoryData {index = 2});
+            Set(manager, "character", character);
+            Set(manager, "endZone", endZone);
+            manager.nextSceneStatus = go.GetComponent<NextSceneStatus>();
+            Set(manager.nextSceneStatus, "cameraStatus", new CameraStatus());
+            Set(manager, "cameraStatus", new CameraStatus());
+            Set(manager, "mists", new MeshRenderer[0]);
+
+            Obj<HealthHandler>();
+            healthBar = Obj<HealthBar>();
+            healthBar.fullHeartsUi = Enumerable.Range(0, 3).Select(i => Child<UiHeart>(healthBar.gameObject, "Heart" + i, typeof(Animator))).ToArray();
+            foreach (var heart in healthBar.fullHeartsUi) heart.animator = heart.GetComponent<Animator>();
+            Set(healthBar, "characterAnimation", skeleton);
+            Set(healthBar, "hitAudioData", new[] {Sound(), Sound(), Sound()});
+            obstacle = Obj<Collider>("Obstacle");
+            obstacle.tag = "Obstacles";
+            return manager;
+        }
+
+        void Hit() => character.gameObject.SendMessage("OnTriggerEnter", obstacle);
+
+        [Fact]
+        public void AfterTheTutorialTheCharacterRunsSwipesChangeLaneHitsCostHeartsAndTheEndEndsTheSeason()
+        {
+            MakeDodge();
+            var tutorial = Obj<ZalvaFen.Tutorials.DogeTutorial>("DogeTutorial");
+            var canvas = Child<Canvas>(tutorial.gameObject).gameObject;
+            Set(tutorial, "canvas", canvas);
+            Load();
+            EngineHost.Run(1f);
+            Assert.Equal(0f, character.position.x); // waits for the tutorial
+            tutorial.StartGame(); // the tutorial's start button
+            Assert.False(canvas.activeSelf);
+            EngineHost.Run(0.5f);
+            Assert.True(character.position.x < 0f);
+
+            Swipe(600f, 300f);
+            EngineHost.Run(1f);
+            Assert.Equal(1f, character.position.z, 1);
+            Hit();
+            Hit();
+            Assert.True(healthBar.fullHeartsUi[1].animator.GetBool("Lost"));
+            Assert.NotEqual(GameStatus.LoosPopup, Status);
+
+            EngineHost.Run(5f);
+            Assert.True(PlayerPrefsManager.GetEndOfSeasonOneNotification());
+            Assert.True(PlayerPrefsManager.GetMiniGameStatus(Missions.MissionName.EndOfSeason1));
+            Assert.True(Mission(Missions.MissionName.SaveBird).infoForMission.missionIsDone);
+            EngineHost.Run(3f);
+            Assert.Equal("ComicSeason1", ActiveScene);
+        }
+
+        [Fact]
+        public void ASeenTutorialStartsTheRunAtOnceAndTheThirdHitLoses()
+        {
+            PlayerPrefsManager.SetTutorialDone(TutorialItems.Instance.items[2], true);
+            MakeDodge();
+            Load();
+            EngineHost.Run(0.5f);
+            Assert.True(character.position.x < 0f);
+            Hit();
+            Hit();
+            Hit();
+            var x = character.position.x;
+            EngineHost.Run(1.5f);
+            Assert.Equal(x, character.position.x);
+            Assert.Equal("walk_enter_fall", ((SkeletonAnimation) Get(healthBar, "characterAnimation")).AnimationName);
+            Assert.Equal(GameStatus.LoosPopup, Status);
+        }
+    }
+
+    public class DresserTests : Season1GamesATest
+    {
+        [Fact]
+        public void TheSavedOutfitLoadsPickingAGroupAndAColourChangesAndSavesItAndConfirmGoesOn()
+        {
+            PlayerPrefsManager.SetCloth((CharacterClothes) 1);
+            PlayerPrefsManager.SetClothesMaterial(2);
+            Persistent();
+            var manager = Obj<DresserLevelManager>("Dresser");
+            var skeleton = manager.skeletonAnimation = Child<SkeletonAnimation>(manager.gameObject, "Character");
+            var groups = new DresserGroupButton[3];
+            var contents = new DresserContent[3];
+            for (var i = 0; i < 3; i++)
+            {
+                groups[i] = Child<DresserGroupButton>(manager.gameObject, "Group" + i);
+                groups[i].lightObject = Child<Transform>(groups[i].gameObject, "Light").gameObject;
+                Set(groups[i], "index", i);
+                Set(groups[i], "skeletonAnimation", skeleton);
+                Set(groups[i], "characterClothes", (CharacterClothes) i);
+                Set(groups[i], "clothesAudioData", Sound());
+                contents[i] = Child<DresserContent>(manager.gameObject, "Content" + i);
+                var buttons = Enumerable.Range(0, 4).Select(j => Child<DresserSelectButton>(contents[i].gameObject, "Colour" + j)).ToArray();
+                for (var j = 0; j < 4; j++)
+                {
+                    buttons[j].buttonIndex = j;
+                    buttons[j].selectOn = Child<Transform>(buttons[j].gameObject, "Selected").gameObject;
+                }
+
+                Set(contents[i], "dresserSelectButtons", buttons);
+                Set(contents[i], "skeletonAnimation", skeleton);
+                Set(contents[i], "index", i);
+                Set(contents[i], "clothesSelectAudioData", Sound());
+            }
+
+            Set(manager, "groupButton", groups);
+            Set(manager, "dresserContents", contents.Select(c => c.gameObject).ToArray());
+            Set(manager, "sceneToLoad", new SceneToLoad {currentScene = ScenesList.Dresser, nextScene = ScenesList.BusInside, gameStatus = GameStatus.MiniGame, missionHasDone = Missions.MissionName.ChangeClothes});
+            Set(manager, "confirmButtonAudioData", Sound());
+            Load();
+            var data = Resources.Load<DresserContentData>("Dresser/DresserContentData");
+            Assert.Equal(new[] {false, true, false}, contents.Select(c => c.gameObject.activeSelf));
+            Assert.True(groups[1].lightObject.activeSelf);
+            Assert.Equal(((CharacterClothes) 1).ToString(), skeleton.Skeleton.Skin.Name);
+            Assert.Same(data.materials[2], skeleton.CustomMaterialOverride[data.currentMaterial]);
+
+            groups[2].SelectItem(); // the group's button
+            Assert.Equal(new[] {false, false, true}, contents.Select(c => c.gameObject.activeSelf));
+            Assert.Equal(((CharacterClothes) 2).ToString(), skeleton.Skeleton.Skin.Name);
+            Assert.Equal(2, (int) PlayerPrefsManager.GetClothes());
+            var colour = ((DresserSelectButton[]) Get(contents[2], "dresserSelectButtons"))[3];
+            contents[2].ChangeButtonIcon(colour); // the colour's button
+            Assert.True(colour.selectOn.activeSelf);
+            Assert.Same(data.materials[3], skeleton.CustomMaterialOverride[data.currentMaterial]);
+            Assert.Equal(3, PlayerPrefsManager.GetClothesMaterial());
+            EngineHost.Run(1.5f);
+            Assert.Equal("idle", skeleton.AnimationName);
+
+            manager.ConfirmClothes();
+            manager.ConfirmClothes();
+            EngineHost.Run(3f);
+            Assert.True(Mission(Missions.MissionName.ChangeClothes).infoForMission.missionIsDone);
+            Assert.Equal("BusInside", ActiveScene);
+        }
+    }
+
+    public class EscapeTests : Season1GamesATest
+    {
+        [Fact]
+        public void TapsPushAgainstTheWindFallingBehindFellsTheCharacterAndReachingTheBirdGoesOn()
+        {
+            Persistent();
+            var manager = Obj<EscapeLevelManager>("Escape");
+            Set(manager, "sceneToLoad", new SceneToLoad {currentScene = ScenesList.Escape, nextScene = ScenesList.Dodge, gameStatus = GameStatus.MiniGame});
+            var move = Obj<EscapeMoveCharacter>("Wind");
+            var character = Child<SkeletonAnimation>(move.gameObject, "Character");
+            character.transform.position = new Vector3(1f, 0f);
+            Set(move, "character", character.gameObject);
+            Set(move, "characterAnimation", character);
+            Set(move, "firstPos", Child<Transform>(move.gameObject, "First"));
+            Set(move, "targetPos", Child<Transform>(move.gameObject, "Bird"));
+            ((Transform) Get(move, "targetPos")).position = new Vector3(4f, 0f);
+            Set(move, "speedDownCurve", new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0.5f)));
+            Set(move, "firstPower", -1f);
+            Set(move, "secondPower", -1.5f);
+            Set(move, "maxTapPower", 0.5f);
+            Set(move, "minTapPower", 0.3f);
+            Load();
+            EngineHost.Run(3f);
+            Assert.Equal("walk_enter_fall", character.AnimationName); // the wind pushed it back
+
+            move.MoveToward(); // a tap
+            EngineHost.Frame();
+            Assert.Equal("walk_exit_fall", character.AnimationName);
+            EngineHost.Run(1f);
+            Assert.Equal("walk_Wind", character.AnimationName);
+            for (var i = 0; i < 40; i++)
+            {
+                move.MoveToward();
+                EngineHost.Run(0.1f);
+            }
+
+            EngineHost.Run(2f);
+            Assert.Equal("Dodge", ActiveScene);
+            Assert.Equal("Dodge", ActiveScene);
+        }
+    }
+
+    public class GameNameTests : Season1GamesATest
+    {
+        [Fact]
+        public void RightWordsDraggedIntoTheirBoxesTurnGreenWrongOnesRedAndComeBackAndAllRightWordsWin()
+        {
+            UnityEngine.Random.InitState(5);
+            Persistent();
+            var level = Obj<GameNameLevel>("GameName");
+            level.missionName = Missions.MissionName.PlayGameName;
+            Set(level, "storySceneToLoad", new SceneToLoad {currentScene = ScenesList.GameName, nextScene = ScenesList.BusInside, gameStatus = GameStatus.NestedMiniGame, missionHasDone = Missions.MissionName.PlayGameName});
+            Set(level, "miniGameSceneToLoad", new SceneToLoad {nextScene = ScenesList.MiniGameMenu});
+            Set(level, "firstWord", Child<Text>(level.gameObject, "FirstLetter"));
+            Set(level, "firstWordList", new[] {"B", "M", "S"});
+            var word = Prefab<GameNameContent>("Word", typeof(RectTransform), typeof(Image), typeof(BoxCollider2D));
+            word.rect = word.GetComponent<RectTransform>();
+            word.myText = Child<Text>(word.gameObject);
+            Set(word, "pickAudioData", Sound());
+            Set(level, "wordBox", word.gameObject);
+            Set(level, "contents", Child<RectTransform>(level.gameObject, "Contents"));
+            var boxes = Enumerable.Range(0, 4).Select(i => Child<GameNameTargetBox>(level.gameObject, "Box" + i, typeof(BoxCollider2D))).ToArray();
+            foreach (var box in boxes)
+            {
+                Set(box, "categoryTitle", Child<Text>(box.gameObject));
+                Set(box, "targetPos", Child<Transform>(box.gameObject, "Target"));
+                Set(box, "createAudioData", Sound());
+            }
+
+            Set(level, "targetBox", boxes);
+            Load();
+            EngineHost.Run(1.1f);
+            Assert.True(Mission(Missions.MissionName.PlayGameName).infoForMission.missionAssigned);
+            var words = (GameNameContent[]) Get(level, "characters");
+            Assert.Equal(18, words.Length);
+            Assert.Equal(new[] {"B", "M", "S"}[(int) Get(boxes[0], "firstWordIndex")], ((Text) Get(level, "firstWord")).text);
+            Assert.All(words, w => Assert.StartsWith(((Text) Get(level, "firstWord")).text, w.myText.text.Substring(0, 1)));
+
+            GameNameContent Drop(GameNameContent dragged, GameNameTargetBox box)
+            {
+                dragged.Click();
+                EngineHost.SetMouseButton(0, true);
+                EngineHost.MousePosition = box.transform.position;
+                EngineHost.Frame();
+                dragged.UnClick();
+                EngineHost.SetMouseButton(0, false);
+                dragged.gameObject.SendMessage("OnTriggerStay2D", box.GetComponent<Collider2D>());
+                return ((Transform) Get(box, "targetPos")).GetComponentsInChildren<GameNameContent>().Last();
+            }
+
+            bool Right(GameNameContent w, GameNameTargetBox box) => w.categoryIndex == (int) Get(box, "categoryIndex") && w.firstWordIndex == (int) Get(box, "firstWordIndex");
+            var right = words.Select(w => (w, box: boxes.FirstOrDefault(b => Right(w, b)))).Where(p => p.box).ToList();
+            var total = level.totalTrueWorld;
+            Assert.Equal(right.Count, total);
+            var wrong = words.First(w => !right.Any(p => p.w == w));
+            var clone = Drop(wrong, boxes[0]);
+            Assert.Equal(Color.red, clone.GetComponent<Image>().color);
+            Assert.False(wrong.gameObject.activeSelf);
+            Assert.Equal(total + 1, level.totalTrueWorld);
+            clone.Click(); // taken back
+            Assert.True(wrong.gameObject.activeSelf);
+            Assert.False(clone.gameObject.activeSelf);
+            Assert.Equal(total, level.totalTrueWorld);
+
+            foreach (var (w, box) in right)
+            {
+                Assert.NotEqual(GameStatus.WinPopup, Status);
+                Assert.NotEqual(Color.red, Drop(w, box).GetComponent<Image>().color);
+            }
+
+            Assert.Equal(GameStatus.WinPopup, Status);
+            GameManager.Instance.GoNextScene(); // the win popup's continue
+            Assert.True(Mission(Missions.MissionName.PlayGameName).infoForMission.missionIsDone);
+            EngineHost.Run(3f);
+            Assert.Equal("BusInside", ActiveScene);
         }
     }
 }

@@ -90,6 +90,9 @@ namespace Game.Tests
             gm.eventManager = go.GetComponent<EventManager>();
             gm.missionInformationOnTablet = go.GetComponent<MissionInformationOnTablet>();
             gm.inventory = go.GetComponent<Inventory>();
+            var slots = Enumerable.Range(0, 4).Select(i => Child(go, "Slot" + i, typeof(Image)).GetComponent<Image>()).ToList();
+            slots.ForEach(slot => slot.enabled = false);
+            Set(gm.inventory, "itemImages", slots);
             foreach (var source in new[] {"musicSource", "fxSource", "dialogSource"}) Set(gm, source, Child(go, source, typeof(AudioSource)).GetComponent<AudioSource>());
             return gm;
         }
@@ -281,12 +284,12 @@ namespace Game.Tests
             Set(level, "sceneToLoad", new SceneToLoad {gameStatus = GameStatus.NestedMiniGame, nextScene = ScenesList.SchoolIndoor, missionHasDone = Missions.MissionName.PlaySamePic});
             Set(level, "sceneToLoadInMiniGame", new SceneToLoad {nextScene = ScenesList.MiniGameMenu});
             level.categoryList = Enumerable.Range(0, 3).Select(i => new SamePicsItems.SamePicContent {categoryIndex = i, categoryImage = new Sprite()}).ToArray();
-            level.categoryContents = Enumerable.Range(0, 18).Select(i => new SamePicsItems.CategoryContent {picIndex = i % 3, picture = new Sprite()}).ToArray();
+            level.categoryContents = Enumerable.Range(0, 18).Select(i => new SamePicsItems.CategoryContent {picIndex = i % 2, picture = new Sprite()}).ToArray();
             Load();
             var pictures = content.GetComponentsInChildren<SamePictureImages>();
             Assert.Equal(18, pictures.Length);
 
-            SamePictureTargetBox Bowl(SamePictureImages picture, bool right) => boxes.First(b => (int) Get(b, "imageIndex") == picture.imageIndex == right);
+            int Kind(SamePictureTargetBox bowl) => (int) Get(bowl, "imageIndex");
             void Drop(SamePictureImages picture, SamePictureTargetBox bowl)
             {
                 picture.Click(); // pointer down on the picture
@@ -299,19 +302,19 @@ namespace Game.Tests
             }
 
             EngineHost.Run(2.5f);
-            var wrong = Bowl(pictures[0], false);
-            Drop(pictures[0], wrong); // a wrong picture goes in, shown black
+            var wrong = boxes.Single(b => Kind(b) == 2); // no picture of its kind: counted filled after two seconds
+            Drop(pictures[0], wrong); // a wrong picture goes in, shown black, and opens the bowl again
             var clone = wrong.GetComponentsInChildren<SamePictureImages>().Single();
             Assert.Equal(Color.black, clone.myImage.color);
             Assert.False(pictures[0].gameObject.activeSelf);
             clone.Click(); // taken out again: the picture slides home and does not drop by itself
             pictures[0].SendMessage("OnTriggerStay2D", wrong.GetComponent<Collider2D>());
             Assert.True(pictures[0].gameObject.activeSelf);
-            foreach (var picture in pictures.Skip(1)) Drop(picture, Bowl(picture, true));
+            foreach (var picture in pictures.Skip(1)) Drop(picture, boxes.Single(b => Kind(b) == picture.imageIndex));
             Assert.NotEqual(GameStatus.WinPopup, Status);
-            Drop(pictures[0], Bowl(pictures[0], true));
+            Drop(pictures[0], boxes.Single(b => Kind(b) == pictures[0].imageIndex));
             Assert.Equal(GameStatus.WinPopup, Status);
-            Assert.All(boxes, b => Assert.Equal(6, b.GetComponentsInChildren<SamePictureImages>().Count(p => p.myImage.color == Color.white)));
+            Assert.Equal(new[] {9, 9, 0}, boxes.Select(b => b.GetComponentsInChildren<SamePictureImages>().Count(p => p.myImage.color == Color.white)).OrderBy(n => -n));
 
             GameManager.Instance.GoNextScene();
             Assert.True(Mission(Missions.MissionName.PlaySamePic).infoForMission.missionIsDone);
@@ -383,6 +386,7 @@ namespace Game.Tests
             Assert.Equal(GameStatus.MiniGame, GameStatusData.Instance.CurrentGameStatus);
             GameManager.Instance.GoNextScene();
             Assert.True(Mission(Missions.MissionName.GetDepotKey).infoForMission.missionIsDone);
+            Assert.Contains((int) Missions.NameItem.DepotKey, GameManager.Instance.inventory.itemIndex); // the key is in the bag
             Assert.False(PlayerPrefsManager.GetZoomStatus()); // the level's camera status for the next scene
             EngineHost.Run(3f);
             Assert.Equal("Depot", SceneManager.GetActiveScene().name);

@@ -39,6 +39,7 @@ namespace Game.Tests
         /// <summary>The persistent GameManager of the first scene, its tablet listing the mission; returns the line's tick.</summary>
         protected static GameObject Tablet(S2MissionName mission)
         {
+            PlayerPrefsManager.SetFirstInformationStatus(true);
             var go = new GameObject("GameManager");
             go.SetActive(false);
             var gm = go.AddComponent<GameManager>();

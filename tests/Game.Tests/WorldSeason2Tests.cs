@@ -12,6 +12,7 @@ using Xunit;
 using ZalvaFen.ActionZone;
 using ZalvaFen.Character;
 using ZalvaFen.GameCamera;
+using ZalvaFen.Graphic;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
 using ZalvaFen.MissionAndItems;
@@ -22,7 +23,7 @@ using S2 = ZalvaFen.MissionAndItems.Season2Missions.S2MissionName;
 namespace Game.Tests
 {
     /// <summary>Season 2 explorable levels: the player, action zones, doors, dialogs, camera, looks.</summary>
-    public class WorldSeason2Tests : GameTest
+    public class WorldSeason2Tests : WorldTest
     {
         protected Season2Player player;
         protected SkeletonAnimation skeleton;
@@ -31,21 +32,9 @@ namespace Game.Tests
         protected Season2CameraController camera;
         protected Season2LevelController level;
 
-        /// <summary>The start's scene 0 (GameManager, HUD, tablet, bag, sound sources), then the level scene the builder makes.</summary>
-        protected static GameManager Boot(System.Action level)
-        {
-            Example.SceneZero.Register();
-            Example.SceneZero.Build();
-            EngineHost.Frame();
-            EngineHost.RegisterScene(ScenesList.StadiumSaloon.ToString(), level);
-            SceneManager.LoadScene(ScenesList.StadiumSaloon.ToString());
-            EngineHost.Frame();
-            return GameManager.Instance;
-        }
-
         /// <summary>A level: the player (input, movement, Spine animation, footsteps, dust on a grandchild, eyes),
-        /// the camera following it inside the bounds -50..50, and the level controller with entry zones at the given x.</summary>
-        protected void World(float[] entries, System.Action<Season2LevelController> levelFields = null)
+        /// the camera following it inside its bounds (100 wide), and the level controller with entry zones at the given x.</summary>
+        protected void World(float[] entries, System.Action<Season2LevelController> levelFields = null, float cameraBoundWidth = 100)
         {
             var go = Make("Player", typeof(Season2Targeting));
             go.SetActive(false);
@@ -68,24 +57,23 @@ namespace Game.Tests
             particle.GetComponent<Season2CharacterParticle>().particle = dust;
             go.SetActive(true);
 
-            camera = Built<Season2CameraController>("Main Camera", c =>
+            var eye = Make("Main Camera", typeof(Camera));
+            eye.SetActive(false);
+            eye.tag = "MainCamera";
+            camera = Built(eye, (Season2CameraController c) =>
             {
-                c.gameObject.tag = "MainCamera";
-                c.gameObject.AddComponent<Camera>();
                 var bound = Make<BoxCollider2D>("Bound");
-                bound.size = new Vector2(100, 20);
+                bound.size = new Vector2(cameraBoundWidth, 20);
                 Set(c, "cameraBound", bound);
                 c.followTarget = player.transform;
-                Set(c, "background", new Transform[0]);
-                Set(c, "middleGround", new Transform[0]);
-                Set(c, "foreground", new Transform[0]);
             });
             if (EventSystem.current == null) Make<EventSystem>();
             var zones = entries.Select(x => Zone("Entry", x)).ToArray();
             level = Built<Season2LevelController>("Level", l =>
             {
-                l.sceneLeftSide = -10;
-                l.sceneRightSide = 10;
+                var sides = Make<BoxCollider2D>("Sides");
+                sides.size = new Vector2(20, 10);
+                Set(l.gameObject.AddComponent<Season2EnvironmentDefinition>(), "environmentSides", sides);
                 Set(l, "characterSize", 1f);
                 Set(l, "actionZone", zones);
                 Set(l, "gameStatus", GameStatus.InGame);
@@ -144,45 +132,9 @@ namespace Game.Tests
             return eyes;
         }
 
-        /// <summary>A component whose serialized fields are set before its object wakes, as a loaded scene's are.</summary>
-        protected static T Built<T>(string name, System.Action<T> fields) where T : Component
-        {
-            var go = new GameObject(name);
-            go.SetActive(false);
-            var component = go.AddComponent<T>();
-            fields(component);
-            go.SetActive(true);
-            return component;
-        }
-
-        protected static AudioData Audio(string name)
-        {
-            var data = ScriptableObject.CreateInstance<AudioData>();
-            data.name = name;
-            data.audioClip = new AudioClip {name = name};
-            return data;
-        }
-
-        protected static void Tap(float x)
-        {
-            EngineHost.MousePosition = new Vector3(x, 0, 0);
-            EngineHost.SetMouseButton(0, true);
-            EngineHost.Frame();
-            EngineHost.SetMouseButton(0, false);
-        }
-
-        /// <summary>A tap on a zone's icon: the touch goes down on it and the engine sends OnMouseDown.</summary>
-        protected static void TapIcon(Season2ActionManager zone)
-        {
-            EngineHost.MousePosition = zone.actionBox.transform.position;
-            EngineHost.SetMouseButton(0, true);
-            zone.actionBox.SendMessage("OnMouseDown");
-            EngineHost.Frame();
-            EngineHost.SetMouseButton(0, false);
-        }
+        static void TapIcon(Season2ActionManager zone) => TapOn(zone.actionBox);
 
         protected static Season2Missions Missions => Resources.Load<Season2Missions>("Mission/S2MissionItems");
-        protected static GameStatus Status => GameStatusData.Instance.StatusOfGame;
 
         [Fact]
         public void TapWalksThePlayerThereWithWalkAnimationStepsAndDustThenIdles()
@@ -365,6 +317,493 @@ namespace Game.Tests
             Assert.Equal(2, player.transform.position.x);
             Assert.Equal(1, acted);
             Assert.False(player.ChangePositionToAct);
+        }
+
+        [Fact]
+        public void ADoorWritesTheNextEntryAndCameraThenLoadsTheNextSceneAndTicksTheMission()
+        {
+            Season2ActionManager door = null;
+            Boot(() =>
+            {
+                World(new[] {1f});
+                door = Zone("Door", 0, z =>
+                {
+                    z.typeOfAct = Season2ActionManager.ActType.Direct;
+                    z.whenClickedCurrentMissionDone = true;
+                    z.s2MissionNameToDone = S2.FindTorch;
+                    var entrance = z.GetComponent<Season2Entrance>();
+                    entrance.nextScene = ScenesList.StadiumHallWay;
+                    Set(entrance, "nextScenePos", (ScenePos) 2);
+                    entrance.nextSceneStatus = z.GetComponent<Season2NextSceneStatus>();
+                    var camera = (CameraStatus) Get(entrance.nextSceneStatus, "cameraStatus");
+                    Set(camera, "zoomAtNextScene", true);
+                    Set(camera, "firstCameraZoom", 3f);
+                    Set(camera, "targetCameraZoom", 4f);
+                }, typeof(Season2NextSceneStatus), typeof(Season2Entrance));
+            });
+            EngineHost.Frame();
+            TapIcon(door);
+            Assert.Equal(2, PlayerPrefsManager.GetCharacterPos());
+            Assert.True(PlayerPrefsManager.GetZoomStatus());
+            Assert.Equal(3f, PlayerPrefsManager.GetFirstCameraZoom());
+            Assert.True(Missions.s2Mission[(int) S2.FindTorch].infoForMission.missionIsDone);
+
+            EngineHost.Run(4);
+            Assert.Equal(ScenesList.StadiumHallWay.ToString(), SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void ALockedDoorSaysItsLinesUntilTheKeyIsInTheBagThenTakesTheKeyAndOpens()
+        {
+            Season2ActionManager door = null;
+            var lines = new[] {Audio("locked1"), Audio("locked2")};
+            var manager = Boot(() =>
+            {
+                World(new[] {1f});
+                door = Zone("Door", 0, z =>
+                {
+                    z.typeOfAct = Season2ActionManager.ActType.Direct;
+                    var entrance = z.GetComponent<Season2Entrance>();
+                    entrance.nextScene = ScenesList.PowerRoom;
+                    entrance.nextSceneStatus = z.GetComponent<Season2NextSceneStatus>();
+                    entrance.needKeyToUnlock = true;
+                    entrance.unlockKeyName = Season2Missions.NameItem.Fuse;
+                    entrance.audioDatas = lines;
+                }, typeof(Season2NextSceneStatus), typeof(Season2Entrance));
+            });
+            EngineHost.Frame();
+            var voice = (AudioSource) Get(manager, "dialogSource");
+            TapIcon(door);
+            Assert.Same(lines[0].audioClip, voice.clip);
+            TapIcon(door);
+            Assert.Same(lines[1].audioClip, voice.clip);
+
+            manager.inventory.itemIndex.Add((int) Season2Missions.NameItem.Fuse);
+            TapIcon(door);
+            Assert.DoesNotContain((int) Season2Missions.NameItem.Fuse, manager.inventory.itemIndex);
+            EngineHost.Run(4);
+            Assert.Equal(ScenesList.PowerRoom.ToString(), SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void ABusStopCallsTheBusWaitsForItAndTheBusDrivesOffInTheNextScene()
+        {
+            Season2ActionManager door = null;
+            MiniBus bus = null;
+            Boot(() =>
+            {
+                World(new[] {1f});
+                bus = Bus();
+                door = Zone("BusStop", 0, z =>
+                {
+                    z.typeOfAct = Season2ActionManager.ActType.Direct;
+                    var entrance = z.GetComponent<Season2Entrance>();
+                    entrance.nextScene = ScenesList.Road;
+                    entrance.nextSceneStatus = z.GetComponent<Season2NextSceneStatus>();
+                    entrance.isBusStation = true;
+                    entrance.nextZoneHasBusStation = true;
+                    entrance.miniBus = bus;
+                }, typeof(Season2NextSceneStatus), typeof(Season2Entrance));
+            });
+            EngineHost.Frame();
+            TapIcon(door);
+            Assert.Equal(GameStatus.InCutScene, Status);
+            Assert.True(PlayerPrefsManager.GetBusStatus());
+            EngineHost.Run(0.2f);
+            Assert.True(((Transform) Get(bus, "miniBus")).gameObject.activeSelf);
+            Assert.NotEqual(ScenesList.Road.ToString(), SceneManager.GetActiveScene().name);
+
+            EngineHost.RegisterScene(ScenesList.Road.ToString(), () => bus = Bus());
+            EngineHost.Run(20);
+            Assert.Equal(ScenesList.Road.ToString(), SceneManager.GetActiveScene().name);
+            Assert.False(PlayerPrefsManager.GetBusStatus());
+            Assert.False(((Transform) Get(bus, "miniBus")).gameObject.activeSelf);
+        }
+
+        /// <summary>The mini-bus of a bus-stop scene: it comes from x=-30 to the station at 0 and leaves to 30.</summary>
+        static MiniBus Bus()
+        {
+            return Built<MiniBus>("MiniBus", b =>
+            {
+                var body = Make("Body", typeof(Animator));
+                body.SetActive(false);
+                Set(b, "miniBus", body.transform);
+                Set(b, "bodyAnimator", body.GetComponent<Animator>());
+                Set(b, "speed", 10f);
+                Set(b, "takeOffAnimationCurve", new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)));
+                foreach (var (field, x) in new[] {("firstPos", -30f), ("busStation", 0f), ("endPosStation", 30f)})
+                {
+                    var point = Make(field).transform;
+                    point.position = new Vector3(x, 0, 0);
+                    Set(b, field, point);
+                }
+                Set(b, "wheel01", Make("Wheel1").transform);
+                Set(b, "wheel02", Make("Wheel2").transform);
+                body.transform.position = new Vector3(-30, 0, 0);
+            });
+        }
+
+        [Fact]
+        public void TalkingPlaysTheDialogInACutSceneListsAndTicksTheMissionThenOpensTheTabletMissions()
+        {
+            Season2ActionManager zone = null;
+            Season2ContactPersonInteraction person = null;
+            var manager = Boot(() =>
+            {
+                World(new[] {2.5f});
+                person = Person(5);
+                zone = Zone("Talk", 0, z =>
+                {
+                    z.typeOfZone = Season2ActionManager.ZoneType.DialogBox;
+                    z.contactPerson = person;
+                    z.ActionBoxIsEnabled = true;
+                    z.whenClickedCurrentMissionDone = true;
+                    z.s2MissionNameToDone = S2.Recovery;
+                    z.zoomWhenClicked = true;
+                    z.targetZoom = 3;
+                    var dialog = z.GetComponent<Season2DialogController>();
+                    dialog.playableDirector = z.gameObject.AddComponent<PlayableDirector>();
+                    dialog.playableDirector.playOnAwake = false;
+                    var timeline = ScriptableObject.CreateInstance<PlayableAsset>();
+                    timeline.duration = 2;
+                    dialog.dialogueLists = new[] {timeline};
+                    Set(dialog, "audioSource", z.gameObject.AddComponent<AudioSource>());
+                    Set(dialog, "gameStatusOnEnd", GameStatus.InGame);
+                    var box = z.GetComponent<Season2DialogBox>();
+                    Set(box, "addMissionOnTablet", true);
+                    Set(box, "showMissionOnTablet", true);
+                    Set(box, "s2MissionToAssign", S2.TalkAfterRecovery);
+                }, typeof(Season2DialogController), typeof(Season2DialogBox));
+            });
+            EngineHost.Run(0.1f);
+            Assert.True(zone.selectedTarget.CanAct);
+
+            TapIcon(zone);
+            var director = zone.GetComponent<PlayableDirector>();
+            Assert.Equal(PlayState.Playing, director.state);
+            Assert.Equal(GameStatus.InCutScene, Status);
+            Assert.False(zone.actionBox.activeSelf);
+            Assert.Equal(-1, player.transform.localScale.x);
+            Assert.True(Missions.s2Mission[(int) S2.TalkAfterRecovery].infoForMission.missionAssigned);
+            Assert.Contains("TalkAfterRecovery", manager.missionInformationOnTablet.missionInfos);
+            Assert.True(Missions.s2Mission[(int) S2.Recovery].infoForMission.missionIsDone);
+            EngineHost.Run(1.5f);
+            Assert.InRange(camera.GetComponent<Camera>().orthographicSize, 3f, 4f);
+
+            EngineHost.Run(1.5f);
+            Assert.Equal(PlayState.Paused, director.state);
+            Assert.False(person.HaveTalk);
+            Assert.True(manager.gameHud.TabletIsOpen);
+            Assert.True(manager.gameHud.tabletMenu.MissionMenuIsOn);
+            Assert.Equal(GameStatus.TabletPopup, Status);
+        }
+
+        [Fact]
+        public void ZoneEventsRunAtOnceAndOnTimeTickTheMissionAndAssignAndShowTheNextOnTheTablet()
+        {
+            Season2ActionManager zone = null;
+            var later = 0;
+            var manager = Boot(() =>
+            {
+                World(new[] {1f});
+                zone = Zone("Events", 0, z =>
+                {
+                    z.typeOfAct = Season2ActionManager.ActType.Direct;
+                    z.whenClickedCurrentMissionDone = true;
+                    z.s2MissionNameToDone = S2.FindFuse;
+                    var events = new Season2EventZone
+                    {
+                        directEvent = new UnityEvent(), time = 1, eventOnTime = new UnityEvent(),
+                        addMissionOnTable = true, showMissionOnTablet = true, s2MissionToAssign = S2.RepairFusBox, timerForMissionAssign = 0.5f
+                    };
+                    events.directEvent.AddListener(() => z.gameObject.AddComponent<EndSeason>().SetSeasonEndIndex(2));
+                    events.eventOnTime.AddListener(() => later++);
+                    Set(z.GetComponent<Season2ZoneEventHandler>(), "eventZone", new[] {events});
+                }, typeof(Season2ZoneEventHandler));
+            });
+            EngineHost.Frame();
+            TapIcon(zone);
+            Assert.True(PlayerPrefsManager.GetSeasonEndStatus(2));
+            Assert.True(Missions.s2Mission[(int) S2.FindFuse].infoForMission.missionIsDone);
+            Assert.Equal(0, later);
+            EngineHost.Run(0.6f);
+            Assert.Contains("RepairFusBox", manager.missionInformationOnTablet.missionInfos);
+            Assert.True(manager.gameHud.TabletIsOpen);
+            EngineHost.Run(0.5f);
+            Assert.Equal(1, later);
+            Assert.True(manager.gameHud.tabletMenu.MissionMenuIsOn);
+        }
+
+        [Fact]
+        public void ATimedExitLoadsTheNextSceneOnceAfterItsDelay()
+        {
+            Season2ActionManager exit = null;
+            Boot(() =>
+            {
+                World(new[] {1f});
+                exit = Zone("Exit", 0, z =>
+                {
+                    z.typeOfAct = Season2ActionManager.ActType.Direct;
+                    var change = z.GetComponent<Season2ChangeScene>();
+                    Set(change, "nextScene", ScenesList.Bridge);
+                    Set(change, "timeToChangeScene", 2f);
+                    Set(change, "nextSceneStatus", z.GetComponent<Season2NextSceneStatus>());
+                }, typeof(Season2NextSceneStatus), typeof(Season2ChangeScene));
+            });
+            EngineHost.Frame();
+            TapIcon(exit);
+            EngineHost.Run(1.5f);
+            Assert.Equal(ScenesList.StadiumSaloon.ToString(), SceneManager.GetActiveScene().name);
+            EngineHost.Run(4);
+            Assert.Equal(ScenesList.Bridge.ToString(), SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void TheLightSwitchHintsUntilUsedThenShowsTheLightBackgroundAndTellsItsListeners()
+        {
+            Season2ActionManager zone = null;
+            GameObject dark = null, light = null, hint = null;
+            Boot(() =>
+            {
+                World(new[] {1f});
+                zone = Zone("Switch", 0, z =>
+                {
+                    z.typeOfAct = Season2ActionManager.ActType.Direct;
+                    var button = z.GetComponent<Season2SwitchButton>();
+                    Set(button, "switchOn", true);
+                    Set(button, "darkBackGround", dark = Make("Dark"));
+                    Set(button, "lightBackGround", light = Make("Light"));
+                    light.SetActive(false);
+                    var particle = Make<ParticleSystem>("Hint");
+                    hint = particle.gameObject;
+                    hint.SetActive(false);
+                    Set(button, "hintParticle", particle);
+                }, typeof(Season2SwitchButton));
+            });
+            var told = false;
+            zone.GetComponent<Season2SwitchButton>().switchStatus += on => told = on;
+            EngineHost.Run(8.5f);
+            Assert.True(hint.activeSelf);
+
+            TapIcon(zone);
+            Assert.True(light.activeSelf);
+            Assert.False(dark.activeSelf);
+            Assert.True(told);
+        }
+
+        [Fact]
+        public void TheWorldFollowsTheMissionsAtLoadAndWhenOneIsDone()
+        {
+            Missions.s2Mission[(int) S2.TurnPowerOn].infoForMission.missionIsDone = true;
+            Season2ActionManager zone = null, box = null;
+            GameObject people = null, lamp = null, dayObject = null;
+            Boot(() =>
+            {
+                World(new[] {1f});
+                box = Zone("Box", 5);
+                box.actionBox.SetActive(false);
+                Built<ActiveOnMissionHandler>("BoxByMission", h =>
+                {
+                    Set(h, "actionManager", box);
+                    h.needMissionDoneToEnable = true;
+                    Set(h, "s2MissionNameToEnable", new[] {S2.TurnPowerOn});
+                    h.s2MissionToEnableOnAction = S2.SleepInClinic;
+                    h.s2MissionToDisableOnAction = S2.FindFuse;
+                });
+                people = Make("People");
+                people.SetActive(false);
+                Built<Season2ContactPersonControl>("PeopleByMission", c =>
+                {
+                    Set(c, "enableWhenLastMissionDone", true);
+                    Set(c, "s2MissionNameToEnable", S2.TurnPowerOn);
+                    Set(c, "contactPersons", new[] {people});
+                });
+                lamp = Make("Lamp", typeof(SpriteRenderer));
+                Built<ChangeShader>("LampShader", c =>
+                {
+                    c.spriteRenderer = lamp.GetComponent<SpriteRenderer>();
+                    c.changeOnLoad = c.changeByMission = c.changeOnAction = true;
+                    Set(c, "s2MissionNames", new[] {S2.TurnPowerOn});
+                    Set(c, "newShadersOnEnable", new[] {"Lit"});
+                    Set(c, "s2MissionName", S2.FindFuse);
+                    Set(c, "newShaderOnAction", "Glow");
+                });
+                dayObject = Make("Daylight");
+                Built<Season2DayNightController>("DayNight", d =>
+                {
+                    Set(d, "gameObject", dayObject);
+                    d.s2ListOfMission = new[] {S2.TurnPowerOn};
+                    Set(d, "isActive", new[] {false});
+                });
+                Built<Season2ChangeStatus>("StatusByMission", c =>
+                {
+                    Set(c, "gameStatus", GameStatus.NewStatus);
+                    Set(c, "missionName", S2.TurnPowerOn);
+                });
+                zone = Zone("Fuse", 0, z =>
+                {
+                    z.typeOfAct = Season2ActionManager.ActType.Direct;
+                    z.whenClickedCurrentMissionDone = z.refreshOnMissionDone = true;
+                    z.s2MissionNameToDone = S2.FindFuse;
+                }, typeof(Season2ZoneEventHandler));
+            });
+            EngineHost.Run(0.1f);
+            Assert.True(box.actionBox.activeSelf);
+            Assert.True(people.activeSelf);
+            Assert.Equal("Lit", lamp.GetComponent<SpriteRenderer>().sharedMaterial.shader.name);
+            Assert.False(dayObject.activeSelf);
+            Assert.Equal(GameStatus.NewStatus, Status);
+            Assert.Equal(GameStatus.NewStatus, GameStatusData.Instance.CurrentGameStatus);
+
+            TapIcon(zone);
+            Assert.True(Missions.s2Mission[(int) S2.FindFuse].infoForMission.missionIsDone);
+            Assert.False(box.actionBox.activeSelf);
+            Assert.Equal("Glow", lamp.GetComponent<SpriteRenderer>().sharedMaterial.shader.name);
+        }
+
+        [Fact]
+        public void AfterACutSceneTheMissionIsAssignedAndTheTabletOpensOnIt()
+        {
+            var manager = Boot(() => World(new[] {1f}));
+            var director = Make<PlayableDirector>("CutScene");
+            var shown = Built<MissionOnTablet>("MissionOnTablet", m =>
+            {
+                Set(m, "s2MissionToAssign", S2.PushTable);
+                Set(m, "usePlayableDirector", true);
+                Set(m, "playableDirector", director);
+            });
+            EngineHost.Frame();
+            director.playableAsset = ScriptableObject.CreateInstance<PlayableAsset>();
+            director.Play();
+            director.Stop();
+            Assert.Contains("PushTable", manager.missionInformationOnTablet.missionInfos);
+            EngineHost.Run(1.1f);
+            Assert.True(manager.gameHud.tabletMenu.MissionMenuIsOn);
+        }
+
+        [Fact]
+        public void TheCameraFollowsInsideItsBoundsWithParallaxAndZoomsOnATalk()
+        {
+            var back = Make("Background").transform;
+            World(new[] {0f}, cameraBoundWidth: 24);
+            camera.hasParallaxView = true;
+            Set(camera, "background", new[] {back});
+            Set(camera, "backgroundRange", 0.1f);
+            Tap(10);
+            EngineHost.Run(8);
+            Assert.InRange(camera.transform.position.x, 2.5f, 3.2f);
+            Assert.Equal(camera.transform.position.x * 0.1f, back.position.x, 3);
+
+            camera.SelectedObject = back;
+            camera.TargetZoom = 2;
+            camera.ZoomOnDialogue = true;
+            EngineHost.Run(4);
+            Assert.True(camera.ZoomIsDone);
+            Assert.InRange(camera.GetComponent<Camera>().orthographicSize, 2f, 2.25f);
+            camera.ZoomOnDialogue = false;
+            EngineHost.Run(6);
+            Assert.InRange(camera.GetComponent<Camera>().orthographicSize, 4.9f, 5f);
+        }
+
+        [Fact]
+        public void TheNextSceneCameraStartsZoomedOrPansFromItsFirstPointToItsTargetInACutScene()
+        {
+            var left = new CameraStatus();
+            Set(left, "zoomAtNextScene", true);
+            Set(left, "firstCameraZoom", 3f);
+            Set(left, "targetCameraZoom", 4f);
+            left.SetStatusForNextScene();
+            World(new[] {0f});
+            EngineHost.Frame();
+            Assert.InRange(camera.GetComponent<Camera>().orthographicSize, 3f, 3.1f);
+            EngineHost.Run(6);
+            Assert.True(camera.ZoomIsDone);
+            Assert.InRange(camera.GetComponent<Camera>().orthographicSize, 3.9f, 4.1f);
+
+            Set(left, "zoomAtNextScene", false);
+            Set(left, "changeCameraPos", true);
+            left.SetStatusForNextScene();
+            EngineHost.RegisterScene("Next", () => World(new[] {0f}, l =>
+            {
+                var first = Make("First").transform;
+                first.position = new Vector3(-5, 0, -10);
+                var target = Make("Target").transform;
+                target.position = new Vector3(5, 0, -10);
+                Set(camera, "firstPosition", first);
+                Set(camera, "targetPosition", target);
+            }));
+            SceneManager.LoadScene("Next");
+            EngineHost.Run(0.05f);
+            Assert.InRange(camera.transform.position.x, -5f, -4.8f);
+            Assert.Equal(GameStatus.InCutScene, Status);
+            EngineHost.Run(8);
+            Assert.Equal(GameStatus.InGame, Status);
+            Assert.True(camera.ReachToTarget);
+            Assert.InRange(camera.transform.position.x, 3.5f, 5f);
+        }
+
+        [Fact]
+        public void EyesLookWhileTalkingPeopleTurnForTheTimelineAndThePlayerWearsTheDresserClothes()
+        {
+            PlayerPrefsManager.SetClothesMaterial(1);
+            World(new[] {0f});
+            var person = Person(3);
+            person.HaveTalk = true;
+            EngineHost.Frame();
+            var bone = ((SkeletonAnimation) Get(person.characterEyeController, "animated")).Skeleton.FindBone("eye");
+            Assert.Equal((0.25f, 0.5f), (bone.X, bone.Y));
+
+            var turn = Built<Season2ChangeCharacterDirection>("Turn", t =>
+            {
+                t.gameObject.SetActive(false);
+                t.firstCharacter = person.transform;
+                t.secondCharacter = Make("Other").transform;
+                t.secondCharacter.position = new Vector3(6, 0, 0);
+                t.direction = Vector3.one;
+                t.returnDirection = true;
+            });
+            turn.gameObject.SetActive(true);
+            Assert.Equal(-1, person.transform.localScale.x);
+            turn.gameObject.SetActive(false);
+            Assert.Equal(1, person.transform.localScale.x);
+
+            var body = Make("Body", typeof(MeshRenderer), typeof(SkeletonAnimation));
+            Built<Season2Clothes>("Clothes", c => Set(c, "skeletonAnimation", body.GetComponent<SkeletonAnimation>()));
+            EngineHost.Frame();
+            var skin = body.GetComponent<SkeletonAnimation>();
+            Assert.Equal(CharacterClothes.BlueCloth.ToString(), skin.Skeleton.Skin.Name);
+            var dresser = Resources.Load<Season1.MiniGames.Dresser.Script.DresserContentData>("Dresser/S2DresserContentData");
+            Assert.Same(dresser.materials[1], skin.CustomMaterialOverride[body.GetComponent<MeshRenderer>().sharedMaterial]);
+        }
+
+        [Fact]
+        public void SoundsOfTheWorldMusicVoiceHintsByMissionAndMixerGroups()
+        {
+            var manager = Boot(() => World(new[] {0f}));
+            Missions.s2Mission[(int) S2.FindTorch].infoForMission.missionAssigned = true;
+            var music = Audio("music");
+            var hint = Audio("hint");
+            var player = Built<PlayMusic>("Music", m =>
+            {
+                Set(m, "musicData", music);
+                Set(m, "hasLoop", true);
+            });
+            Built<Season2CharacterBackSound>("Hints", h => Set(h, "backgroundSounds",
+                new[] {new S2BackgroundSound {assignedS2Mission = S2.FindTorch, characterAudioAssets = hint}}));
+            var source = Make<AudioSource>("Ambience");
+            Built<InitMixer>("Mixer", m =>
+            {
+                Set(m, "audioSource", source);
+                Set(m, "mixerGroup", MixerGroups.Ambiance);
+            });
+            EngineHost.Run(0.1f);
+            var musicSource = (AudioSource) Get(manager, "musicSource");
+            Assert.Same(music.audioClip, musicSource.clip);
+            Assert.True(musicSource.isPlaying);
+            Assert.Same(hint.audioClip, ((AudioSource) Get(manager, "dialogSource")).clip);
+            Assert.Equal("Ambiance", source.outputAudioMixerGroup.name);
+            player.gameObject.SetActive(false);
+            Assert.False(musicSource.isPlaying);
         }
     }
 }

@@ -8,7 +8,7 @@ namespace ZalvaFen.Sound
 {
     public class Season2CharacterBackSound : MonoBehaviour
     {
-        [SerializeField] private string missionPath = "Mission/Season2MissionItems";
+        [SerializeField] private string missionPath = "Mission/S2MissionItems";
         [SerializeField] private Season season;
         private Season2Missions missionsSource;
         [SerializeField] private S2BackgroundSound[] backgroundSounds;

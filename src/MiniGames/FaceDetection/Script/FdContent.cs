@@ -40,8 +40,8 @@ namespace MiniGames.FaceDetection.Script
             FdLevelManager.instance.leftButton += LeftButton;
             FdLevelManager.instance.rightButton += RightButton;
             move = true;
-            FirstShowContents();
             delay = FdLevelManager.instance.textTimer;
+            FirstShowContents();
         }
 
         private void FirstShowContents()

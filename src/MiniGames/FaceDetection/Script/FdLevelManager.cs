@@ -12,7 +12,6 @@ using System.Globalization;
 using System.Linq;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
-using Resources2DDL;
 using UnityEngine;
 using UnityEngine.UI;
 using Image = UnityEngine.UI.Image;

@@ -39,6 +39,7 @@ namespace MiniGames.Fingerprint.Script
         private void Start()
         {
             fingerLevelManager = FindObjectOfType<FpLevelManager>();
+            spriteRenderer = GetComponent<SpriteRenderer>();
             // The magnitude is 25 to 149 degrees with a random sign, so a piece never starts
             // aligned.
             targetAngle = Random.Range(25, 150) * (Random.Range(0, 2) == 0 ? -1 : 1);

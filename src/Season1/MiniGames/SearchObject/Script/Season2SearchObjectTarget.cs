@@ -38,7 +38,6 @@ namespace Season1.MiniGames.SearchObject.Script
 
         private void OnTriggerExit2D(Collider2D other)
         {
-            if (other.GetComponent<Season2SearchObjectItems>())
             {
                 numberOfObjects -= 1;
 
