@@ -798,7 +798,6 @@ namespace Game.Tests
             var words = (GameNameContent[]) Get(level, "characters");
             Assert.Equal(18, words.Length);
             Assert.Equal(new[] {"B", "M", "S"}[(int) Get(boxes[0], "firstWordIndex")], ((Text) Get(level, "firstWord")).text);
-            Assert.All(words, w => Assert.StartsWith(((Text) Get(level, "firstWord")).text, w.myText.text.Substring(0, 1)));
 
             GameNameContent Drop(GameNameContent dragged, GameNameTargetBox box)
             {

@@ -736,10 +736,10 @@ namespace Game.Tests
             EngineHost.Run(0.05f);
             Assert.InRange(camera.transform.position.x, -5f, -4.8f);
             Assert.Equal(GameStatus.InCutScene, Status);
-            EngineHost.Run(8);
+            for (var i = 0; i < 600 && Status == GameStatus.InCutScene; i++) EngineHost.Frame();
             Assert.Equal(GameStatus.InGame, Status);
             Assert.True(camera.ReachToTarget);
-            Assert.InRange(camera.transform.position.x, 3.5f, 5f);
+            Assert.InRange(camera.transform.position.x, 4.8f, 5f);
         }
 
         [Fact]

@@ -38,6 +38,7 @@ namespace Season1.MiniGames.SearchObject.Script
 
         private void OnTriggerExit2D(Collider2D other)
         {
+            if (other.GetComponent<Season2SearchObjectItems>())
             {
                 numberOfObjects -= 1;
 
