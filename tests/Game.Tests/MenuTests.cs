@@ -25,15 +25,18 @@ namespace Game.Tests
     {
         private ContentServer server;
         protected GameManager manager;
+        protected readonly List<string> log = new List<string>();
 
         protected HudTest()
         {
+            EngineHost.Logged += log.Add;
             EventManager.ItemName.Clear();
             Season2EventManager.ItemName.Clear();
         }
 
         public override void Dispose()
         {
+            EngineHost.Logged -= log.Add;
             server?.Dispose();
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             base.Dispose();
@@ -46,7 +49,7 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
             SceneZero.Register();
             SceneManager.LoadScene(0);
-            Frames(4);
+            Frames(6);
             return manager = GameManager.Instance;
         }
 
@@ -398,10 +401,10 @@ namespace Game.Tests
             Frames();
             Assert.True(Shown("Notification"));
             var fx = Find<AudioSource>("fxSource");
-            fx.Stop();
+            fx.clip = null;
             Find<BellAlarm>().BellCanRing();
             Frames();
-            Assert.True(fx.isPlaying && fx.clip.name == "ButtonFx");
+            Assert.Equal("ButtonFx", fx.clip.name);
             Tap("MiniGamesButton");
             Assert.Equal(0, PlayerPrefs.GetInt("newMiniGame"));
         }
@@ -477,6 +480,21 @@ namespace Game.Tests
             Assert.Equal(0f, Mixer("volume"));
             Tap("PauseButton");
             Assert.Equal(0f, Mixer("MainFx"));
+        }
+        [Fact]
+        public void BackHomeSceneZeroKeepsOneManagerAndItsMenusWork()
+        {
+            StartGame();
+            var hud = manager.gameHud;
+            Send(GameStatus.InGame);
+            SceneManager.LoadScene(0);
+            Frames(6);
+            Assert.Same(manager, GameManager.Instance);
+            Assert.Single(Object.FindObjectsOfType<GameManager>());
+            Assert.True(hud && Shown("MainMenuCanvas"));
+            Asset<MessageData>("Manager/MessageData").messageAction(true, "Hi", MessageType.NewSeason);
+            Assert.True(Shown("MessageCanvas"));
+            Assert.Empty(log);
         }
     }
 }

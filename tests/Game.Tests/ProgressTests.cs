@@ -48,9 +48,12 @@ namespace Game.Tests
             Assert.Equal("1", Prefs("levelIndexForSavingObnezoIndoorHouse"));
             Assert.Equal("2-4", PlayerPrefs.GetString("levelStatusKey_ObnezoIndoorHouse"));
 
+            Send(GameStatus.SeasonMenu);
+            Frames();
             var board = Find<Season>("Season1").checkPointBoard;
             var menu = board.AddComponent<CheckPointMenu>();
             menu.checkpointImage = Enumerable.Range(0, 2).Select(i => new GameObject("Checkpoint" + i).AddComponent<Image>()).ToList();
+            menu.checkpointImage.ForEach(image => image.transform.SetParent(board.transform));
             menu.checkpointImage.ForEach(image => image.enabled = false);
             menu.checkpointButton = menu.checkpointImage.Select(image => image.gameObject.AddComponent<Button>()).ToList();
             menu.checkpointButton.ForEach(button => Set(button.gameObject.AddComponent<CheckPointButton>(), "buttonFx", Fx()).button = button);

@@ -20,6 +20,8 @@ using ZalvaFen.Hud;
 using ZalvaFen.Managers;
 using ZalvaFen.MissionAndItems;
 using ZalvaFen.Scene;
+using ZalvaFen.Tutorials;
+using static ZalvaFen.MissionAndItems.Missions;
 
 namespace Game.Tests
 {
@@ -29,6 +31,7 @@ namespace Game.Tests
     {
         readonly List<GameObject> scene = new List<GameObject>();
         readonly List<string> errors = new List<string>();
+        GameObject prefabs;
 
         protected Season1GamesATest()
         {
@@ -49,22 +52,17 @@ namespace Game.Tests
             Assert.Empty(errors);
         }
 
-        protected GameObject Obj(string name, params Type[] components)
-        {
-            var go = new GameObject(name);
-            go.SetActive(false);
-            foreach (var type in components) go.AddComponent(type);
-            scene.Add(go);
-            return go;
-        }
-
         protected T Obj<T>(string name = null, params Type[] more) where T : Component
         {
-            return Obj(name ?? typeof(T).Name, more.Prepend(typeof(T)).ToArray()).GetComponent<T>();
+            var go = new GameObject(name ?? typeof(T).Name);
+            go.SetActive(false);
+            foreach (var type in more.Prepend(typeof(T))) go.AddComponent(type);
+            scene.Add(go);
+            return go.GetComponent<T>();
         }
 
         /// <summary>A child made under its parent before its components, so they wake up with the parent.</summary>
-        protected static T Child<T>(GameObject parent, string name = null, params Type[] more) where T : Component
+        protected static T Child<T>(Component parent, string name = null, params Type[] more) where T : Component
         {
             var go = new GameObject(name ?? typeof(T).Name);
             go.transform.SetParent(parent.transform, false);
@@ -72,7 +70,7 @@ namespace Game.Tests
             return go.GetComponent<T>();
         }
 
-        GameObject prefabs;
+        protected static GameObject Child(Component parent, string name) => Child<Transform>(parent, name).gameObject;
 
         /// <summary>A prefab: kept under an inactive holder, so only its clones run.</summary>
         protected T Prefab<T>(string name = null, params Type[] more) where T : Component
@@ -83,7 +81,14 @@ namespace Game.Tests
                 prefabs.SetActive(false);
             }
 
-            return Child<T>(prefabs, name, more);
+            return Child<T>(prefabs.transform, name, more);
+        }
+
+        /// <summary>Sets serialized fields as the scene would: name, value, name, value...</summary>
+        protected static T With<T>(T target, params object[] fields)
+        {
+            for (var i = 0; i < fields.Length; i += 2) Set(target, (string) fields[i], fields[i + 1]);
+            return target;
         }
 
         /// <summary>The scene is loaded: every object made since the last load wakes up, then one frame runs the Starts.</summary>
@@ -96,37 +101,36 @@ namespace Game.Tests
 
         /// <summary>Scene 0's persistent objects that a mini-game reports to: the GameManager with its HUD,
         /// scene loader, mission events, bag and sound sources, and the main camera.</summary>
-        protected GameManager Persistent()
+        protected void Persistent()
         {
-            var go = Obj("GameManager", typeof(GameManager), typeof(GameHud), typeof(HudMenuStatus), typeof(FadeScreen), typeof(Animator),
+            var gm = Obj<GameManager>("GameManager", typeof(GameHud), typeof(HudMenuStatus), typeof(FadeScreen), typeof(Animator),
                 typeof(SceneController), typeof(AssetLoader), typeof(Loading), typeof(EventManager), typeof(MissionInformationOnTablet), typeof(Inventory));
-            var gm = go.GetComponent<GameManager>();
-            gm.gameHud = go.GetComponent<GameHud>();
-            gm.gameHud.hudMenuStatus = go.GetComponent<HudMenuStatus>();
-            gm.gameHud.fadeScreen = Set(go.GetComponent<FadeScreen>(), "fadeAnimator", go.GetComponent<Animator>());
-            gm.sceneController = go.GetComponent<SceneController>();
+            gm.gameHud = gm.GetComponent<GameHud>();
+            gm.gameHud.hudMenuStatus = gm.GetComponent<HudMenuStatus>();
+            gm.gameHud.fadeScreen = With(gm.GetComponent<FadeScreen>(), "fadeAnimator", gm.GetComponent<Animator>());
+            gm.sceneController = gm.GetComponent<SceneController>();
             gm.sceneController.loadingPanelData = Resources.Load<LoadingPanelData>("HUD/LoadingPanelData");
-            go.GetComponent<AssetLoader>().enabled = false;
-            gm.eventManager = go.GetComponent<EventManager>();
-            gm.missionInformationOnTablet = go.GetComponent<MissionInformationOnTablet>();
-            gm.inventory = go.GetComponent<Inventory>();
-            foreach (var source in new[] {"musicSource", "fxSource", "dialogSource"}) Set(gm, source, Child<AudioSource>(go, source));
-            var images = Enumerable.Range(0, 4).Select(i => Child<Image>(go, "Item" + i)).ToList();
+            gm.GetComponent<AssetLoader>().enabled = false;
+            gm.eventManager = gm.GetComponent<EventManager>();
+            gm.missionInformationOnTablet = gm.GetComponent<MissionInformationOnTablet>();
+            gm.inventory = gm.GetComponent<Inventory>();
+            foreach (var source in new[] {"musicSource", "fxSource", "dialogSource"}) Set(gm, source, Child<AudioSource>(gm, source));
+            var images = Enumerable.Range(0, 4).Select(i => Child<Image>(gm, "Item" + i)).ToList();
             images.ForEach(image => image.enabled = false);
             Set(gm.inventory, "itemImages", images);
-            Obj("Main Camera", typeof(Camera)).tag = "MainCamera";
-            return gm;
+            Obj<Camera>("Main Camera").tag = "MainCamera";
         }
 
         /// <summary>A scene's LevelController (the next-scene loads go through it) and its checkpoint.</summary>
-        protected LevelController Level(ScenesList scene, Missions.MissionName lastMission = Missions.MissionName.None)
+        protected void Level(ScenesList scene, MissionName lastMission = MissionName.None)
         {
-            var level = Obj<LevelController>("Level", typeof(CheckPointStatus));
-            Set(level, "actionZone", new ActionManager[0]);
-            Set(level.GetComponent<CheckPointStatus>(), "currentSceneToSave", scene);
-            Set(level.GetComponent<CheckPointStatus>(), "lastMissionDoneToSave", lastMission);
-            return level;
+            With(Obj<LevelController>("Level", typeof(CheckPointStatus)), "actionZone", new ActionManager[0]);
+            With(FindLast<CheckPointStatus>(), "currentSceneToSave", scene, "lastMissionDoneToSave", lastMission);
         }
+
+        T FindLast<T>() where T : Component => scene.Last().GetComponent<T>();
+
+        protected static NextSceneStatus NextScene(Component on) => With(on.gameObject.AddComponent<NextSceneStatus>(), "cameraStatus", new CameraStatus());
 
         protected static void Swipe(float fromY, float toY)
         {
@@ -138,20 +142,26 @@ namespace Game.Tests
             EngineHost.Frame();
         }
 
-        protected static AudioData Sound(float length = 0.5f)
+        protected static void Tap(Component item)
+        {
+            EngineHost.MousePosition = item.transform.position;
+            item.gameObject.SendMessage("OnMouseDown");
+        }
+
+        protected static AudioData Sound()
         {
             var data = ScriptableObject.CreateInstance<AudioData>();
-            data.audioClip = new AudioClip {length = length};
+            data.audioClip = new AudioClip {length = 0.5f};
             return data;
         }
 
-        protected static Missions.MyMissions Mission(Missions.MissionName name)
-        {
-            return Resources.Load<Missions>("Mission/MissionItems").mission[(int) name];
-        }
-
+        protected static MyMissions Mission(MissionName name) => Resources.Load<Missions>("Mission/MissionItems").mission[(int) name];
+        protected static TutorialItems.MyItem Tutorial(int index) => TutorialItems.Instance.items[index];
         protected static GameStatus Status => GameStatusData.Instance.StatusOfGame;
         protected static string ActiveScene => SceneManager.GetActiveScene().name;
+
+        /// <summary>The win popup's continue.</summary>
+        protected static void Continue() => GameManager.Instance.GoNextScene();
     }
 
     public class BicycleTests : Season1GamesATest
@@ -171,57 +181,46 @@ namespace Game.Tests
         Racer MakeRacer(int index, int lane, float x, bool ai)
         {
             var racer = Obj<Racer>("Racer" + index, typeof(AiSpeedController), typeof(BicycleDoge), typeof(RacerAnimation), typeof(Animator), typeof(RacerSound), typeof(AudioSource));
-            var go = racer.gameObject;
-            go.tag = "Racer";
-            go.transform.position = new Vector3(x, 3f - 2f * lane);
-            Child<BoxCollider2D>(go, "Body");
+            racer.tag = "Racer";
+            racer.transform.position = new Vector3(x, 3f - 2f * lane);
+            Child<BoxCollider2D>(racer, "Body");
             racer.racerIndex = index;
-            Set(racer, "endLine", endLine);
-            var emoji = Child<BicycleEmoji>(go, "Emoji");
-            Set(emoji, "firstPos", Child<RectTransform>(go));
-            var second = Child<RectTransform>(go);
+            var second = Child<RectTransform>(racer);
             second.anchoredPosition = new Vector2(100f, 0f);
-            Set(emoji, "secondPos", second);
-            Set(racer, "emoji", emoji);
-            Set(go.GetComponent<AiSpeedController>(), "speedData", speedData);
-            Set(go.GetComponent<AiSpeedController>(), "character", go.transform);
-            Set(go.GetComponent<BicycleDoge>(), "dodgeSpeed", 5f);
-            Set(go.GetComponent<BicycleDoge>(), "lineIndex", lane);
-            Set(go.GetComponent<RacerAnimation>(), "animator", go.GetComponent<Animator>());
-            Set(go.GetComponent<RacerAnimation>(), "renderers", new Renderer[] {Child<SpriteRenderer>(go)});
-            var sound = go.GetComponent<RacerSound>();
-            Set(sound, "audioSource", go.GetComponent<AudioSource>());
-            foreach (var clip in new[] {"waitClip", "riddingClip", "fastRiddingClip", "idleClip"}) Set(sound, clip, new AudioClip {name = clip});
-            Set(sound, "particle", Child<ParticleSystem>(go));
+            With(racer, "endLine", endLine, "emoji", With(Child<BicycleEmoji>(racer, "Emoji"), "firstPos", Child<RectTransform>(racer), "secondPos", second));
+            With(racer.GetComponent<AiSpeedController>(), "speedData", speedData, "character", racer.transform);
+            With(racer.GetComponent<BicycleDoge>(), "dodgeSpeed", 5f, "lineIndex", lane);
+            With(racer.GetComponent<RacerAnimation>(), "animator", racer.GetComponent<Animator>(), "renderers", new Renderer[] {Child<SpriteRenderer>(racer)});
+            With(racer.GetComponent<RacerSound>(), "audioSource", racer.GetComponent<AudioSource>(), "particle", Child<ParticleSystem>(racer), "idleClip", new AudioClip(),
+                "waitClip", new AudioClip(), "riddingClip", new AudioClip(), "fastRiddingClip", new AudioClip());
             if (!ai) return racer;
-            var reaction = go.AddComponent<AiTriggerReactionHandler>();
-            foreach (var point in new[] {"topPoint", "frontPoint", "downPoint", "backPoint"}) Set(reaction, point, Child<BicycleLookAround>(go, point, typeof(BoxCollider2D)));
+            var reaction = racer.gameObject.AddComponent<AiTriggerReactionHandler>();
+            foreach (var point in new[] {"topPoint", "frontPoint", "downPoint", "backPoint"}) Set(reaction, point, Child<BicycleLookAround>(racer, point, typeof(BoxCollider2D)));
             return racer;
         }
 
         BicycleLevelManager MakeRace(params Racer[] racers)
         {
-            var manager = Obj<BicycleLevelManager>("LevelManager");
-            manager.lines = Enumerable.Range(0, 4).Select(i => Child<Transform>(manager.gameObject, "Line" + i)).ToArray();
+            var manager = Obj<BicycleLevelManager>();
+            manager.lines = Enumerable.Range(0, 4).Select(i => Child<Transform>(manager, "Line" + i)).ToArray();
             for (var i = 0; i < 4; i++) manager.lines[i].localPosition = new Vector3(0f, 3f - 2f * i);
-            Set(manager, "racers", racers);
             var touch = racers[0].gameObject.AddComponent<TouchManager>();
             touch.enabled = false;
             touch.swipeUp.AddListener(racers[0].GetComponent<BicycleDoge>().GoUp);
             touch.swipeDown.AddListener(racers[0].GetComponent<BicycleDoge>().GoDown);
-            Set(manager, "touchManager", touch);
-            Set(manager, "countText", Child<Text>(manager.gameObject, "Count"));
-            Set(manager, "nameOfTutorial", new TutorialItems.CategoryData {index = 1});
-            Set(manager, "storySceneToLoad", new SceneToLoad {gameStatus = GameStatus.MiniGame, nextScene = ScenesList.ObnezoRoom, missionHasDone = Missions.MissionName.WinBicycleMatch});
+            With(manager, "racers", racers, "touchManager", touch, "countText", Child<Text>(manager), "nameOfTutorial", new TutorialItems.CategoryData {index = 1},
+                "storySceneToLoad", new SceneToLoad {gameStatus = GameStatus.MiniGame, nextScene = ScenesList.ObnezoRoom, missionHasDone = MissionName.WinBicycleMatch});
             Set(Obj<BicycleEmojiController>(), "racers", racers);
             return manager;
         }
+
+        static Collider2D Body(Component racer) => racer.transform.Find("Body").GetComponent<Collider2D>();
 
         [Fact]
         public void AfterTheCountdownTheRacersRideChangeLanesAndThePlayerFirstOverTheLineWins()
         {
             PlayerPrefsManager.SetAge(13);
-            PlayerPrefsManager.SetTutorialDone(TutorialItems.Instance.items[1], true);
+            PlayerPrefsManager.SetTutorialDone(Tutorial(1), true);
             Persistent();
             var player = MakeRacer(0, 3, 0f, false);
             var ai = MakeRacer(1, 0, 2f, true);
@@ -242,18 +241,17 @@ namespace Game.Tests
 
             Swipe(300f, 600f);
             Assert.Equal(2, player.GetComponent<BicycleDoge>().LineIndex);
-            var front = ai.transform.Find("frontPoint").gameObject;
-            front.SendMessage("OnTriggerEnter2D", player.transform.Find("Body").GetComponent<Collider2D>());
+            ai.transform.Find("frontPoint").SendMessage("OnTriggerEnter2D", Body(player));
             EngineHost.Run(2f);
             Assert.Equal(1, ai.GetComponent<BicycleDoge>().LineIndex);
             Assert.Equal(1f, ai.transform.position.y, 1);
             Assert.Equal(-1f, player.transform.position.y, 1);
 
-            endLine.gameObject.SendMessage("OnTriggerEnter2D", player.transform.Find("Body").GetComponent<Collider2D>());
+            endLine.SendMessage("OnTriggerEnter2D", Body(player));
             Assert.Equal(GameStatus.WinPopup, Status);
-            Assert.True(PlayerPrefsManager.GetMiniGameStatus(Missions.MissionName.WinBicycleMatch));
-            GameManager.Instance.GoNextScene(); // the win popup's continue
-            Assert.True(Mission(Missions.MissionName.WinBicycleMatch).infoForMission.missionIsDone);
+            Assert.True(PlayerPrefsManager.GetMiniGameStatus(MissionName.WinBicycleMatch));
+            Continue();
+            Assert.True(Mission(MissionName.WinBicycleMatch).infoForMission.missionIsDone);
             EngineHost.Run(3f);
             Assert.Equal("ObnezoRoom", ActiveScene);
         }
@@ -265,61 +263,51 @@ namespace Game.Tests
             var player = MakeRacer(0, 3, 0f, false);
             var ai = MakeRacer(1, 1, 0f, true);
             MakeRace(player, ai);
-            Mission(Missions.MissionName.GoToSchool).infoForMission.missionIsDone = true;
-            var tutorial = Obj<ZalvaFen.Tutorials.Tutorial>("Tutorial", typeof(ZalvaFen.Tutorials.BicycleTutorial));
-            Set(tutorial, "menu", Child<Transform>(tutorial.gameObject, "Menu"));
-            Set(tutorial, "tutorialName", new TutorialItems.CategoryData {index = 1});
-            Set(tutorial, "nextAction", true);
-            tutorial.GetComponent<ZalvaFen.Tutorials.BicycleTutorial>().canvas = Child<Transform>(tutorial.gameObject, "Canvas").gameObject;
-            Obj<ZalvaFen.Tutorials.TutorialManager>().tutorials = new[] {tutorial};
-            var setTutorial = Obj<ZalvaFen.Tutorials.SetActiveTutorial>();
-            Set(setTutorial, "missionName", Missions.MissionName.GoToSchool);
-            Set(setTutorial, "nameOfTutorial", new TutorialItems.CategoryData {index = 1});
-            Set(setTutorial, "delayTime", 2f);
+            Mission(MissionName.GoToSchool).infoForMission.missionIsDone = true;
+            var tutorial = Obj<ZalvaFen.Tutorials.Tutorial>("Tutorial", typeof(BicycleTutorial));
+            With(tutorial, "menu", Child<Transform>(tutorial), "tutorialName", new TutorialItems.CategoryData {index = 1}, "nextAction", true);
+            tutorial.GetComponent<BicycleTutorial>().canvas = Child(tutorial, "Canvas");
+            Obj<TutorialManager>().tutorials = new[] {tutorial};
+            With(Obj<SetActiveTutorial>(), "missionName", MissionName.GoToSchool, "nameOfTutorial", new TutorialItems.CategoryData {index = 1}, "delayTime", 2f);
             Load();
             EngineHost.Run(1f);
             Assert.Equal(0f, ai.transform.position.x); // the tutorial is not over yet
             EngineHost.Run(5f);
-            Assert.True(PlayerPrefsManager.GetTutorialDone(TutorialItems.Instance.items[1]));
+            Assert.True(PlayerPrefsManager.GetTutorialDone(Tutorial(1)));
             Assert.True(ai.transform.position.x > 0f);
 
             var speed = ai.GetComponent<AiSpeedController>();
-            var back = ai.transform.Find("backPoint").gameObject;
-            var body = player.transform.Find("Body").GetComponent<Collider2D>();
-            back.SendMessage("OnTriggerEnter2D", body); // a racer close behind: boost
+            var back = ai.transform.Find("backPoint");
+            back.SendMessage("OnTriggerEnter2D", Body(player)); // a racer close behind: boost
             EngineHost.Run(2f);
             Assert.True(speed.IsBoostForward && speed.CurrentSpeed > 2.5f);
-            back.SendMessage("OnTriggerExit2D", body);
+            back.SendMessage("OnTriggerExit2D", Body(player));
             EngineHost.Run(16f);
             Assert.False(speed.IsBoostForward);
             Assert.Equal(2f, speed.CurrentSpeed, 1); // Normal (age 10) minimum
 
-            endLine.gameObject.SendMessage("OnTriggerEnter2D", ai.transform.Find("Body").GetComponent<Collider2D>());
-            endLine.gameObject.SendMessage("OnTriggerEnter2D", body);
+            endLine.SendMessage("OnTriggerEnter2D", Body(ai));
+            endLine.SendMessage("OnTriggerEnter2D", Body(player));
             Assert.Equal(GameStatus.LoosPopup, Status);
-            Assert.False(PlayerPrefsManager.GetMiniGameStatus(Missions.MissionName.WinBicycleMatch));
+            Assert.False(PlayerPrefsManager.GetMiniGameStatus(MissionName.WinBicycleMatch));
         }
     }
 
     public class BusInsideTests : Season1GamesATest
     {
-        static readonly Missions.MissionName[] Games =
-            {Missions.MissionName.PlayGameName, Missions.MissionName.PlaySamePic, Missions.MissionName.PlayRunner, Missions.MissionName.PlayPlumper};
+        static readonly MissionName[] Games = {MissionName.PlayGameName, MissionName.PlaySamePic, MissionName.PlayRunner, MissionName.PlayPlumper};
+        static readonly string[] Buttons = {"loadGameNamButton", "loadSamePicButton", "loadRunnerButton", "loadPlumperButton", "endGamesButton"};
 
         BusMiniGameController MakeBus()
         {
-            var bus = Obj<BusMiniGameController>("Bus", typeof(Animator), typeof(NextSceneStatus));
-            foreach (var button in new[] {"loadGameNamButton", "loadSamePicButton", "loadRunnerButton", "loadPlumperButton", "endGamesButton"}) Set(bus, button, Child<Button>(bus.gameObject, button));
-            ((Button) Get(bus, "endGamesButton")).enabled = false;
-            Set(bus, "endGameDeactivateImage", Child<Image>(bus.gameObject));
-            Set(bus, "sceneToLoad", new SceneToLoad {currentScene = ScenesList.BusInside, nextScene = ScenesList.Stadium, gameStatus = GameStatus.MiniGame});
-            bus.nextSceneStatus = bus.GetComponent<NextSceneStatus>();
-            Set(bus.nextSceneStatus, "cameraStatus", new CameraStatus());
-            foreach (var (field, mission) in new[] {"gameName", "samePic", "runner", "plumper"}.Zip(Games)) Set(bus, field, mission);
-            Set(bus, "confirmButtonAudioData", Sound());
-            Set(bus, "startGameAudioData", Sound());
-            Set(bus, "buttonAnimator", bus.GetComponent<Animator>());
-            Level(ScenesList.BusInside, Missions.MissionName.PlayGameName);
+            var bus = Obj<BusMiniGameController>("Bus", typeof(Animator));
+            foreach (var button in Buttons) Set(bus, button, Child<Button>(bus, button));
+            Button(bus, "endGamesButton").enabled = false;
+            bus.nextSceneStatus = NextScene(bus);
+            With(bus, "gameName", Games[0], "samePic", Games[1], "runner", Games[2], "plumper", Games[3], "endGameDeactivateImage", Child<Image>(bus),
+                "sceneToLoad", new SceneToLoad {currentScene = ScenesList.BusInside, nextScene = ScenesList.Stadium, gameStatus = GameStatus.MiniGame},
+                "confirmButtonAudioData", Sound(), "startGameAudioData", Sound(), "buttonAnimator", bus.GetComponent<Animator>());
+            Level(ScenesList.BusInside, MissionName.PlayGameName);
             return bus;
         }
 
@@ -329,7 +317,7 @@ namespace Game.Tests
         public void TheHubLoadsTheChosenGameAndItsExitOpensAfterTwoGamesAndLeavesForTheNextScene()
         {
             Persistent();
-            Mission(Missions.MissionName.PlaySamePic).infoForMission.missionAssigned = true;
+            Mission(MissionName.PlaySamePic).infoForMission.missionAssigned = true;
             var bus = MakeBus();
             Load();
             Assert.False(Button(bus, "endGamesButton").enabled); // one game entered so far
@@ -341,8 +329,8 @@ namespace Game.Tests
             EngineHost.Run(3f);
             Assert.Equal("GameName", ActiveScene);
 
-            Mission(Missions.MissionName.PlayGameName).infoForMission.missionAssigned = true; // as the game name game does
-            Mission(Missions.MissionName.PlayGameName).infoForMission.missionIsDone = true;
+            Mission(MissionName.PlayGameName).infoForMission.missionAssigned = true; // as the game name game does
+            Mission(MissionName.PlayGameName).infoForMission.missionIsDone = true;
             bus = MakeBus();
             Load();
             Assert.True(bus.GetComponent<Animator>().GetBool("ButtonOnTop"));
@@ -358,77 +346,58 @@ namespace Game.Tests
 
     public class HiddenObjectTests : Season1GamesATest
     {
+        /// <summary>The hidden items, their item data with one icon prefab each, and the sound handler's clips.</summary>
+        T[] Items<T>(int count, HiddenObjectItemsData data, Component sound, Action<T, int> index, Action<GameObject, int> icon) where T : Component
+        {
+            var items = Enumerable.Range(0, count).Select(i => Obj<T>("Item" + i, typeof(Animator))).ToArray();
+            data.itemInfo = new ItemInfo[count];
+            for (var i = 0; i < count; i++)
+            {
+                items[i].transform.position = new Vector3(3f * i, 0f);
+                index(items[i], i);
+                var image = Prefab<Image>("Icon" + i);
+                image.color = Color.black;
+                icon(image.gameObject, i);
+                data.itemInfo[i] = new ItemInfo {index = i, prefabs = image.gameObject};
+            }
+
+            With(sound, "startAudioDatas", Sound(), "itemBarAudioData", Sound(), "lastAudioDatas", Sound(), "searchAudioDatas", new[] {Sound(), Sound()},
+                "itemBarAnimator", sound.gameObject.AddComponent<Animator>());
+            return items;
+        }
+
         HiddenObjectItems[] items;
         HiddenObjectItemHandler handler;
         SwitchButton lightSwitch;
 
-        HiddenObjectItems Item(int index)
-        {
-            var item = Obj<HiddenObjectItems>("Item" + index, typeof(Animator));
-            item.transform.position = new Vector3(3f * index, 0f);
-            item.itemIndex = index;
-            return item;
-        }
-
         void MakeDepot(int baseItems, int menuItems)
         {
-            lightSwitch = Obj<SwitchButton>("Switch");
-            Set(lightSwitch, "switchOn", true);
-            foreach (var field in new[] {"darkBackGround", "lightBackGround"}) Set(lightSwitch, field, Child<Transform>(lightSwitch.gameObject, field).gameObject);
-            Set(lightSwitch, "hintParticle", Child<ParticleSystem>(lightSwitch.gameObject));
-            var camera = Obj<CameraController>("CameraController");
+            lightSwitch = Obj<SwitchButton>();
+            With(lightSwitch, "switchOn", true, "darkBackGround", Child(lightSwitch, "Dark"), "lightBackGround", Child(lightSwitch, "Light"), "hintParticle", Child<ParticleSystem>(lightSwitch));
+            var camera = Obj<CameraController>();
             camera.enabled = false;
-            Set(camera, "cameraType", CameraController.CameraType.StandAlone);
-            Set(camera, "cameraBound", Child<BoxCollider2D>(camera.gameObject));
-            Set(camera, "targetPosition", camera.transform); // from the mini-game menu it moves there first
-            Set(camera, "nextTypeAfterMoving", CameraController.CameraType.StandAlone);
-
-            items = Enumerable.Range(0, Math.Max(baseItems, menuItems)).Select(Item).ToArray();
+            With(camera, "cameraType", CameraController.CameraType.StandAlone, "cameraBound", Child<BoxCollider2D>(camera),
+                "targetPosition", camera.transform, "nextTypeAfterMoving", CameraController.CameraType.StandAlone); // from the menu it moves there first
             var data = ScriptableObject.CreateInstance<HiddenObjectItemsData>();
-            data.itemInfo = items.Select(item =>
+            var sound = With(Obj<HiddenObjectSoundHandler>(), "switchButton", lightSwitch);
+            items = Items<HiddenObjectItems>(Math.Max(baseItems, menuItems), data, sound, (item, i) => item.itemIndex = i, (icon, i) =>
             {
-                var icon = Prefab<HiddenObjectUiItems>("Icon" + item.itemIndex, typeof(RectTransform), typeof(Image), typeof(Animator));
-                icon.itemIndex = item.itemIndex;
-                Set(icon, "image", icon.GetComponent<Image>()).GetComponent<Image>().color = Color.black;
-                Set(icon, "animator", icon.GetComponent<Animator>());
-                return new ItemInfo {prefabs = icon.gameObject, index = item.itemIndex};
-            }).ToArray();
-
-            var sound = Obj<HiddenObjectSoundHandler>("Sound", typeof(Animator));
-            foreach (var field in new[] {"startAudioDatas", "itemBarAudioData", "lastAudioDatas"}) Set(sound, field, Sound());
-            Set(sound, "searchAudioDatas", new[] {Sound(), Sound()});
-            Set(sound, "switchButton", lightSwitch);
-            Set(sound, "itemBarAnimator", sound.GetComponent<Animator>());
-
+                icon.AddComponent<HiddenObjectUiItems>().itemIndex = i;
+                With(icon.GetComponent<HiddenObjectUiItems>(), "image", icon.GetComponent<Image>(), "animator", icon.AddComponent<Animator>());
+            });
             handler = Obj<HiddenObjectItemHandler>("Handler", typeof(HiddenObjectParticle));
-            Set(handler, "cameraController", camera);
-            Set(handler, "objectsForBaseGame", items.Take(baseItems).ToArray());
-            Set(handler, "objectsForMiniGame", items.Take(menuItems).ToArray());
-            Set(handler, "uiPrefabs", new List<HiddenObjectUiItems>());
-            Set(handler, "content", Child<RectTransform>(handler.gameObject, "Content"));
-            Set(handler, "hiddenObjectItemsData", data);
-            Set(handler, "soundHandler", sound);
-            Set(handler, "hintAudioData", Sound());
-            var particle = handler.GetComponent<HiddenObjectParticle>();
-            particle.startBurstParticle = Child<ParticleSystem>(handler.gameObject, "Start");
-            particle.movingParticle = Child<ParticleSystem>(handler.gameObject, "Moving");
-            particle.targetBurstPrefab = Child<ParticleSystem>(handler.gameObject, "Target");
-            Set(particle, "starAudioData", Sound());
-
-            var manager = Obj<HiddenObjectLevelManager>("LevelManager");
-            Set(manager, "storySceneToLoad", new SceneToLoad {currentScene = ScenesList.Depot, nextScene = ScenesList.ObnezoOutDoorHouse, gameStatus = GameStatus.MiniGame, missionHasDone = Missions.MissionName.GetDepotKey});
-            Set(manager, "miniGameSceneToLoad", new SceneToLoad {nextScene = ScenesList.MiniGameMenu});
-            Set(manager, "cameraStatus", new CameraStatus());
-            Set(manager, "itemToTake", new[] {Missions.NameItem.DepotKey});
+            With(handler, "cameraController", camera, "objectsForBaseGame", items.Take(baseItems).ToArray(), "objectsForMiniGame", items.Take(menuItems).ToArray(),
+                "uiPrefabs", new List<HiddenObjectUiItems>(), "content", Child<RectTransform>(handler), "hiddenObjectItemsData", data, "soundHandler", sound, "hintAudioData", Sound());
+            var particle = With(handler.GetComponent<HiddenObjectParticle>(), "starAudioData", Sound());
+            particle.startBurstParticle = Child<ParticleSystem>(handler, "Start");
+            particle.movingParticle = Child<ParticleSystem>(handler, "Moving");
+            particle.targetBurstPrefab = Child<ParticleSystem>(handler, "Target");
+            With(Obj<HiddenObjectLevelManager>(), "cameraStatus", new CameraStatus(), "itemToTake", new[] {NameItem.DepotKey},
+                "storySceneToLoad", new SceneToLoad {currentScene = ScenesList.Depot, nextScene = ScenesList.ObnezoOutDoorHouse, gameStatus = GameStatus.MiniGame, missionHasDone = MissionName.GetDepotKey},
+                "miniGameSceneToLoad", new SceneToLoad {nextScene = ScenesList.MiniGameMenu});
         }
 
-        static void Tap(Component item)
-        {
-            EngineHost.MousePosition = item.transform.position;
-            item.gameObject.SendMessage("OnMouseDown");
-        }
-
-        Image Icon(int index) => ((List<HiddenObjectUiItems>) Get(handler, "uiPrefabs")).Single(icon => icon.itemIndex == index).GetComponent<Image>();
+        List<HiddenObjectUiItems> Icons => (List<HiddenObjectUiItems>) Get(handler, "uiPrefabs");
 
         [Fact]
         public void TheLightStartsTheSearchFoundItemsMarkTheirIconsAHintShowsAndTheLastItemWinsTheKey()
@@ -442,23 +411,22 @@ namespace Game.Tests
             lightSwitch.SetActionBehaviour(null); // the light switch's action zone is tapped
             Assert.False(lightSwitch.gameObject.activeSelf);
             Assert.True(((CameraController) Get(handler, "cameraController")).enabled);
-            Assert.Equal(3, ((List<HiddenObjectUiItems>) Get(handler, "uiPrefabs")).Count);
+            Assert.Equal(3, Icons.Count);
             EngineHost.Run(1f);
             Tap(items[0]);
             EngineHost.Run(2f);
             Assert.False(items[0].gameObject.activeSelf);
-            Assert.Equal(Color.white, Icon(0).color);
-            Assert.Equal(Color.black, Icon(1).color);
+            Assert.Equal(new[] {Color.white, Color.black}, Icons.OrderBy(i => i.itemIndex).Take(2).Select(i => i.GetComponent<Image>().color));
 
             EngineHost.Run(45f);
             Assert.Contains(items.Skip(1), item => item.GetComponent<Animator>().GetBool("Show"));
             Tap(items[1]);
             Tap(items[2]);
             Assert.Equal(GameStatus.WinPopup, Status);
-            Assert.True(PlayerPrefsManager.GetMiniGameStatus(Missions.MissionName.GetDepotKey));
-            GameManager.Instance.GoNextScene(); // the win popup's continue
-            Assert.True(Mission(Missions.MissionName.GetDepotKey).infoForMission.missionIsDone);
-            Assert.Contains((int) Missions.NameItem.DepotKey, GameManager.Instance.inventory.itemIndex);
+            Assert.True(PlayerPrefsManager.GetMiniGameStatus(MissionName.GetDepotKey));
+            Continue();
+            Assert.True(Mission(MissionName.GetDepotKey).infoForMission.missionIsDone);
+            Assert.Contains((int) NameItem.DepotKey, GameManager.Instance.inventory.itemIndex);
             EngineHost.Run(3f);
             Assert.Equal("ObnezoOutDoorHouse", ActiveScene);
         }
@@ -472,83 +440,47 @@ namespace Game.Tests
             Load();
             EngineHost.Frame();
             Assert.False(lightSwitch.gameObject.activeSelf);
-            var icons = (List<HiddenObjectUiItems>) Get(handler, "uiPrefabs");
-            Assert.Equal(4, icons.Count);
-            foreach (var icon in icons) Tap(items[icon.itemIndex]);
+            Assert.Equal(4, Icons.Count);
+            foreach (var icon in Icons) Tap(items[icon.itemIndex]);
             Assert.Equal(GameStatus.WinPopup, Status);
-            Assert.False(PlayerPrefsManager.GetMiniGameStatus(Missions.MissionName.GetDepotKey));
-            GameManager.Instance.GoNextScene();
+            Assert.False(PlayerPrefsManager.GetMiniGameStatus(MissionName.GetDepotKey));
+            Continue();
             EngineHost.Run(3f);
             Assert.Equal("MiniGameMenu", ActiveScene);
         }
-    }
 
-    public class Season2HiddenObjectTests : Season1GamesATest
-    {
         [Fact]
-        public void FoundItemsMarkTheirIconsAndTheLastOneWinsThroughTheSeason2LevelManager()
+        public void Season2FoundItemsMarkTheirIconsAndTheLastOneWinsThroughTheSeason2LevelManager()
         {
             Persistent();
             Obj<Season2EventManager>();
-            var items = Enumerable.Range(0, 2).Select(i =>
-            {
-                var item = Obj<Season2HiddenObjectItems>("Item" + i, typeof(Animator));
-                item.transform.position = new Vector3(3f * i, 2f);
-                item.itemIndex = i;
-                return item;
-            }).ToArray();
             var data = ScriptableObject.CreateInstance<HiddenObjectItemsData>();
-            data.itemInfo = items.Select(item =>
-            {
-                var icon = Prefab<Season2HiddenObjectUiItems>("Icon" + item.itemIndex, typeof(Image));
-                icon.itemIndex = item.itemIndex;
-                Set(icon, "image", icon.GetComponent<Image>()).GetComponent<Image>().color = Color.black;
-                return new ItemInfo {prefabs = icon.gameObject, index = item.itemIndex};
-            }).ToArray();
-            var sound = Obj<Season2HiddenObjectSoundHandler>("Sound", typeof(Animator));
-            foreach (var field in new[] {"startAudioDatas", "itemBarAudioData", "lastAudioDatas"}) Set(sound, field, Sound());
-            Set(sound, "searchAudioDatas", new[] {Sound(), Sound()});
-            Set(sound, "itemBarAnimator", sound.GetComponent<Animator>());
-
-            var handler = Obj<Season1.MiniGames.Depot_HiddenObject.Script.Season2HiddenObjectItemHandler>("Handler", typeof(Season2HiddenObjectParticle));
-            Set(handler, "objectsForBaseGame", items);
-            Set(handler, "uiPrefabs", new List<Season2HiddenObjectUiItems>());
-            Set(handler, "content", Child<RectTransform>(handler.gameObject, "Content"));
-            Set(handler, "hiddenObjectItemsData", data);
-            Set(handler, "soundHandler", sound);
-            Set(handler, "hintAudioData", Sound());
-            var particle = handler.GetComponent<Season2HiddenObjectParticle>();
-            particle.startBurstParticle = Child<ParticleSystem>(handler.gameObject, "Start");
+            var sound = Obj<Season2HiddenObjectSoundHandler>();
+            var s2Items = Items<Season2HiddenObjectItems>(2, data, sound, (item, i) => item.itemIndex = i,
+                (icon, i) => With(icon.AddComponent<Season2HiddenObjectUiItems>(), "image", icon.GetComponent<Image>(), "itemIndex", i));
+            var s2Handler = Obj<Season2HiddenObjectItemHandler>("Handler", typeof(Season2HiddenObjectParticle));
+            With(s2Handler, "objectsForBaseGame", s2Items, "uiPrefabs", new List<Season2HiddenObjectUiItems>(), "content", Child<RectTransform>(s2Handler),
+                "hiddenObjectItemsData", data, "soundHandler", sound, "hintAudioData", Sound());
+            var particle = With(s2Handler.GetComponent<Season2HiddenObjectParticle>(), "starAudioData", Sound());
+            particle.startBurstParticle = Child<ParticleSystem>(s2Handler, "Start");
             particle.movingParticle = Prefab<S2MovingParticle>("Moving");
             particle.movingParticle.targetBurstPrefab = Prefab<ParticleSystem>("TargetBurst");
-            Set(particle, "starAudioData", Sound());
-
-            var manager = Obj<S2HiddenObjectLevelManager>("LevelManager");
-            Set(manager, "storySceneToLoad", new Season2SceneToLoad {currentScene = ScenesList.ForgingDepot, nextScene = ScenesList.Bridge, gameStatus = GameStatus.MiniGame, season = ZalvaFen.Scene.Season.Season2, s2MissionHasDone = Season2Missions.S2MissionName.FindBridgeItems});
-            Set(manager, "miniGameSceneToLoad", new Season2SceneToLoad {nextScene = ScenesList.MiniGameMenu});
-            Set(manager, "cameraStatus", new CameraStatus());
-            Set(manager, "itemToTake", new[] {Season2Missions.NameItem.BridgeItem});
+            With(Obj<S2HiddenObjectLevelManager>(), "cameraStatus", new CameraStatus(), "itemToTake", new[] {Season2Missions.NameItem.BridgeItem},
+                "storySceneToLoad", new Season2SceneToLoad {currentScene = ScenesList.ForgingDepot, nextScene = ScenesList.Bridge, gameStatus = GameStatus.MiniGame,
+                    season = ZalvaFen.Scene.Season.Season2, s2MissionHasDone = Season2Missions.S2MissionName.FindBridgeItems});
             Load();
-
-            void Tap(Component item)
-            {
-                EngineHost.MousePosition = item.transform.position;
-                item.gameObject.SendMessage("OnMouseDown");
-            }
-
-            Image Icon(int index) => ((List<Season2HiddenObjectUiItems>) Get(handler, "uiPrefabs")).Single(icon => icon.itemIndex == index).GetComponent<Image>();
-            Tap(items[0]); // the item bar is not in yet
+            Tap(s2Items[0]); // the item bar is not in yet
             EngineHost.Run(1f);
-            Assert.True(items[0].gameObject.activeSelf);
-            Tap(items[0]);
+            Assert.True(s2Items[0].gameObject.activeSelf);
+            Tap(s2Items[0]);
             EngineHost.Run(2f);
-            Assert.False(items[0].gameObject.activeSelf);
-            Assert.Equal(Color.white, Icon(0).color);
-            Assert.Equal(Color.black, Icon(1).color);
-            Tap(items[1]);
+            Assert.False(s2Items[0].gameObject.activeSelf);
+            var icons = (List<Season2HiddenObjectUiItems>) Get(s2Handler, "uiPrefabs");
+            Assert.Equal(new[] {Color.white, Color.black}, icons.OrderBy(i => i.itemIndex).Select(i => i.GetComponent<Image>().color));
+            Tap(s2Items[1]);
             Assert.Equal(GameStatus.WinPopup, Status);
             Assert.True(PlayerPrefsManager.GetMiniGameStatus(Season2Missions.S2MissionName.FindBridgeItems));
-            GameManager.Instance.GoNextScene(); // the win popup's continue
+            Continue();
             Assert.True(Resources.Load<Season2Missions>("Mission/S2MissionItems").s2Mission[(int) Season2Missions.S2MissionName.FindBridgeItems].infoForMission.missionIsDone);
             Assert.Contains((int) Season2Missions.NameItem.BridgeItem, GameManager.Instance.inventory.itemIndex);
             EngineHost.Run(3f);
@@ -562,57 +494,44 @@ namespace Game.Tests
         HealthBar healthBar;
         Collider obstacle;
 
-        DodgeLevelManager MakeDodge()
+        void MakeDodge()
         {
             Persistent();
             Level(ScenesList.Dodge);
-            var manager = Obj<DodgeLevelManager>("Dodge", typeof(TouchManager), typeof(CharacterDoge), typeof(DogeCharacterMove), typeof(NextSceneStatus));
-            var go = manager.gameObject;
-            character = Child<CharacterHit>(go, "Character").transform;
-            var skeleton = Child<SkeletonAnimation>(character.gameObject, "Skeleton", typeof(MeshRenderer));
-            var endZone = Child<Transform>(go, "EndZone");
+            var manager = Obj<DodgeLevelManager>("Dodge", typeof(TouchManager), typeof(CharacterDoge), typeof(DogeCharacterMove));
+            character = Child<CharacterHit>(manager, "Character").transform;
+            var skeleton = Child<SkeletonAnimation>(character, "Skeleton", typeof(MeshRenderer));
+            var endZone = Child<Transform>(manager, "EndZone");
             endZone.position = new Vector3(-10f, 0f);
-            var touch = go.GetComponent<TouchManager>();
+            var touch = manager.GetComponent<TouchManager>();
             touch.enabled = false;
-            var doge = go.GetComponent<CharacterDoge>();
+            var doge = manager.GetComponent<CharacterDoge>();
             touch.swipeUp.AddListener(doge.GoUp);
             touch.swipeDown.AddListener(doge.GoDown);
-            Set(doge, "character", character);
-            Set(doge, "points", Enumerable.Range(0, 3).Select(i => Child<Transform>(go, "Point" + i)).ToArray());
-            for (var i = 0; i < 3; i++) ((Transform[]) Get(doge, "points"))[i].position = new Vector3(0f, 0f, i - 1f);
-            Set(doge, "speed", 10f);
-            Set(doge, "skeletonAnimation", skeleton);
-            Set(doge, "birdSprite", Child<SpriteRenderer>(go, "Bird"));
-            Set(go.GetComponent<DogeCharacterMove>(), "character", character);
-            Set(manager, "storySceneToLoad", new SceneToLoad {currentScene = ScenesList.Dodge, nextScene = ScenesList.ComicSeason1, gameStatus = GameStatus.MiniGame, missionHasDone = Missions.MissionName.SaveBird});
-            Set(manager, "endOfSeasonMission", Missions.MissionName.EndOfSeason1);
-            Set(manager, "nameOfTutorial", new TutorialItems.CategoryData {index = 2});
-            Set(manager, "character", character);
-            Set(manager, "endZone", endZone);
-            manager.nextSceneStatus = go.GetComponent<NextSceneStatus>();
-            Set(manager.nextSceneStatus, "cameraStatus", new CameraStatus());
-            Set(manager, "cameraStatus", new CameraStatus());
-            Set(manager, "mists", new MeshRenderer[0]);
-
+            var points = Enumerable.Range(0, 3).Select(i => Child<Transform>(manager, "Point" + i)).ToArray();
+            for (var i = 0; i < 3; i++) points[i].position = new Vector3(0f, 0f, i - 1f);
+            With(doge, "character", character, "points", points, "speed", 10f, "skeletonAnimation", skeleton, "birdSprite", Child<SpriteRenderer>(manager));
+            Set(manager.GetComponent<DogeCharacterMove>(), "character", character);
+            manager.nextSceneStatus = NextScene(manager);
+            With(manager, "endOfSeasonMission", MissionName.EndOfSeason1, "nameOfTutorial", new TutorialItems.CategoryData {index = 2}, "character", character,
+                "endZone", endZone, "cameraStatus", new CameraStatus(), "mists", new MeshRenderer[0],
+                "storySceneToLoad", new SceneToLoad {currentScene = ScenesList.Dodge, nextScene = ScenesList.ComicSeason1, gameStatus = GameStatus.MiniGame, missionHasDone = MissionName.SaveBird});
             Obj<HealthHandler>();
-            healthBar = Obj<HealthBar>();
-            healthBar.fullHeartsUi = Enumerable.Range(0, 3).Select(i => Child<UiHeart>(healthBar.gameObject, "Heart" + i, typeof(Animator))).ToArray();
+            healthBar = With(Obj<HealthBar>(), "characterAnimation", skeleton, "hitAudioData", new[] {Sound(), Sound(), Sound()});
+            healthBar.fullHeartsUi = Enumerable.Range(0, 3).Select(i => Child<UiHeart>(healthBar, "Heart" + i, typeof(Animator))).ToArray();
             foreach (var heart in healthBar.fullHeartsUi) heart.animator = heart.GetComponent<Animator>();
-            Set(healthBar, "characterAnimation", skeleton);
-            Set(healthBar, "hitAudioData", new[] {Sound(), Sound(), Sound()});
             obstacle = Obj<Collider>("Obstacle");
             obstacle.tag = "Obstacles";
-            return manager;
         }
 
-        void Hit() => character.gameObject.SendMessage("OnTriggerEnter", obstacle);
+        void Hit() => character.SendMessage("OnTriggerEnter", obstacle);
 
         [Fact]
         public void AfterTheTutorialTheCharacterRunsSwipesChangeLaneHitsCostHeartsAndTheEndEndsTheSeason()
         {
             MakeDodge();
-            var tutorial = Obj<ZalvaFen.Tutorials.DogeTutorial>("DogeTutorial");
-            var canvas = Child<Canvas>(tutorial.gameObject).gameObject;
+            var tutorial = Obj<DogeTutorial>();
+            var canvas = Child(tutorial, "Canvas");
             Set(tutorial, "canvas", canvas);
             Load();
             EngineHost.Run(1f);
@@ -632,8 +551,8 @@ namespace Game.Tests
 
             EngineHost.Run(5f);
             Assert.True(PlayerPrefsManager.GetEndOfSeasonOneNotification());
-            Assert.True(PlayerPrefsManager.GetMiniGameStatus(Missions.MissionName.EndOfSeason1));
-            Assert.True(Mission(Missions.MissionName.SaveBird).infoForMission.missionIsDone);
+            Assert.True(PlayerPrefsManager.GetMiniGameStatus(MissionName.EndOfSeason1));
+            Assert.True(Mission(MissionName.SaveBird).infoForMission.missionIsDone);
             EngineHost.Run(3f);
             Assert.Equal("ComicSeason1", ActiveScene);
         }
@@ -641,7 +560,7 @@ namespace Game.Tests
         [Fact]
         public void ASeenTutorialStartsTheRunAtOnceAndTheThirdHitLoses()
         {
-            PlayerPrefsManager.SetTutorialDone(TutorialItems.Instance.items[2], true);
+            PlayerPrefsManager.SetTutorialDone(Tutorial(2), true);
             MakeDodge();
             Load();
             EngineHost.Run(0.5f);
@@ -665,36 +584,27 @@ namespace Game.Tests
             PlayerPrefsManager.SetCloth((CharacterClothes) 1);
             PlayerPrefsManager.SetClothesMaterial(2);
             Persistent();
-            var manager = Obj<DresserLevelManager>("Dresser");
-            var skeleton = manager.skeletonAnimation = Child<SkeletonAnimation>(manager.gameObject, "Character");
+            var manager = Obj<DresserLevelManager>();
+            var skeleton = manager.skeletonAnimation = Child<SkeletonAnimation>(manager);
             var groups = new DresserGroupButton[3];
             var contents = new DresserContent[3];
             for (var i = 0; i < 3; i++)
             {
-                groups[i] = Child<DresserGroupButton>(manager.gameObject, "Group" + i);
-                groups[i].lightObject = Child<Transform>(groups[i].gameObject, "Light").gameObject;
-                Set(groups[i], "index", i);
-                Set(groups[i], "skeletonAnimation", skeleton);
-                Set(groups[i], "characterClothes", (CharacterClothes) i);
-                Set(groups[i], "clothesAudioData", Sound());
-                contents[i] = Child<DresserContent>(manager.gameObject, "Content" + i);
-                var buttons = Enumerable.Range(0, 4).Select(j => Child<DresserSelectButton>(contents[i].gameObject, "Colour" + j)).ToArray();
+                groups[i] = With(Child<DresserGroupButton>(manager), "index", i, "skeletonAnimation", skeleton, "characterClothes", (CharacterClothes) i, "clothesAudioData", Sound());
+                groups[i].lightObject = Child(groups[i], "Light");
+                contents[i] = Child<DresserContent>(manager, "Content" + i);
+                var buttons = Enumerable.Range(0, 4).Select(j => Child<DresserSelectButton>(contents[i])).ToArray();
                 for (var j = 0; j < 4; j++)
                 {
                     buttons[j].buttonIndex = j;
-                    buttons[j].selectOn = Child<Transform>(buttons[j].gameObject, "Selected").gameObject;
+                    buttons[j].selectOn = Child(buttons[j], "Selected");
                 }
 
-                Set(contents[i], "dresserSelectButtons", buttons);
-                Set(contents[i], "skeletonAnimation", skeleton);
-                Set(contents[i], "index", i);
-                Set(contents[i], "clothesSelectAudioData", Sound());
+                With(contents[i], "dresserSelectButtons", buttons, "skeletonAnimation", skeleton, "index", i, "clothesSelectAudioData", Sound());
             }
 
-            Set(manager, "groupButton", groups);
-            Set(manager, "dresserContents", contents.Select(c => c.gameObject).ToArray());
-            Set(manager, "sceneToLoad", new SceneToLoad {currentScene = ScenesList.Dresser, nextScene = ScenesList.BusInside, gameStatus = GameStatus.MiniGame, missionHasDone = Missions.MissionName.ChangeClothes});
-            Set(manager, "confirmButtonAudioData", Sound());
+            With(manager, "groupButton", groups, "dresserContents", contents.Select(c => c.gameObject).ToArray(), "confirmButtonAudioData", Sound(),
+                "sceneToLoad", new SceneToLoad {currentScene = ScenesList.Dresser, nextScene = ScenesList.BusInside, gameStatus = GameStatus.MiniGame, missionHasDone = MissionName.ChangeClothes});
             Load();
             var data = Resources.Load<DresserContentData>("Dresser/DresserContentData");
             Assert.Equal(new[] {false, true, false}, contents.Select(c => c.gameObject.activeSelf));
@@ -717,7 +627,7 @@ namespace Game.Tests
             manager.ConfirmClothes();
             manager.ConfirmClothes();
             EngineHost.Run(3f);
-            Assert.True(Mission(Missions.MissionName.ChangeClothes).infoForMission.missionIsDone);
+            Assert.True(Mission(MissionName.ChangeClothes).infoForMission.missionIsDone);
             Assert.Equal("BusInside", ActiveScene);
         }
     }
@@ -728,21 +638,14 @@ namespace Game.Tests
         public void TapsPushAgainstTheWindFallingBehindFellsTheCharacterAndReachingTheBirdGoesOn()
         {
             Persistent();
-            var manager = Obj<EscapeLevelManager>("Escape");
-            Set(manager, "sceneToLoad", new SceneToLoad {currentScene = ScenesList.Escape, nextScene = ScenesList.Dodge, gameStatus = GameStatus.MiniGame});
-            var move = Obj<EscapeMoveCharacter>("Wind");
-            var character = Child<SkeletonAnimation>(move.gameObject, "Character");
+            Set(Obj<EscapeLevelManager>(), "sceneToLoad", new SceneToLoad {currentScene = ScenesList.Escape, nextScene = ScenesList.Dodge, gameStatus = GameStatus.MiniGame});
+            var move = Obj<EscapeMoveCharacter>();
+            var character = Child<SkeletonAnimation>(move);
             character.transform.position = new Vector3(1f, 0f);
-            Set(move, "character", character.gameObject);
-            Set(move, "characterAnimation", character);
-            Set(move, "firstPos", Child<Transform>(move.gameObject, "First"));
-            Set(move, "targetPos", Child<Transform>(move.gameObject, "Bird"));
-            ((Transform) Get(move, "targetPos")).position = new Vector3(4f, 0f);
-            Set(move, "speedDownCurve", new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0.5f)));
-            Set(move, "firstPower", -1f);
-            Set(move, "secondPower", -1.5f);
-            Set(move, "maxTapPower", 0.5f);
-            Set(move, "minTapPower", 0.3f);
+            var bird = Child<Transform>(move);
+            bird.position = new Vector3(4f, 0f);
+            With(move, "character", character.gameObject, "characterAnimation", character, "firstPos", Child<Transform>(move), "targetPos", bird,
+                "speedDownCurve", new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 0.5f)), "firstPower", -1f, "secondPower", -1.5f, "maxTapPower", 0.5f, "minTapPower", 0.3f);
             Load();
             EngineHost.Run(3f);
             Assert.Equal("walk_enter_fall", character.AnimationName); // the wind pushed it back
@@ -760,7 +663,6 @@ namespace Game.Tests
 
             EngineHost.Run(2f);
             Assert.Equal("Dodge", ActiveScene);
-            Assert.Equal("Dodge", ActiveScene);
         }
     }
 
@@ -771,30 +673,19 @@ namespace Game.Tests
         {
             UnityEngine.Random.InitState(5);
             Persistent();
-            var level = Obj<GameNameLevel>("GameName");
-            level.missionName = Missions.MissionName.PlayGameName;
-            Set(level, "storySceneToLoad", new SceneToLoad {currentScene = ScenesList.GameName, nextScene = ScenesList.BusInside, gameStatus = GameStatus.NestedMiniGame, missionHasDone = Missions.MissionName.PlayGameName});
-            Set(level, "miniGameSceneToLoad", new SceneToLoad {nextScene = ScenesList.MiniGameMenu});
-            Set(level, "firstWord", Child<Text>(level.gameObject, "FirstLetter"));
-            Set(level, "firstWordList", new[] {"B", "M", "S"});
-            var word = Prefab<GameNameContent>("Word", typeof(RectTransform), typeof(Image), typeof(BoxCollider2D));
+            var level = Obj<GameNameLevel>();
+            level.missionName = MissionName.PlayGameName;
+            var word = With(Prefab<GameNameContent>("Word", typeof(RectTransform), typeof(Image), typeof(BoxCollider2D)), "pickAudioData", Sound());
             word.rect = word.GetComponent<RectTransform>();
-            word.myText = Child<Text>(word.gameObject);
-            Set(word, "pickAudioData", Sound());
-            Set(level, "wordBox", word.gameObject);
-            Set(level, "contents", Child<RectTransform>(level.gameObject, "Contents"));
-            var boxes = Enumerable.Range(0, 4).Select(i => Child<GameNameTargetBox>(level.gameObject, "Box" + i, typeof(BoxCollider2D))).ToArray();
-            foreach (var box in boxes)
-            {
-                Set(box, "categoryTitle", Child<Text>(box.gameObject));
-                Set(box, "targetPos", Child<Transform>(box.gameObject, "Target"));
-                Set(box, "createAudioData", Sound());
-            }
-
-            Set(level, "targetBox", boxes);
+            word.myText = Child<Text>(word);
+            var boxes = Enumerable.Range(0, 4).Select(i => With(Child<GameNameTargetBox>(level, "Box" + i, typeof(BoxCollider2D)),
+                "categoryTitle", Child<Text>(level), "targetPos", Child<Transform>(level), "createAudioData", Sound())).ToArray();
+            With(level, "firstWord", Child<Text>(level), "firstWordList", new[] {"B", "M", "S"}, "wordBox", word.gameObject, "contents", Child<RectTransform>(level), "targetBox", boxes,
+                "storySceneToLoad", new SceneToLoad {currentScene = ScenesList.GameName, nextScene = ScenesList.BusInside, gameStatus = GameStatus.NestedMiniGame, missionHasDone = MissionName.PlayGameName},
+                "miniGameSceneToLoad", new SceneToLoad {nextScene = ScenesList.MiniGameMenu});
             Load();
             EngineHost.Run(1.1f);
-            Assert.True(Mission(Missions.MissionName.PlayGameName).infoForMission.missionAssigned);
+            Assert.True(Mission(MissionName.PlayGameName).infoForMission.missionAssigned);
             var words = (GameNameContent[]) Get(level, "characters");
             Assert.Equal(18, words.Length);
             Assert.Equal(new[] {"B", "M", "S"}[(int) Get(boxes[0], "firstWordIndex")], ((Text) Get(level, "firstWord")).text);
@@ -807,7 +698,7 @@ namespace Game.Tests
                 EngineHost.Frame();
                 dragged.UnClick();
                 EngineHost.SetMouseButton(0, false);
-                dragged.gameObject.SendMessage("OnTriggerStay2D", box.GetComponent<Collider2D>());
+                dragged.SendMessage("OnTriggerStay2D", box.GetComponent<Collider2D>());
                 return ((Transform) Get(box, "targetPos")).GetComponentsInChildren<GameNameContent>().Last();
             }
 
@@ -815,7 +706,7 @@ namespace Game.Tests
             var right = words.Select(w => (w, box: boxes.FirstOrDefault(b => Right(w, b)))).Where(p => p.box).ToList();
             var total = level.totalTrueWorld;
             Assert.Equal(right.Count, total);
-            var wrong = words.First(w => !right.Any(p => p.w == w));
+            var wrong = words.First(w => right.All(p => p.w != w));
             var clone = Drop(wrong, boxes[0]);
             Assert.Equal(Color.red, clone.GetComponent<Image>().color);
             Assert.False(wrong.gameObject.activeSelf);
@@ -832,8 +723,8 @@ namespace Game.Tests
             }
 
             Assert.Equal(GameStatus.WinPopup, Status);
-            GameManager.Instance.GoNextScene(); // the win popup's continue
-            Assert.True(Mission(Missions.MissionName.PlayGameName).infoForMission.missionIsDone);
+            Continue();
+            Assert.True(Mission(MissionName.PlayGameName).infoForMission.missionIsDone);
             EngineHost.Run(3f);
             Assert.Equal("BusInside", ActiveScene);
         }

@@ -48,14 +48,13 @@ namespace Game.Tests
         /// <summary>The runner scene: hero, classmate, HUD with the boost and fire buttons, managers, pool and track.</summary>
         void Runner(float classmateX = 5, float classmateSpeed = 10, int fireLoop = -1, bool replay = false)
         {
-            Persistent();
+            Persistent(ScenesList.Obnezo2Runner);
             MainCamera().transform.position = new Vector3(0, 0, -10);
             Mission(Missions.MissionName.PlayRunner).infoForMission.missionIsDone = replay;
             var hero = Obj("Mahdiar", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Animator), typeof(Controller_Player), typeof(Controller_Player_Health));
             player = hero.GetComponent<Controller_Player>();
             player.runSpeed = 10;
             Set(player, "jumpMahdiarPower", 20);
-            Set(player, "jumpMorghPower", 25);
             Set(player, "obnezoAnimator", hero.GetComponent<Animator>());
 
             var mate = Obj("Hamkelasi", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(Animator), typeof(Controller_Sprite),
@@ -112,21 +111,17 @@ namespace Game.Tests
             track = Tile("Track", "Set0");
             track.transform.position = Vector3.zero;
 
-            var boost = Obj("Boost", typeof(Image), typeof(Button), typeof(AnimScaleUpDown), typeof(Controller_Boost));
-            boost.GetComponent<Image>().fillAmount = 0;
-            Set(boost.GetComponent<Controller_Boost>(), "boostImage", boost.GetComponent<Image>());
-            Set(boost.GetComponent<Controller_Boost>(), "animScaleUpDown", boost.GetComponent<AnimScaleUpDown>());
-            boostButton = boost.GetComponent<Button>();
-            boostButton.onClick.AddListener(boost.GetComponent<Controller_Boost>().ActiveBoost);
-            var fire = Obj("Fire", typeof(Image), typeof(Button), typeof(Controller_Player_Gun));
-            fire.GetComponent<Image>().fillAmount = 0;
-            Set(fire.GetComponent<Controller_Player_Gun>(), "BoostImage", fire.GetComponent<Image>());
-            Set(fire.GetComponent<Controller_Player_Gun>(), "ProjectileFirePosition", Eye(hero, 1, 0));
+            var boost = Obj<Controller_Boost>("Boost", typeof(Image), typeof(Button), typeof(AnimScaleUpDown));
+            Set(boost, "boostImage", boost.GetComponent<Image>()).GetComponent<Image>().fillAmount = 0;
+            Set(boost, "animScaleUpDown", boost.GetComponent<AnimScaleUpDown>());
+            (boostButton = boost.GetComponent<Button>()).onClick.AddListener(boost.ActiveBoost);
+            var gun = Obj<Controller_Player_Gun>("Fire", typeof(Image), typeof(Button));
+            Set(gun, "BoostImage", gun.GetComponent<Image>()).GetComponent<Image>().fillAmount = 0;
+            Set(gun, "ProjectileFirePosition", Eye(hero, 1, 0));
             var projectile = Prefab("Projectile", "Untagged", typeof(BoxCollider2D), typeof(Controller_Collision));
             Set(projectile.GetComponent<Controller_Collision>(), "hitStatus", Controller_Collision.Status.Enemy);
-            Set(fire.GetComponent<Controller_Player_Gun>(), "Projectile", projectile);
-            fireButton = fire.GetComponent<Button>();
-            fireButton.onClick.AddListener(fire.GetComponent<Controller_Player_Gun>().ActiveBoost);
+            Set(gun, "Projectile", projectile);
+            (fireButton = gun.GetComponent<Button>()).onClick.AddListener(gun.ActiveBoost);
             Load();
         }
 
@@ -318,7 +313,7 @@ namespace Game.Tests
             }
 
             Assert.Equal(GameStatus.WinPopup, Status);
-            GameManager.Instance.GoNextScene();
+            Continue();
             Assert.True(Mission(Missions.MissionName.PlayRunner).infoForMission.missionIsDone);
             EngineHost.Run(3f);
             Assert.Equal("BusInside", SceneManager.GetActiveScene().name);

@@ -73,28 +73,24 @@ namespace Game.Tests
             EngineHost.Frame();
         }
 
-        /// <summary>Scene 0's persistent objects that a mini-game reports to: the GameManager with its HUD,
-        /// scene loader, mission events, tablet and sound sources, and the main camera.</summary>
-        protected GameManager Persistent()
+        /// <summary>The start's scene 0 (the persistent GameManager with the HUD, tablet, bag and sound
+        /// sources), then the mini-game's scene is loaded: the objects made next are that scene's.</summary>
+        protected static GameManager Persistent(ScenesList game)
         {
             PlayerPrefsManager.SetFirstInformationStatus(true); // a player who has been through the first intro
-            var go = Obj("GameManager", typeof(GameManager), typeof(GameHud), typeof(HudMenuStatus), typeof(FadeScreen), typeof(Animator),
-                typeof(SceneController), typeof(AssetLoader), typeof(Loading), typeof(EventManager), typeof(MissionInformationOnTablet), typeof(Inventory));
-            var gm = go.GetComponent<GameManager>();
-            gm.gameHud = go.GetComponent<GameHud>();
-            gm.gameHud.hudMenuStatus = go.GetComponent<HudMenuStatus>();
-            gm.gameHud.fadeScreen = Set(go.GetComponent<FadeScreen>(), "fadeAnimator", go.GetComponent<Animator>());
-            gm.sceneController = go.GetComponent<SceneController>();
-            gm.sceneController.loadingPanelData = Resources.Load<LoadingPanelData>("HUD/LoadingPanelData");
-            go.GetComponent<AssetLoader>().enabled = false; // no content download in these tests
-            gm.eventManager = go.GetComponent<EventManager>();
-            gm.missionInformationOnTablet = go.GetComponent<MissionInformationOnTablet>();
-            gm.inventory = go.GetComponent<Inventory>();
-            var slots = Enumerable.Range(0, 4).Select(i => Child(go, "Slot" + i, typeof(Image)).GetComponent<Image>()).ToList();
-            slots.ForEach(slot => slot.enabled = false);
-            Set(gm.inventory, "itemImages", slots);
-            foreach (var source in new[] {"musicSource", "fxSource", "dialogSource"}) Set(gm, source, Child(go, source, typeof(AudioSource)).GetComponent<AudioSource>());
-            return gm;
+            Example.SceneZero.Register();
+            Example.SceneZero.Build();
+            EngineHost.Frame();
+            SceneManager.LoadScene(game.ToString());
+            EngineHost.Frame();
+            return GameManager.Instance;
+        }
+
+        /// <summary>The win popup shows (after the delay the game asked for); its continue is tapped.</summary>
+        protected static void Continue()
+        {
+            EngineHost.Run(1.1f);
+            Assert.True(Example.SceneZero.Tap("ContinueButton"));
         }
 
         protected GameObject MainCamera(params Type[] more)
@@ -148,18 +144,13 @@ namespace Game.Tests
         [Fact]
         public void SlidingThePipesIntoPlaceLetsTheWaterThroughEachLevelAndTheLastLevelWins()
         {
-            Persistent();
+            Persistent(ScenesList.Obnezo2Plumper);
             MainCamera();
-            var prefabs = new MiniGamePlumberPipeScript[7];
-            for (var type = 0; type < prefabs.Length; type++)
-            {
-                prefabs[type] = Obj<MiniGamePlumberPipeScript>("Pipe" + type, typeof(BoxCollider2D), typeof(AudioSource));
-                prefabs[type].tileType = type;
-            }
+            var prefabs = Enumerable.Range(0, 7).Select(type => Obj<MiniGamePlumberPipeScript>("Pipe" + type, typeof(BoxCollider2D), typeof(AudioSource))).ToArray();
+            for (var type = 0; type < prefabs.Length; type++) prefabs[type].tileType = type;
 
             var ground = Obj<MiniGamePlumberGroundScript>("Ground");
-            var json = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Plumber", "PlumberLevels.json"));
-            Set(ground, "plumberLevelsJsonText", new TextAsset(json));
+            Set(ground, "plumberLevelsJsonText", new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources/Plumber/PlumberLevels.json"))));
             Set(ground, "prefabMiniGamePlumberPipeScripts", prefabs);
             foreach (var field in new[] {"shortWheatSpriteRenderer", "longWheatSpriteRenderer"}) Set(ground, field, Child(ground.gameObject, field, typeof(SpriteRenderer)).GetComponent<SpriteRenderer>());
             foreach (var field in new[] {"borderGameObject", "leftInputLineGameObject", "topInputLineGameObject", "rightExportLineGameObject", "bottomExportLineGameObject"}) Set(ground, field, Child(ground.gameObject, field));
@@ -191,7 +182,7 @@ namespace Game.Tests
             EngineHost.Run(1f);
             Assert.Equal(GameStatus.WinPopup, Status);
 
-            GameManager.Instance.GoNextScene(); // the win popup's continue
+            Continue();
             Assert.True(Mission(Missions.MissionName.PlayPlumper).infoForMission.missionIsDone);
             EngineHost.Run(3f);
             Assert.Equal("SchoolIndoor", SceneManager.GetActiveScene().name);
@@ -203,7 +194,7 @@ namespace Game.Tests
         [Fact]
         public void ItemsDraggedIntoTheBagWithoutOverlapWinTheGame()
         {
-            Persistent();
+            Persistent(ScenesList.OrganizeBag);
             MainCamera();
             var bag = Obj<OrganizeBag>("Bag", typeof(BoxCollider2D));
             bag.GetComponent<BoxCollider2D>().size = new Vector2(4, 4);
@@ -251,7 +242,7 @@ namespace Game.Tests
             DragTo(items[0].gameObject, new Vector3(9, 9));
             Assert.Equal(new Vector3(-1, 0), items[0].transform.position);
 
-            GameManager.Instance.GoNextScene();
+            Continue();
             Assert.True(Mission(Missions.MissionName.OrganizeBag).infoForMission.missionIsDone);
         }
     }
@@ -261,7 +252,7 @@ namespace Game.Tests
         [Fact]
         public void PicturesDroppedIntoTheBowlOfTheirCategoryFillAllThreeBowlsAndWin()
         {
-            Persistent();
+            Persistent(ScenesList.SamePic);
             MainCamera();
             var imageBox = Obj<SamePictureImages>("ImageBox", typeof(RectTransform), typeof(Image), typeof(BoxCollider2D));
             imageBox.myImage = imageBox.GetComponent<Image>();
@@ -316,7 +307,7 @@ namespace Game.Tests
             Assert.Equal(GameStatus.WinPopup, Status);
             Assert.Equal(new[] {9, 9, 0}, boxes.Select(b => b.GetComponentsInChildren<SamePictureImages>().Count(p => p.myImage.color == Color.white)).OrderBy(n => -n));
 
-            GameManager.Instance.GoNextScene();
+            Continue();
             Assert.True(Mission(Missions.MissionName.PlaySamePic).infoForMission.missionIsDone);
         }
     }
@@ -327,20 +318,20 @@ namespace Game.Tests
         /// story scene before asked; season 2 uses the season 2 classes.</summary>
         (GameObject[] items, GameObject key) Scene(bool season2)
         {
-            Persistent();
+            Persistent(season2 ? ScenesList.GroceryDepot : ScenesList.SearchObject);
             PlayerPrefsManager.SetZoomStatus(true);
             PlayerPrefsManager.SetFirstCameraZoom(6);
             PlayerPrefsManager.SetTargetCameraZoom(4);
-            var camera = MainCamera(season2 ? typeof(Season2CameraController) : typeof(CameraController));
-            Set(camera.GetComponents<MonoBehaviour>()[0], "cameraBound", Bound().GetComponent<BoxCollider2D>());
-            Set(camera.GetComponents<MonoBehaviour>()[0], "cameraType", 2); // stand alone
+            var camera = MainCamera(season2 ? typeof(Season2CameraController) : typeof(CameraController)).GetComponents<MonoBehaviour>()[0];
+            Set(camera, "cameraBound", Bound().GetComponent<BoxCollider2D>());
+            Set(camera, "cameraType", 2); // stand alone
             var items = Enumerable.Range(0, 2).Select(i => Obj("Item" + i, season2 ? typeof(Season2SearchObjectItems) : typeof(SearchObjectItems))).ToArray();
             foreach (var item in items) Set(item.GetComponents<MonoBehaviour>()[0], "itemAudioData", Sound());
             items[1].transform.position = new Vector3(0.5f, 0);
             var key = Obj("Key", typeof(BoxCollider2D), typeof(Animator), season2 ? typeof(Season2SearchObjectTarget) : typeof(SearchObjectTarget));
             var level = Obj("Level", season2 ? typeof(Season2SearchObjectLevelManager) : typeof(SearchObjectLevelManager)).GetComponents<MonoBehaviour>()[0];
             Set(key.GetComponents<MonoBehaviour>()[0], "glowingKey", key.GetComponent<Animator>());
-            Set(level, "cameraController", camera.GetComponents<MonoBehaviour>()[0]);
+            Set(level, "cameraController", camera);
             if (season2)
             {
                 Set(level, "storySceneToLoad", new Season2SceneToLoad {season = ZalvaFen.Scene.Season.Season2, gameStatus = GameStatus.MiniGame, nextScene = ScenesList.GroceryIndoor, s2MissionHasDone = Season2Missions.S2MissionName.FindTorch});
@@ -384,7 +375,7 @@ namespace Game.Tests
             var (items, key) = Scene(false);
             Play(items, key);
             Assert.Equal(GameStatus.MiniGame, GameStatusData.Instance.CurrentGameStatus);
-            GameManager.Instance.GoNextScene();
+            Continue();
             Assert.True(Mission(Missions.MissionName.GetDepotKey).infoForMission.missionIsDone);
             Assert.Contains((int) Missions.NameItem.DepotKey, GameManager.Instance.inventory.itemIndex); // the key is in the bag
             Assert.False(PlayerPrefsManager.GetZoomStatus()); // the level's camera status for the next scene
@@ -396,7 +387,6 @@ namespace Game.Tests
         public void Season2TheWinIsTimedByAnalyticsAndItsMissionIsDoneThroughTheSeason2Events()
         {
             GameAnalytics.Events.Clear();
-            Obj<Season2EventManager>();
             PlayerPrefsManager.SetNextScene((int) ScenesList.GroceryIndoor);
             var (items, key) = Scene(true);
             Assert.Equal(ZalvaFen.Scene.Season.Season2, GameStatusData.Instance.Season);
@@ -407,7 +397,7 @@ namespace Game.Tests
 
             var mission = Resources.Load<Season2Missions>("Mission/S2MissionItems").s2Mission[(int) Season2Missions.S2MissionName.FindTorch];
             Assert.False(mission.infoForMission.missionIsDone);
-            GameManager.Instance.GoNextScene();
+            Continue();
             Assert.True(mission.infoForMission.missionIsDone);
             EngineHost.Run(3f);
             Assert.Equal("GroceryIndoor", SceneManager.GetActiveScene().name);
@@ -419,7 +409,7 @@ namespace Game.Tests
         [Fact]
         public void TheTimedCutSceneChangesTheMusicThenLeavesForTheNextScene()
         {
-            var gm = Persistent();
+            var gm = Persistent(ScenesList.Stadium);
             PlayerPrefsManager.SetCameraPosStatus(true); // the camera moves on load, as the scene before asked
             var camera = MainCamera(typeof(CameraController)).GetComponent<CameraController>();
             camera.transform.position = new Vector3(0, 0, -10);
@@ -445,7 +435,7 @@ namespace Game.Tests
             Assert.False(music.isPlaying);
             EngineHost.Run(6f);
             Assert.Same(thunder.audioClip, fx.clip);
-            Assert.Equal("", SceneManager.GetActiveScene().name);
+            Assert.Equal("Stadium", SceneManager.GetActiveScene().name);
             EngineHost.Run(10f);
             Assert.Equal("Escape", SceneManager.GetActiveScene().name);
             Assert.Equal(2, PlayerPrefsManager.GetCharacterPos());

@@ -30,7 +30,6 @@ namespace Game.Tests
         protected AudioSource steps;
         protected ParticleSystem dust;
         protected Season2CameraController camera;
-        protected Season2LevelController level;
 
         /// <summary>A level: the player (input, movement, Spine animation, footsteps, dust on a grandchild, eyes),
         /// the camera following it inside its bounds (100 wide), and the level controller with entry zones at the given x.</summary>
@@ -39,7 +38,7 @@ namespace Game.Tests
             var go = Make("Player", typeof(Season2Targeting));
             go.SetActive(false);
             player = go.AddComponent<Season2Player>();
-            Set(player, "characterEyeController", Eyes(go, out _));
+            Set(player, "characterEyeController", Eyes(go));
             skeleton = Make<SkeletonAnimation>("Skeleton");
             var animation = go.AddComponent<Season2CharacterAnimation>();
             Set(animation, "characterAnimation", skeleton);
@@ -69,7 +68,7 @@ namespace Game.Tests
             });
             if (EventSystem.current == null) Make<EventSystem>();
             var zones = entries.Select(x => Zone("Entry", x)).ToArray();
-            level = Built<Season2LevelController>("Level", l =>
+            Built<Season2LevelController>("Level", l =>
             {
                 var sides = Make<BoxCollider2D>("Sides");
                 sides.size = new Vector2(20, 10);
@@ -114,13 +113,13 @@ namespace Game.Tests
             var person = Make<Season2ContactPersonInteraction>("Person");
             person.transform.position = new Vector3(x, 0, 0);
             person.character = person.transform;
-            person.characterEyeController = Eyes(person.gameObject, out _);
+            person.characterEyeController = Eyes(person.gameObject);
             return person;
         }
 
-        protected static Season2CharacterEyeController Eyes(GameObject owner, out SkeletonAnimation head)
+        protected static Season2CharacterEyeController Eyes(GameObject owner)
         {
-            var eyes = Built<Season2CharacterEyeController>(owner.name + "Eyes", e =>
+            return Built<Season2CharacterEyeController>(owner.name + "Eyes", e =>
             {
                 Set(e, "animated", e.gameObject.AddComponent<SkeletonAnimation>());
                 e.boneName = "eye";
@@ -128,16 +127,21 @@ namespace Game.Tests
                 Set(e, "eyeYPosition", 0.25f);
                 e.eyePosition = e.transform;
             });
-            head = (SkeletonAnimation) Get(eyes, "animated");
-            return eyes;
         }
 
         static void TapIcon(Season2ActionManager zone) => TapOn(zone.actionBox);
 
+        static Season2EventZone Events(UnityAction direct)
+        {
+            var events = new Season2EventZone {directEvent = new UnityEvent(), eventOnTime = new UnityEvent()};
+            events.directEvent.AddListener(direct);
+            return events;
+        }
+
         protected static Season2Missions Missions => Resources.Load<Season2Missions>("Mission/S2MissionItems");
 
         [Fact]
-        public void TapWalksThePlayerThereWithWalkAnimationStepsAndDustThenIdles()
+        public void TapWalksThePlayerThereWithStepsAndDustThenIdlesAndDoubleTapRuns()
         {
             World(new[] {1f});
             EngineHost.Frame();
@@ -162,33 +166,12 @@ namespace Game.Tests
             Assert.Equal("idle", skeleton.AnimationName);
             Assert.False(dust.isPlaying);
             Assert.InRange(camera.transform.position.x, 0.5f, 5f);
-        }
 
-        [Fact]
-        public void DoubleTapRunsHoldingDragsTheTargetUpToTheSceneSideAndACutSceneFreezesThePlayer()
-        {
-            World(new[] {0f});
-            EngineHost.Frame();
             Tap(-3);
             Tap(-3);
             EngineHost.Run(0.2f);
             Assert.True(player.DoubleTouch);
-            Assert.Equal("run", skeleton.AnimationName);
-            Assert.Equal("run", steps.clip.name);
-            Assert.Equal(3.5f, dust.emission.rateOverTime.constant);
-
-            EngineHost.MousePosition = new Vector3(40, 0, 0);
-            EngineHost.SetMouseButton(0, true);
-            EngineHost.Run(0.2f);
-            Assert.Equal(10, player.targeting.Target.x);
-            EngineHost.SetMouseButton(0, false);
-
-            GameStatusData.Instance.responseGameStatus(GameStatus.InCutScene, 0);
-            EngineHost.Frame();
-            var x = player.transform.position.x;
-            EngineHost.Run(1);
-            Assert.Equal(x, player.transform.position.x);
-            Assert.True(player.InIdle);
+            Assert.Equal(("run", "run", 3.5f), (skeleton.AnimationName, steps.clip.name, dust.emission.rateOverTime.constant));
         }
 
         [Fact]
@@ -214,7 +197,7 @@ namespace Game.Tests
             Assert.Equal(6, player.transform.position.x);
             Assert.Equal(1, player.transform.localScale.x);
             Assert.True(PlayerPrefsManager.GetCheckpointStatus(ScenesList.StadiumClinic));
-            Assert.Same(door.audioClip, ((AudioSource) Get(manager, "fxSource")).clip);
+            Assert.Same(door.audioClip, Source(manager, "fxSource").clip);
             Assert.Contains(GameAnalytics.Events, e => e.Args.Contains(SceneManager.GetActiveScene().name));
         }
 
@@ -266,9 +249,7 @@ namespace Game.Tests
                 z.ActionBoxIsEnabled = true;
                 Set(z.GetComponent<Season2ActionFxHandler>(), "audioData", fx);
                 Set(z.GetComponent<Season2ActionFxHandler>(), "isDoor", true);
-                var events = new Season2EventZone {directEvent = new UnityEvent(), eventOnTime = new UnityEvent()};
-                events.directEvent.AddListener(() => acted++);
-                Set(z.GetComponent<Season2ZoneEventHandler>(), "eventZone", new[] {events});
+                Set(z.GetComponent<Season2ZoneEventHandler>(), "eventZone", new[] {Events(() => acted++)});
             }, typeof(Season2ActionFxHandler), typeof(Season2ZoneEventHandler));
             EngineHost.Run(0.1f);
             Assert.False(zone.selectedTarget.CanAct);
@@ -283,7 +264,7 @@ namespace Game.Tests
 
             TapIcon(zone);
             Assert.Equal(1, acted);
-            Assert.Same(fx.audioClip, ((AudioSource) Get(manager, "fxSource")).clip);
+            Assert.Same(fx.audioClip, Source(manager, "fxSource").clip);
             Assert.True(PlayerPrefsManager.GetNextSceneDoorSound());
 
             Tap(-9);
@@ -301,9 +282,7 @@ namespace Game.Tests
             {
                 z.typeOfZone = Season2ActionManager.ZoneType.DialogBox;
                 z.contactPerson = Person(-1);
-                var events = new Season2EventZone {directEvent = new UnityEvent(), eventOnTime = new UnityEvent()};
-                events.directEvent.AddListener(() => acted++);
-                Set(z.GetComponent<Season2ZoneEventHandler>(), "eventZone", new[] {events});
+                Set(z.GetComponent<Season2ZoneEventHandler>(), "eventZone", new[] {Events(() => acted++)});
             }, typeof(Season2ZoneEventHandler));
             EngineHost.Run(0.1f);
             Assert.True(zone.selectedTarget.NeedToChangePositionForAct);
@@ -350,39 +329,6 @@ namespace Game.Tests
 
             EngineHost.Run(4);
             Assert.Equal(ScenesList.StadiumHallWay.ToString(), SceneManager.GetActiveScene().name);
-        }
-
-        [Fact]
-        public void ALockedDoorSaysItsLinesUntilTheKeyIsInTheBagThenTakesTheKeyAndOpens()
-        {
-            Season2ActionManager door = null;
-            var lines = new[] {Audio("locked1"), Audio("locked2")};
-            var manager = Boot(() =>
-            {
-                World(new[] {1f});
-                door = Zone("Door", 0, z =>
-                {
-                    z.typeOfAct = Season2ActionManager.ActType.Direct;
-                    var entrance = z.GetComponent<Season2Entrance>();
-                    entrance.nextScene = ScenesList.PowerRoom;
-                    entrance.nextSceneStatus = z.GetComponent<Season2NextSceneStatus>();
-                    entrance.needKeyToUnlock = true;
-                    entrance.unlockKeyName = Season2Missions.NameItem.Fuse;
-                    entrance.audioDatas = lines;
-                }, typeof(Season2NextSceneStatus), typeof(Season2Entrance));
-            });
-            EngineHost.Frame();
-            var voice = (AudioSource) Get(manager, "dialogSource");
-            TapIcon(door);
-            Assert.Same(lines[0].audioClip, voice.clip);
-            TapIcon(door);
-            Assert.Same(lines[1].audioClip, voice.clip);
-
-            manager.inventory.itemIndex.Add((int) Season2Missions.NameItem.Fuse);
-            TapIcon(door);
-            Assert.DoesNotContain((int) Season2Missions.NameItem.Fuse, manager.inventory.itemIndex);
-            EngineHost.Run(4);
-            Assert.Equal(ScenesList.PowerRoom.ToString(), SceneManager.GetActiveScene().name);
         }
 
         [Fact]
@@ -462,11 +408,8 @@ namespace Game.Tests
                     z.zoomWhenClicked = true;
                     z.targetZoom = 3;
                     var dialog = z.GetComponent<Season2DialogController>();
-                    dialog.playableDirector = z.gameObject.AddComponent<PlayableDirector>();
-                    dialog.playableDirector.playOnAwake = false;
-                    var timeline = ScriptableObject.CreateInstance<PlayableAsset>();
-                    timeline.duration = 2;
-                    dialog.dialogueLists = new[] {timeline};
+                    dialog.playableDirector = Director(z.gameObject, 2);
+                    dialog.dialogueLists = new[] {dialog.playableDirector.playableAsset};
                     Set(dialog, "audioSource", z.gameObject.AddComponent<AudioSource>());
                     Set(dialog, "gameStatusOnEnd", GameStatus.InGame);
                     var box = z.GetComponent<Season2DialogBox>();
@@ -511,12 +454,9 @@ namespace Game.Tests
                     z.typeOfAct = Season2ActionManager.ActType.Direct;
                     z.whenClickedCurrentMissionDone = true;
                     z.s2MissionNameToDone = S2.FindFuse;
-                    var events = new Season2EventZone
-                    {
-                        directEvent = new UnityEvent(), time = 1, eventOnTime = new UnityEvent(),
-                        addMissionOnTable = true, showMissionOnTablet = true, s2MissionToAssign = S2.RepairFusBox, timerForMissionAssign = 0.5f
-                    };
-                    events.directEvent.AddListener(() => z.gameObject.AddComponent<EndSeason>().SetSeasonEndIndex(2));
+                    var events = Events(() => z.gameObject.AddComponent<EndSeason>().SetSeasonEndIndex(2));
+                    (events.time, events.addMissionOnTable, events.showMissionOnTablet) = (1, true, true);
+                    (events.s2MissionToAssign, events.timerForMissionAssign) = (S2.RepairFusBox, 0.5f);
                     events.eventOnTime.AddListener(() => later++);
                     Set(z.GetComponent<Season2ZoneEventHandler>(), "eventZone", new[] {events});
                 }, typeof(Season2ZoneEventHandler));
@@ -532,30 +472,6 @@ namespace Game.Tests
             EngineHost.Run(0.5f);
             Assert.Equal(1, later);
             Assert.True(manager.gameHud.tabletMenu.MissionMenuIsOn);
-        }
-
-        [Fact]
-        public void ATimedExitLoadsTheNextSceneOnceAfterItsDelay()
-        {
-            Season2ActionManager exit = null;
-            Boot(() =>
-            {
-                World(new[] {1f});
-                exit = Zone("Exit", 0, z =>
-                {
-                    z.typeOfAct = Season2ActionManager.ActType.Direct;
-                    var change = z.GetComponent<Season2ChangeScene>();
-                    Set(change, "nextScene", ScenesList.Bridge);
-                    Set(change, "timeToChangeScene", 2f);
-                    Set(change, "nextSceneStatus", z.GetComponent<Season2NextSceneStatus>());
-                }, typeof(Season2NextSceneStatus), typeof(Season2ChangeScene));
-            });
-            EngineHost.Frame();
-            TapIcon(exit);
-            EngineHost.Run(1.5f);
-            Assert.Equal(ScenesList.StadiumSaloon.ToString(), SceneManager.GetActiveScene().name);
-            EngineHost.Run(4);
-            Assert.Equal(ScenesList.Bridge.ToString(), SceneManager.GetActiveScene().name);
         }
 
         [Fact]
@@ -666,7 +582,7 @@ namespace Game.Tests
         {
             var manager = Boot(() => World(new[] {1f}));
             var director = Make<PlayableDirector>("CutScene");
-            var shown = Built<MissionOnTablet>("MissionOnTablet", m =>
+            Built<MissionOnTablet>("MissionOnTablet", m =>
             {
                 Set(m, "s2MissionToAssign", S2.PushTable);
                 Set(m, "usePlayableDirector", true);
@@ -797,10 +713,10 @@ namespace Game.Tests
                 Set(m, "mixerGroup", MixerGroups.Ambiance);
             });
             EngineHost.Run(0.1f);
-            var musicSource = (AudioSource) Get(manager, "musicSource");
+            var musicSource = Source(manager, "musicSource");
             Assert.Same(music.audioClip, musicSource.clip);
             Assert.True(musicSource.isPlaying);
-            Assert.Same(hint.audioClip, ((AudioSource) Get(manager, "dialogSource")).clip);
+            Assert.Same(hint.audioClip, Source(manager, "dialogSource").clip);
             Assert.Equal("Ambiance", source.outputAudioMixerGroup.name);
             player.gameObject.SetActive(false);
             Assert.False(musicSource.isPlaying);

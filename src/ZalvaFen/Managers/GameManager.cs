@@ -40,6 +40,7 @@ namespace ZalvaFen.Managers
         {
             if (keptInstance && keptInstance != this)
             {
+                gameObject.SetActive(false);
                 Destroy(gameObject);
                 return;
             }
