@@ -30,12 +30,19 @@ namespace Game.Tests
         protected HudTest()
         {
             EngineHost.Logged += log.Add;
+            ClearItems();
+        }
+
+        /// <summary>The held items are static game state (one start's): cleared between tests.</summary>
+        private static void ClearItems()
+        {
             EventManager.ItemName.Clear();
             Season2EventManager.ItemName.Clear();
         }
 
         public override void Dispose()
         {
+            ClearItems();
             EngineHost.Logged -= log.Add;
             server?.Dispose();
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
@@ -138,6 +145,15 @@ namespace Game.Tests
             EngineHost.Reset();
             StartGame();
             Assert.False(Shown("FirstPopupCanvas"));
+
+            // A first start left without confirming: a new user of the chosen age.
+            EngineHost.Reset();
+            StartGame(false);
+            Tap("exitButton");
+            Frames();
+            Assert.Equal(GameStatus.MainMenu, Status);
+            Assert.Equal("4,1", Prefs("userAge", "userInfo"));
+            Assert.Contains("\"userName\":\"کاربر جدید\",\"userAge\":4", PlayerPrefs.GetString("Detail"));
         }
 
         [Fact]

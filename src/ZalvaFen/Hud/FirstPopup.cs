@@ -197,8 +197,8 @@ namespace ZalvaFen.Hud
                 informationEvent.userAge.Invoke(selectedAge);
             }
 
-            informationEvent.sendInformation.Invoke();
             informationEvent.userName.Invoke("کاربر جدید");
+            informationEvent.sendInformation.Invoke();
             changeSceneData.lastMenuStatus.Invoke(true);
             confirmAnimator.SetTrigger(Back);
             SoundManagerData.Instance.PlayFx(buttonFx, 0);
