@@ -25,25 +25,9 @@ namespace Game.Tests
     {
         private ContentServer server;
         protected GameManager manager;
-        protected readonly List<string> log = new List<string>();
-
-        protected HudTest()
-        {
-            EngineHost.Logged += log.Add;
-            ClearItems();
-        }
-
-        /// <summary>The held items are static game state (one start's): cleared between tests.</summary>
-        private static void ClearItems()
-        {
-            EventManager.ItemName.Clear();
-            Season2EventManager.ItemName.Clear();
-        }
 
         public override void Dispose()
         {
-            ClearItems();
-            EngineHost.Logged -= log.Add;
             server?.Dispose();
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             base.Dispose();
@@ -510,7 +494,7 @@ namespace Game.Tests
             Assert.True(hud && Shown("MainMenuCanvas"));
             Asset<MessageData>("Manager/MessageData").messageAction(true, "Hi", MessageType.NewSeason);
             Assert.True(Shown("MessageCanvas"));
-            Assert.Empty(log);
+            Assert.Empty(Log);
         }
     }
 }

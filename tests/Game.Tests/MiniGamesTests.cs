@@ -19,16 +19,6 @@ namespace Game.Tests
     /// <summary>The mini-games of src/MiniGames with their HUD, and the root scripts (intro clip, UPersian example, FPS, pointer).</summary>
     public class MiniGamesTests : GameTest
     {
-        readonly List<string> log = new List<string>();
-
-        public MiniGamesTests() { EngineHost.Logged += log.Add; }
-
-        public override void Dispose()
-        {
-            EngineHost.Logged -= log.Add;
-            base.Dispose();
-        }
-
         static Button Button(UnityAction click)
         {
             var button = Make<Button>();
@@ -208,7 +198,7 @@ namespace Game.Tests
             Assert.Contains(pieces, p => Shown(p) != Home(p));
             Assert.All(pieces, p => Assert.True(p.GetComponent<Renderer>().material.mainTextureScale == new Vector2(1 / 3f, 1 / 3f)));
             check.onClick.Invoke();
-            Assert.DoesNotContain("GAME IS DONE", log);
+            Assert.DoesNotContain("GAME IS DONE", Log);
 
             foreach (var piece in pieces.Where(p => Shown(p) != Home(p)))
             {
@@ -219,7 +209,7 @@ namespace Game.Tests
             }
 
             check.onClick.Invoke();
-            Assert.Contains("GAME IS DONE", log);
+            Assert.Contains("GAME IS DONE", Log);
         }
 
         [Fact]
@@ -253,10 +243,10 @@ namespace Game.Tests
             Set(go.AddComponent<UPersianTextExample>(), "upText", text);
             go.SetActive(true);
 
-            Assert.Equal(3, log.Count);
-            Assert.Equal(text.text, log[0]);
-            Assert.Equal(text.BaseText, log[1]);
-            Assert.Equal(text.text, log[2]);
+            Assert.Equal(3, Log.Count);
+            Assert.Equal(text.text, Log[0]);
+            Assert.Equal(text.BaseText, Log[1]);
+            Assert.Equal(text.text, Log[2]);
             Assert.NotEqual(text.BaseText, text.text);
         }
 

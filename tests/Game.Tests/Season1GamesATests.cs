@@ -30,27 +30,7 @@ namespace Game.Tests
     public abstract class Season1GamesATest : GameTest
     {
         readonly List<GameObject> scene = new List<GameObject>();
-        readonly List<string> errors = new List<string>();
         GameObject prefabs;
-
-        protected Season1GamesATest()
-        {
-            EventManager.ItemName.Clear();
-            Season2EventManager.ItemName.Clear();
-            EngineHost.Logged += OnLog;
-        }
-
-        void OnLog(string line)
-        {
-            if (line.StartsWith("Error")) errors.Add(line);
-        }
-
-        public override void Dispose()
-        {
-            EngineHost.Logged -= OnLog;
-            base.Dispose();
-            Assert.Empty(errors);
-        }
 
         protected T Obj<T>(string name = null, params Type[] more) where T : Component
         {

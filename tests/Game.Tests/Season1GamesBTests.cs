@@ -25,24 +25,6 @@ namespace Game.Tests
     public abstract class Season1GamesBTest : GameTest
     {
         readonly List<GameObject> scene = new List<GameObject>();
-        readonly List<string> errors = new List<string>();
-
-        protected Season1GamesBTest()
-        {
-            EngineHost.Logged += OnLog;
-        }
-
-        void OnLog(string line)
-        {
-            if (line.StartsWith("Error")) errors.Add(line);
-        }
-
-        public override void Dispose()
-        {
-            EngineHost.Logged -= OnLog;
-            base.Dispose();
-            Assert.Empty(errors);
-        }
 
         protected GameObject Obj(string name, params Type[] components)
         {

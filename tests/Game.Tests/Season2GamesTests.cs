@@ -17,18 +17,6 @@ namespace Game.Tests
     /// <summary>Season 2 mini-games: the first scene's GameManager they report to, and engine errors kept.</summary>
     public abstract class Season2Test : GameTest
     {
-        protected readonly List<string> Log = new List<string>();
-
-        protected Season2Test() { EngineHost.Logged += Log.Add; }
-
-        protected List<string> Errors => Log.FindAll(line => line.StartsWith("Error"));
-
-        public override void Dispose()
-        {
-            EngineHost.Logged -= Log.Add;
-            base.Dispose();
-        }
-
         protected static GameStatus Status => GameStatusData.Instance.StatusOfGame;
 
         protected static void Click(Component c) => c.SendMessage("OnMouseDown");

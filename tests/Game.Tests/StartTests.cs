@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Example;
 using UnityEngine;
@@ -21,14 +19,16 @@ namespace Game.Tests
     /// <summary>The start (scene 0 as the example builds it), the content download, scene loading, pause and quit.</summary>
     public class StartTests : GameTest
     {
+        private readonly ContentServer server = ContentServer.Start(0);
+
         public StartTests()
         {
-            // No server listens here unless a test starts one.
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + FreePort());
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
         }
 
         public override void Dispose()
         {
+            server.Dispose();
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             base.Dispose();
         }
@@ -59,15 +59,6 @@ namespace Game.Tests
             Assert.True(condition());
         }
 
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint) listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         [Fact]
         public void StartRoutesToTheMatchingMenu()
         {
@@ -90,20 +81,17 @@ namespace Game.Tests
             StartGame();
             Assert.Equal(GameStatus.SeasonMenu, GameStatusData.Instance.StatusOfGame);
             Assert.True(Shown("SeasonMenuCanvas"));
+            // A step right from the main menu's route and one from the season menu's ShowLockedSeason.
             EngineHost.Run(1.1f);
-            Assert.Equal(1, Object.FindObjectOfType<ShowDots>().IndexNow);
+            Assert.Equal(2, Object.FindObjectOfType<ShowDots>().IndexNow);
             Assert.True(PlayerPrefsManager.GetShowNextSeason((int) ZalvaFen.Scene.Season.Season1));
         }
 
         [Fact]
         public void ContentIsDownloadedAndKept()
         {
-            using (var server = ContentServer.Start(FreePort()))
-            {
-                Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
-                StartGame();
-                RunUntil(() => PlayerPrefsManager.GetVideoCashStatus("Season1") == 1);
-            }
+            StartGame();
+            RunUntil(() => PlayerPrefsManager.GetVideoCashStatus("Season1") == 1);
 
             Assert.Contains("season1_scene_v3", PlayerPrefsManager.GetDataStatus());
             Assert.Equal("season1_scene_v3", AssetLoader.Instance.sceneAssetBundle.name);
@@ -115,6 +103,7 @@ namespace Game.Tests
         [Fact]
         public void WithoutServerTheCachedListIsUsedElseQuitIsOffered()
         {
+            server.Dispose();
             StartGame();
             RunUntil(() => Shown("MessageCanvas"));
             Assert.True(SceneZero.Tap("confirmButtonAction"));

@@ -22,25 +22,6 @@ namespace Game.Tests
     /// <summary>What the explorable levels' tests share: the start's scene 0 and a level scene loaded after it.</summary>
     public abstract class WorldTest : GameTest
     {
-        readonly System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
-
-        protected WorldTest()
-        {
-            EngineHost.Logged += Log;
-        }
-
-        void Log(string line)
-        {
-            if (line.StartsWith("Error")) errors.Add(line);
-        }
-
-        /// <summary>A job that works logs no error (an exception in a message is logged as Unity does).</summary>
-        public override void Dispose()
-        {
-            EngineHost.Logged -= Log;
-            base.Dispose();
-            Assert.Empty(errors);
-        }
         /// <summary>The start's scene 0 (GameManager, HUD, tablet, bag, sound sources), then the level scene the builder makes.</summary>
         protected static GameManager Boot(System.Action level, ScenesList scene = ScenesList.StadiumSaloon)
         {
