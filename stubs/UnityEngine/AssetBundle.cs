@@ -110,16 +110,10 @@ namespace UnityEngine
 
     public static class Caching
     {
-        /// <summary>The bundles kept by UnityWebRequestAssetBundle.GetAssetBundle.</summary>
-        internal static string Folder => System.IO.Path.Combine(Application.persistentDataPath, "UnityCache");
-
+        /// <summary>The stand-in keeps no bundle cache (every GetAssetBundle request downloads),
+        /// so there is nothing to clear.</summary>
         public static bool ClearCache()
         {
-            if (System.IO.Directory.Exists(Folder))
-            {
-                System.IO.Directory.Delete(Folder, true);
-            }
-
             return true;
         }
     }

@@ -50,7 +50,7 @@ namespace UnityEngine
         }
 
         // Everything goes, without messages: objects (DontDestroyOnLoad ones too), coroutines,
-        // loaded assets, PlayerPrefs (and their file), the bundle cache, time, input, scenes, quit and opened URLs.
+        // loaded assets, PlayerPrefs (and their file), time, input, scenes, quit and opened URLs.
         public static void Reset()
         {
             foreach (Object o in Object.Live) o.destroyed = true;
@@ -60,7 +60,6 @@ namespace UnityEngine
             Coroutines.Reset();
             Resources.Reset();
             PlayerPrefs.Reset();
-            Caching.ClearCache();
             Time.Reset();
             Input.Reset();
             SceneManager.Reset();

@@ -34,9 +34,6 @@ namespace UnityEngine.Networking
         public string url { get; set; }
         public int timeout { get; set; }
         public DownloadHandler downloadHandler { get; set; }
-
-        /// <summary>Where a versioned asset bundle is kept once downloaded (see Caching).</summary>
-        internal string cacheFile;
         public string error { get; private set; }
         internal Result result { get; private set; }
         public bool isDone => done;
@@ -87,17 +84,9 @@ namespace UnityEngine.Networking
                 try
                 {
                     var serverUri = ServerUri(url);
-                    var data = cacheFile != null && File.Exists(cacheFile)
-                        ? await File.ReadAllBytesAsync(cacheFile, cancel.Token)
-                        : serverUri == null
+                    var data = serverUri == null
                         ? await File.ReadAllBytesAsync(url.StartsWith("file:") ? new Uri(url).LocalPath : url, cancel.Token)
                         : await Download(serverUri, cancel.Token);
-                    if (cacheFile != null && result == Result.InProgress && !File.Exists(cacheFile))
-                    {
-                        Directory.CreateDirectory(Path.GetDirectoryName(cacheFile));
-                        await File.WriteAllBytesAsync(cacheFile, data, cancel.Token);
-                    }
-
                     downloadHandler?.Receive(data);
                     if (result == Result.InProgress)
                     {
@@ -196,18 +185,11 @@ namespace UnityEngine.Networking
 
     public static class UnityWebRequestAssetBundle
     {
-        /// <summary>As in Unity, a bundle asked for with a version comes from the cache once that
-        /// version of it was downloaded; crc is not checked.</summary>
+        /// <summary>The stand-in keeps no bundle cache: every request downloads; version and crc
+        /// are not checked.</summary>
         public static UnityWebRequest GetAssetBundle(string uri, uint version, uint crc)
         {
-            var request = new UnityWebRequest(uri, new DownloadHandlerAssetBundle());
-            if (version > 0)
-            {
-                var name = Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(Encoding.UTF8.GetBytes(uri)));
-                request.cacheFile = Path.Combine(Caching.Folder, name + "_" + version);
-            }
-
-            return request;
+            return new UnityWebRequest(uri, new DownloadHandlerAssetBundle());
         }
     }
 }

@@ -47,12 +47,12 @@ namespace Game.Tests
         }
 
         /// <summary>Frames at real pace until the condition holds (downloads take real time).</summary>
-        private static void RunUntil(Func<bool> condition)
+        private static void RunUntil(Func<bool> condition, float deltaTime = 1f / 60f)
         {
             var clock = Stopwatch.StartNew();
             while (!condition() && clock.Elapsed < TimeSpan.FromSeconds(15))
             {
-                EngineHost.Frame();
+                EngineHost.Frame(deltaTime);
                 Thread.Sleep(5);
             }
 
@@ -81,7 +81,9 @@ namespace Game.Tests
             StartGame();
             Assert.Equal(GameStatus.SeasonMenu, GameStatusData.Instance.StatusOfGame);
             Assert.True(Shown("SeasonMenuCanvas"));
-            // A step right from the main menu's route and one from the season menu's ShowLockedSeason.
+            // A step right from the main menu's route and one from the season menu's ShowLockedSeason,
+            // each loading the season's data from the list (on a device the list is there by then).
+            RunUntil(() => AssetLoader.Instance.dataItems.Count > 0, 0f);
             EngineHost.Run(1.1f);
             Assert.Equal(2, Object.FindObjectOfType<ShowDots>().IndexNow);
             Assert.True(PlayerPrefsManager.GetShowNextSeason((int) ZalvaFen.Scene.Season.Season1));
