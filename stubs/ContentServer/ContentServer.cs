@@ -15,13 +15,11 @@ public sealed class ContentServer : IDisposable
     private readonly HttpListener listener = new HttpListener();
     private readonly string root;
 
-    public int Port { get; }
-
-    public string Url => "http://127.0.0.1:" + Port;
+    public string Url { get; }
 
     private ContentServer(int port, string root)
     {
-        Port = port;
+        Url = "http://127.0.0.1:" + port;
         this.root = Path.GetFullPath(root);
         listener.Prefixes.Add(Url + "/");
         listener.Start();
@@ -29,11 +27,6 @@ public sealed class ContentServer : IDisposable
     }
 
     public static ContentServer Start(int port)
-    {
-        return Start(port, Path.Combine(AppContext.BaseDirectory, "content"));
-    }
-
-    public static ContentServer Start(int port, string contentFolder)
     {
         if (port == 0)
         {
@@ -43,7 +36,7 @@ public sealed class ContentServer : IDisposable
             probe.Stop();
         }
 
-        return new ContentServer(port, contentFolder);
+        return new ContentServer(port, Path.Combine(AppContext.BaseDirectory, "content"));
     }
 
     private async Task Serve()

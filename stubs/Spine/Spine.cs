@@ -21,7 +21,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            return tracks[trackIndex] = new TrackEntry {TrackIndex = trackIndex, AnimationName = animationName, Loop = loop};
+            return tracks[trackIndex] = new TrackEntry {AnimationName = animationName, Loop = loop};
         }
 
         public TrackEntry GetCurrent(int trackIndex)
@@ -55,7 +55,6 @@ namespace Spine
 
     public class TrackEntry
     {
-        public int TrackIndex;
         public string AnimationName;
         public bool Loop;
         public float TrackTime;

@@ -32,7 +32,7 @@ namespace UnityEngine
         {
             string name;
             lock (names) names.TryGetValue(stateNameHash, out name);
-            current = new AnimatorStateInfo(name, stateNameHash, float.IsInfinity(normalizedTime) ? 0f : normalizedTime);
+            current = new AnimatorStateInfo(name, stateNameHash);
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => current;
@@ -40,8 +40,6 @@ namespace UnityEngine
         // Triggers are bool parameters that stay set until reset, as in Unity.
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => Bools[id] = true;
-        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) => Bools[id] = false;
         public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
         public void SetBool(int id, bool value) => Bools[id] = value;
         public bool GetBool(string name) => GetBool(StringToHash(name));
@@ -70,16 +68,14 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal AnimatorStateInfo(string name, int hash, float normalizedTime)
+        internal AnimatorStateInfo(string name, int hash)
         {
             shortNameHash = hash;
             fullPathHash = name != null ? Animator.StringToHash("Base Layer." + name) : hash;
-            this.normalizedTime = normalizedTime;
         }
 
         public int shortNameHash { get; }
         public int fullPathHash { get; }
-        public float normalizedTime { get; }
 
         public bool IsName(string name) => shortNameHash != 0 && (Animator.StringToHash(name) == shortNameHash || Animator.StringToHash(name) == fullPathHash);
     }
@@ -87,7 +83,6 @@ namespace UnityEngine
     public abstract class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 }

@@ -14,19 +14,13 @@ namespace UnityEngine
 
     public class AudioSource : AudioBehaviour
     {
-        // Stand-in's own records for checks: clips given to PlayClipAtPoint, and the last PlayOneShot clip.
-        public static readonly List<AudioClip> ClipsPlayedAtPoint = new List<AudioClip>();
-        [System.NonSerialized] public AudioClip LastOneShot;
-
         [System.NonSerialized] float delay;
-        [System.NonSerialized] bool paused;
 
         public AudioClip clip { get; set; }
         public AudioMixerGroup outputAudioMixerGroup { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         [field: System.NonSerialized] public float time { get; set; }
         [field: System.NonSerialized] public bool isPlaying { get; private set; }
 
@@ -36,33 +30,18 @@ namespace UnityEngine
         {
             this.delay = delay;
             time = 0f;
-            paused = false;
             isPlaying = true;
         }
 
         public void Stop()
         {
-            isPlaying = paused = false;
+            isPlaying = false;
             time = 0f;
         }
 
-        public void Pause()
-        {
-            paused = isPlaying;
-            isPlaying = false;
-        }
+        public void PlayOneShot(AudioClip clip) { }
 
-        public void UnPause()
-        {
-            if (paused) isPlaying = true;
-            paused = false;
-        }
-
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-        public void PlayOneShot(AudioClip clip, float volumeScale) { LastOneShot = clip; }
-
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => PlayClipAtPoint(clip, position, 1f);
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { ClipsPlayedAtPoint.Add(clip); }
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
 
         // Sound runs in real time: the clip ends after its length (unless it loops), after the delay of PlayDelayed.
         void Update()

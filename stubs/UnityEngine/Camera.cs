@@ -1,6 +1,6 @@
 /*
  * Part of the plain stand-in of the Unity engine: Camera, its settings as plain state. Nothing is
- * rendered: ScreenToWorldPoint, WorldToScreenPoint and ViewportToWorldPoint are the identity
+ * rendered: ScreenToWorldPoint and WorldToScreenPoint are the identity
  * (z kept), and the pixel size is the screen's.
  */
 namespace UnityEngine
@@ -8,10 +8,7 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; }
-        public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public Color backgroundColor { get; set; }
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
 
@@ -34,6 +31,5 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
         public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
-        public Vector3 ViewportToWorldPoint(Vector3 position) { return position; }
     }
 }

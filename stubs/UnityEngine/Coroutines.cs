@@ -55,7 +55,6 @@ namespace UnityEngine
         internal bool done;
 
         public virtual bool isDone => done;
-        public virtual float progress => done ? 1f : 0f;
     }
 
     public sealed class Coroutine : YieldInstruction

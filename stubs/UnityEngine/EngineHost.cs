@@ -68,8 +68,6 @@ namespace UnityEngine
             OpenedUrls.Clear();
             EventSystems.EventSystem.current = null;
             EventSystems.EventSystem.PointerOverGameObject = false;
-            AudioSource.ClipsPlayedAtPoint.Clear();
-            Handheld.VibrateCount = 0;
             GUI.Labels.Clear();
         }
 
@@ -90,18 +88,12 @@ namespace UnityEngine
         // A change sets GetMouseButtonDown/Up until the end of the next frame.
         public static void SetMouseButton(int button, bool held)
         {
-            if (held == Input.Buttons.Contains(button)) return;
-            if (held) Input.Buttons.Add(button);
-            else Input.Buttons.Remove(button);
-            (held ? Input.ButtonsDown : Input.ButtonsUp).Add(button);
+            if (held ? Input.Buttons.Add(button) : Input.Buttons.Remove(button)) (held ? Input.ButtonsDown : Input.ButtonsUp).Add(button);
         }
 
         public static void SetKey(KeyCode key, bool held)
         {
-            if (held == Input.Keys.Contains(key)) return;
-            if (held) Input.Keys.Add(key);
-            else Input.Keys.Remove(key);
-            (held ? Input.KeysDown : Input.KeysUp).Add(key);
+            if ((held ? Input.Keys.Add(key) : Input.Keys.Remove(key)) && held) Input.KeysDown.Add(key);
         }
 
         public static void SetAxis(string axis, float value) { Input.Axes[axis] = value; }

@@ -5,12 +5,6 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
-    }
-
     public sealed class GameObject : Object
     {
         internal const string DontDestroyScene = "DontDestroyOnLoad";
@@ -43,7 +37,6 @@ namespace UnityEngine
         }
 
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public GameObject gameObject => this;
         public Transform transform => cachedTransform;
         public Scene scene => new Scene(transform.root.gameObject.sceneName);
@@ -184,14 +177,9 @@ namespace UnityEngine
 
         #region Messages
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
         // Calls the method of that name (public or not, with no parameter or one that takes value) on
         // every behaviour of this object, enabled or not; nothing is sent to an inactive object.
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null)
         {
             bool received = false;
             if (activeInHierarchy)
@@ -202,7 +190,7 @@ namespace UnityEngine
                 }
             }
 
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }

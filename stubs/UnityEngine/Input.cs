@@ -6,7 +6,7 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly HashSet<int> Buttons = new HashSet<int>(), ButtonsDown = new HashSet<int>(), ButtonsUp = new HashSet<int>();
-        internal static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>(), KeysDown = new HashSet<KeyCode>(), KeysUp = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> Keys = new HashSet<KeyCode>(), KeysDown = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
         internal static Touch[] touchList = new Touch[0];
 
@@ -17,9 +17,7 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return ButtonsDown.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return ButtonsUp.Contains(button); }
         // The mouse buttons are keys too (KeyCode.Mouse0 to Mouse6), as in Unity.
-        public static bool GetKey(KeyCode key) { return Keys.Contains(key) || Buttons.Contains(key - KeyCode.Mouse0); }
         public static bool GetKeyDown(KeyCode key) { return KeysDown.Contains(key) || ButtonsDown.Contains(key - KeyCode.Mouse0); }
-        public static bool GetKeyUp(KeyCode key) { return KeysUp.Contains(key) || ButtonsUp.Contains(key - KeyCode.Mouse0); }
         public static float GetAxis(string axisName) { return Axes.TryGetValue(axisName, out float v) ? v : 0f; }
 
         public static int touchCount => touchList.Length;
@@ -32,7 +30,6 @@ namespace UnityEngine
             ButtonsDown.Clear();
             ButtonsUp.Clear();
             KeysDown.Clear();
-            KeysUp.Clear();
         }
 
         internal static void Reset()

@@ -30,7 +30,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, c => c.routine == routine); }
         public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.methodName == methodName); }
-        public void StopAllCoroutines() { Coroutines.StopAll(this); }
 
         // The method (public or not, no parameters) is called after time seconds of scaled time,
         // then every repeatRate seconds; it goes on while the behaviour is disabled or inactive.

@@ -150,7 +150,6 @@ namespace UnityEngine.Networking
         }
 
         public override bool isDone => webRequest.isDone;
-        public override float progress => webRequest.downloadProgress;
     }
 
     public class DownloadHandler

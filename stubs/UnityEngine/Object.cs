@@ -1,9 +1,6 @@
 // Part of the plain stand-in of the Unity engine: Object (identity, null semantics, Instantiate, Destroy, Find).
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -38,8 +35,6 @@ namespace UnityEngine
 
         internal virtual string GetName() { return objectName; }
         internal virtual void SetName(string value) { objectName = value; }
-
-        public int GetInstanceID() { return instanceId; }
 
         public override bool Equals(object other) { return Compare(this, other as Object); }
         public override int GetHashCode() { return instanceId; }
@@ -117,7 +112,6 @@ namespace UnityEngine
             var go = new GameObject(source.name, source.transform is RectTransform ? new[] {typeof(RectTransform)} : Type.EmptyTypes, true);
             map[source] = go;
             go.tag = source.tag;
-            go.layer = source.layer;
             go.SetActive(source.activeSelf);
             Transform from = source.transform, to = go.transform;
             map[from] = to;
@@ -149,13 +143,8 @@ namespace UnityEngine
         // An instance of the type, with its constructor if it has one without parameters.
         internal static Object CreateRaw(Type type)
         {
-            if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-            {
-                return (Object) Activator.CreateInstance(type, true);
-            }
-
-            var o = (Object) RuntimeHelpers.GetUninitializedObject(type);
-            o.Register();
+            var o = (Object) SerializedFields.New(type);
+            if (o.instanceId == 0) o.Register();
             return o;
         }
 

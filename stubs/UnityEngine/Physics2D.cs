@@ -9,7 +9,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
 
         protected virtual Vector2 Size => Vector2.zero;
@@ -46,41 +45,31 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
-        [System.NonSerialized] bool sleeping;
-
         [field: System.NonSerialized] public Vector2 velocity { get; set; }
         public float gravityScale { get; set; } = 1f;
-        public float mass { get; set; } = 1f;
         public RigidbodyType2D bodyType { get; set; }
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
-        public bool simulated { get; set; } = true;
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
 
         // An impulse changes the velocity at once, a force over this frame; nothing moves the body afterwards.
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
-            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.deltaTime);
-            sleeping = false;
+            velocity += force * (mode == ForceMode2D.Impulse ? 1f : Time.deltaTime);
         }
 
-        public void MovePosition(Vector2 position) { this.position = position; }
-        public void Sleep() { sleeping = true; }
-        public void WakeUp() { sleeping = false; }
-        public bool IsSleeping() => sleeping;
+        public void Sleep() { }
+        public void WakeUp() { }
     }
 
     // What the host hands to OnCollisionEnter2D/Stay2D/Exit2D: collider is the other object's collider.
     public class Collision2D
     {
-        public Collision2D(Collider2D collider, Collider2D otherCollider = null)
+        public Collision2D(Collider2D collider)
         {
             this.collider = collider;
-            this.otherCollider = otherCollider;
         }
 
         public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
         public GameObject gameObject => collider != null ? collider.gameObject : null;
         public Transform transform => collider != null ? collider.transform : null;
     }

@@ -57,12 +57,6 @@ namespace UnityEngine
             if (Prefs.Remove(key)) Save();
         }
 
-        public static void DeleteAll()
-        {
-            Prefs.Clear();
-            Save();
-        }
-
         public static void Save()
         {
             var ints = new Dictionary<string, int>();

@@ -46,7 +46,6 @@ namespace UnityEngine
         public TextAsset(string text) { this.text = text ?? ""; }
 
         public string text { get; }
-        public byte[] bytes => Encoding.UTF8.GetBytes(text);
     }
 
     public class Renderer : Component
@@ -81,8 +80,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
 
         public override Bounds bounds
         {
@@ -123,12 +120,9 @@ namespace UnityEngine
         public EmissionModule emission => new EmissionModule(this);
         [field: NonSerialized] public bool isPlaying { get; private set; }
 
-        // Stand-in's own count of the particles asked for with Emit.
-        [NonSerialized] public int EmittedCount;
-
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void Emit(int count) { EmittedCount += count; }
+        public void Emit(int count) { }
     }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -163,10 +157,7 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        // Stand-in's own count of the vibrations asked for.
-        public static int VibrateCount;
-
-        public static void Vibrate() { VibrateCount++; }
+        public static void Vibrate() { }
     }
 
     public static class SystemInfo

@@ -19,7 +19,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name { get; }
-        public int buildIndex => SceneManager.BuildScenes.IndexOf(name);
     }
 
     public static class SceneManager

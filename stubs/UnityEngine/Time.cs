@@ -4,14 +4,12 @@ namespace UnityEngine
     public static class Time
     {
         // Kept in double so that many small steps add up exactly enough for WaitForSeconds.
-        internal static double s_Time, s_UnscaledTime;
+        internal static double s_Time;
 
         public static float time => (float) s_Time;
-        public static float unscaledTime => (float) s_UnscaledTime;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static int frameCount { get; internal set; }
 
         internal static void Advance(float dt)
@@ -19,16 +17,14 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             s_Time += deltaTime;
-            s_UnscaledTime += dt;
             frameCount++;
         }
 
         internal static void Reset()
         {
-            s_Time = s_UnscaledTime = 0;
+            s_Time = 0;
             deltaTime = unscaledDeltaTime = 0f;
             timeScale = 1f;
-            fixedDeltaTime = 0.02f;
             frameCount = 0;
         }
     }

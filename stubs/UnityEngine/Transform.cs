@@ -34,7 +34,6 @@ namespace UnityEngine
 
         public Transform root => parentTransform == null ? this : parentTransform.root;
         public int childCount => children.Count;
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         // A direct child by name, or a path of names separated by '/'.

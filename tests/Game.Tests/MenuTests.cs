@@ -50,19 +50,11 @@ namespace Game.Tests
 
         protected static bool Shown(string name) => Find<GameObject>(name).activeInHierarchy;
         protected static void Tap(string button) => Assert.True(SceneZero.Tap(button), button);
-        protected static GameStatus Status => GameStatusData.Instance.StatusOfGame;
         protected static void Send(GameStatus status) => GameStatusData.Instance.responseGameStatus(status);
         protected static T Asset<T>(string path) where T : Object => Resources.Load<T>(path);
         protected static Missions S1 => Asset<Missions>("Mission/MissionItems");
         protected static Season2Missions S2 => Asset<Season2Missions>("Mission/S2MissionItems");
         protected static string Prefs(params string[] keys) => string.Join(",", keys.Select(k => PlayerPrefs.GetInt(k)));
-
-        protected static AudioData Fx(float length = 0.5f)
-        {
-            var data = ScriptableObject.CreateInstance<AudioData>();
-            data.audioClip = new AudioClip {length = length};
-            return data;
-        }
 
         protected static T Level<T>(string name, params (string Field, object Value)[] fields) where T : Component
         {
@@ -420,7 +412,7 @@ namespace Game.Tests
                 new GameObject("MiniGameController").AddComponent<MiniGameController>();
                 for (var i = 0; i < 2; i++)
                 {
-                    cards[i] = Level<MiniGameContent>("Card" + i, ("season", (ZalvaFen.Scene.Season) i), ("lockAudioData", Fx()));
+                    cards[i] = Level<MiniGameContent>("Card" + i, ("season", (ZalvaFen.Scene.Season) i), ("lockAudioData", Sound()));
                     cards[i].missionToUnlockMiniGame = Missions.MissionName.PlayGameName;
                     cards[i].s2MissionToUnlockMiniGame = Season2Missions.S2MissionName.RepairBridge;
                     Set(cards[i], "lockIcon", new GameObject("Lock" + i));
@@ -446,7 +438,7 @@ namespace Game.Tests
         {
             StartGame();
             var music = Find<AudioSource>("musicSource");
-            var song = Fx(60f);
+            var song = Sound("", 60f);
             var play = Level<PlayMusic>("Music", ("musicData", song), ("hasLoop", true));
             var zone = Level<AudioSource>("Zone");
             Set(zone.gameObject.AddComponent<InitMixer>(), "audioSource", zone);
@@ -460,10 +452,10 @@ namespace Game.Tests
             play.gameObject.SetActive(false);
             Assert.False(music.isPlaying);
 
-            Level<PlayWinMenuSound>("WinSound", ("musicData", Fx(5f))).gameObject.SetActive(true);
+            Level<PlayWinMenuSound>("WinSound", ("musicData", Sound("", 5f))).gameObject.SetActive(true);
             Assert.Equal(5f, music.clip.length);
-            SoundManagerData.Instance.PlayCharacterBg(Fx(2f));
-            SoundManagerData.Instance.PlayFx(Fx(1f));
+            SoundManagerData.Instance.PlayCharacterBg(Sound("", 2f));
+            SoundManagerData.Instance.PlayFx(Sound("", 1f));
             Assert.Equal((2f, 1f), (SoundManagerData.Instance.GetCharacterBgTime(), SoundManagerData.Instance.GetFxTime()));
             Assert.True(Find<AudioSource>("dialogSource").isPlaying);
 

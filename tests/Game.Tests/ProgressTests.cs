@@ -10,7 +10,6 @@ using ZalvaFen.GameCamera;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
 using ZalvaFen.MissionAndItems;
-using ZalvaFen.Network;
 using ZalvaFen.Scene;
 using Season = ZalvaFen.Hud.Season;
 
@@ -56,7 +55,7 @@ namespace Game.Tests
             menu.checkpointImage.ForEach(image => image.transform.SetParent(board.transform));
             menu.checkpointImage.ForEach(image => image.enabled = false);
             menu.checkpointButton = menu.checkpointImage.Select(image => image.gameObject.AddComponent<Button>()).ToList();
-            menu.checkpointButton.ForEach(button => Set(button.gameObject.AddComponent<CheckPointButton>(), "buttonFx", Fx()).button = button);
+            menu.checkpointButton.ForEach(button => Set(button.gameObject.AddComponent<CheckPointButton>(), "buttonFx", Sound()).button = button);
             menu.checkpointIndex = new System.Collections.Generic.List<int>();
             Set(menu, "firstLoadButton", Find<Button>("NewGameSeason1"));
             Set(menu, "sceneToLoadFirstIntro", ScenesList.ObnezoIndoorHouse);
@@ -86,7 +85,7 @@ namespace Game.Tests
                 level.gameObject.SetActive(true);
             });
             Assert.Equal("1-3", PlayerPrefs.GetString("levelStatusKey_StadiumHallWay"));
-            var load = Level<Season2CheckPointButton>("Load", ("scenePos", (ScenePos) 2), ("buttonFx", Fx()));
+            var load = Level<Season2CheckPointButton>("Load", ("scenePos", (ScenePos) 2), ("buttonFx", Sound()));
             (load.button, load.sceneName) = (load.gameObject.AddComponent<Button>(), ScenesList.StadiumHallWay);
             load.gameObject.SetActive(true);
             Frames();
@@ -185,10 +184,10 @@ namespace Game.Tests
                     ("yesButton", new GameObject("Yes").AddComponent<Button>()), ("noButton", new GameObject("No").AddComponent<Button>()));
                 zone = Level<ActionManager>("Zone");
                 (zone.missionNameToUnlock, zone.actionBox) = (Missions.MissionName.GoToFamily, new GameObject("ActionBox"));
-                Set(zone.gameObject.AddComponent<PopupHandler>(), "popUpAudioData", Fx(2f));
+                Set(zone.gameObject.AddComponent<PopupHandler>(), "popUpAudioData", Sound("", 2f));
                 Set(zone.GetComponent<PopupHandler>(), "optionPopupData", new OptionPopupData
                 {
-                    questionText = "Go to the depot?", yesAudioData = Fx(1f), removeItemOnClickForYes = true, itemNamesForYes = new[] {Missions.NameItem.DepotKey},
+                    questionText = "Go to the depot?", yesAudioData = Sound("", 1f), removeItemOnClickForYes = true, itemNamesForYes = new[] {Missions.NameItem.DepotKey},
                     yesChoice = new SceneToLoad {currentScene = ScenesList.ObnezoRoom, nextScene = ScenesList.Depot, posToLoad = (ScenePos) 2, missionHasDone = Missions.MissionName.FindBag},
                     cameraStatusForYesChoice = Set(new CameraStatus(), "changeCameraPos", true), noChoice = new SceneToLoad(), cameraStatusForNoChoice = new CameraStatus()
                 });
@@ -216,7 +215,6 @@ namespace Game.Tests
         [Fact]
         public void LevelStartAndCompleteReachTheAnalyticsWithNameAndTime()
         {
-            GameAnalytics.Events.Clear();
             StartGame();
             Assert.True(GameAnalytics.IsInitialized);
             Season2LevelController level = null;

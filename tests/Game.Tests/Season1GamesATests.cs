@@ -29,17 +29,7 @@ namespace Game.Tests
     /// as the scene sets them, then all activated at once as a scene load does.</summary>
     public abstract class Season1GamesATest : GameTest
     {
-        readonly List<GameObject> scene = new List<GameObject>();
         GameObject prefabs;
-
-        protected T Obj<T>(string name = null, params Type[] more) where T : Component
-        {
-            var go = new GameObject(name ?? typeof(T).Name);
-            go.SetActive(false);
-            foreach (var type in more.Prepend(typeof(T))) go.AddComponent(type);
-            scene.Add(go);
-            return go.GetComponent<T>();
-        }
 
         /// <summary>A child made under its parent before its components, so they wake up with the parent.</summary>
         protected static T Child<T>(Component parent, string name = null, params Type[] more) where T : Component
@@ -69,14 +59,6 @@ namespace Game.Tests
         {
             for (var i = 0; i < fields.Length; i += 2) Set(target, (string) fields[i], fields[i + 1]);
             return target;
-        }
-
-        /// <summary>The scene is loaded: every object made since the last load wakes up, then one frame runs the Starts.</summary>
-        protected void Load()
-        {
-            foreach (var go in scene) go.SetActive(true);
-            scene.Clear();
-            EngineHost.Frame();
         }
 
         /// <summary>Scene 0's persistent objects that a mini-game reports to: the GameManager with its HUD,
@@ -128,16 +110,7 @@ namespace Game.Tests
             item.gameObject.SendMessage("OnMouseDown");
         }
 
-        protected static AudioData Sound()
-        {
-            var data = ScriptableObject.CreateInstance<AudioData>();
-            data.audioClip = new AudioClip {length = 0.5f};
-            return data;
-        }
-
-        protected static MyMissions Mission(MissionName name) => Resources.Load<Missions>("Mission/MissionItems").mission[(int) name];
         protected static TutorialItems.MyItem Tutorial(int index) => TutorialItems.Instance.items[index];
-        protected static GameStatus Status => GameStatusData.Instance.StatusOfGame;
         protected static string ActiveScene => SceneManager.GetActiveScene().name;
 
         /// <summary>The win popup's continue.</summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GameAnalyticsSDK;
@@ -13,7 +12,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using ZalvaFen.GameCamera;
-using ZalvaFen.Hud;
 using ZalvaFen.Managers;
 using ZalvaFen.MissionAndItems;
 using ZalvaFen.Scene;
@@ -24,22 +22,6 @@ namespace Game.Tests
     /// set as the scene sets them, then all activated at once as a scene load does.</summary>
     public abstract class Season1GamesBTest : GameTest
     {
-        readonly List<GameObject> scene = new List<GameObject>();
-
-        protected GameObject Obj(string name, params Type[] components)
-        {
-            var go = new GameObject(name);
-            go.SetActive(false);
-            foreach (var type in components) go.AddComponent(type);
-            scene.Add(go);
-            return go;
-        }
-
-        protected T Obj<T>(string name = null, params Type[] more) where T : Component
-        {
-            return Obj(name ?? typeof(T).Name, more.Prepend(typeof(T)).ToArray()).GetComponent<T>();
-        }
-
         protected static GameObject Child(GameObject parent, string name, params Type[] components)
         {
             var go = new GameObject(name, components);
@@ -47,25 +29,12 @@ namespace Game.Tests
             return go;
         }
 
-        /// <summary>The scene is loaded: every object made since the last load wakes up, then one frame runs the Starts.</summary>
-        protected void Load()
-        {
-            foreach (var go in scene) go.SetActive(true);
-            scene.Clear();
-            EngineHost.Frame();
-        }
-
         /// <summary>The start's scene 0 (the persistent GameManager with the HUD, tablet, bag and sound
         /// sources), then the mini-game's scene is loaded: the objects made next are that scene's.</summary>
         protected static GameManager Persistent(ScenesList game)
         {
             PlayerPrefsManager.SetFirstInformationStatus(true); // a player who has been through the first intro
-            Example.SceneZero.Register();
-            Example.SceneZero.Build();
-            EngineHost.Frame();
-            SceneManager.LoadScene(game.ToString());
-            EngineHost.Frame();
-            return GameManager.Instance;
+            return Boot(null, game);
         }
 
         /// <summary>The win popup shows (after the delay the game asked for); its continue is tapped.</summary>
@@ -106,19 +75,6 @@ namespace Game.Tests
             go.SendMessage("OnMouseUp");
         }
 
-        protected static AudioData Sound()
-        {
-            var data = ScriptableObject.CreateInstance<AudioData>();
-            data.audioClip = new AudioClip {length = 0.5f};
-            return data;
-        }
-
-        protected static Missions.MyMissions Mission(Missions.MissionName name)
-        {
-            return Resources.Load<Missions>("Mission/MissionItems").mission[(int) name];
-        }
-
-        protected static GameStatus Status => GameStatusData.Instance.StatusOfGame;
     }
 
     public class PlumberTests : Season1GamesBTest
@@ -368,7 +324,6 @@ namespace Game.Tests
         [Fact]
         public void Season2TheWinIsTimedByAnalyticsAndItsMissionIsDoneThroughTheSeason2Events()
         {
-            GameAnalytics.Events.Clear();
             PlayerPrefsManager.SetNextScene((int) ScenesList.GroceryIndoor);
             var (items, key) = Scene(true);
             Assert.Equal(ZalvaFen.Scene.Season.Season2, GameStatusData.Instance.Season);

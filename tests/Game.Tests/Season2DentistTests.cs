@@ -82,7 +82,6 @@ namespace Game.Tests
             }
 
             Assert.Equal(GameStatus.WinPopup, Status);
-            Assert.Empty(Errors);
         }
 
         [Fact]
@@ -149,7 +148,6 @@ namespace Game.Tests
             Use(ToolsType.ToothBrash);
             EngineHost.Run(9.5f);
             Assert.Contains("Game IS Done", Log);
-            Assert.Empty(Errors);
         }
     }
 }

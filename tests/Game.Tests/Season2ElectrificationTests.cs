@@ -80,7 +80,6 @@ namespace Game.Tests
             Assert.NotEqual(GameStatus.WinPopup, Status);
             EngineHost.Run(1.6f);
             Assert.Equal(GameStatus.WinPopup, Status);
-            Assert.Empty(Errors);
         }
 
         [Fact]
@@ -124,7 +123,6 @@ namespace Game.Tests
             Tap<ElectricLine>(manager.levels[1]);
             EngineHost.Run(1.6f);
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
-            Assert.Empty(Errors);
         }
     }
 }

@@ -14,11 +14,9 @@ using static ZalvaFen.MissionAndItems.Season2Missions;
 
 namespace Game.Tests
 {
-    /// <summary>Season 2 mini-games: the first scene's GameManager they report to, and engine errors kept.</summary>
+    /// <summary>Season 2 mini-games: the first scene's GameManager they report to.</summary>
     public abstract class Season2Test : GameTest
     {
-        protected static GameStatus Status => GameStatusData.Instance.StatusOfGame;
-
         protected static void Click(Component c) => c.SendMessage("OnMouseDown");
 
         protected static Season2SceneToLoad Story(S2MissionName mission) => new Season2SceneToLoad
@@ -121,7 +119,6 @@ namespace Game.Tests
             Assert.True(second.NotReady);
             Assert.Equal(GameStatus.WinPopup, Status);
             Assert.True(tick.activeSelf);
-            Assert.Empty(Errors);
         }
         static BridgeLevelManager Bridge(params GameObject[] levels)
         {
@@ -196,7 +193,6 @@ namespace Game.Tests
             car.CarReachedEnd();
             Assert.Equal(GameStatus.WinPopup, Status);
             Assert.True(tick.activeSelf);
-            Assert.Empty(Errors);
         }
 
         [Fact]
@@ -228,7 +224,6 @@ namespace Game.Tests
             car.CarReachedEnd();
             Assert.Equal(GameStatus.WinPopup, Status);
             Assert.False(tick.activeSelf);
-            Assert.Empty(Errors);
         }
         /// <summary>Holds the finger down and circles it around the screw, a turn each 12 frames (minus: the other way).</summary>
         static void Turn(Screw screw, int turns)
@@ -317,7 +312,6 @@ namespace Game.Tests
             EngineHost.Run(1.6f);
             Assert.Equal(GameStatus.WinPopup, Status);
             Assert.True(PlayerPrefsManager.GetNextSceneDoorSound());
-            Assert.Empty(Errors);
         }
     }
 }

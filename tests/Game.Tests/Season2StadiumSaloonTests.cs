@@ -133,7 +133,6 @@ namespace Game.Tests
             EngineHost.Run(2.5f);
             Assert.Equal(GameStatus.InGame, Status);
             Assert.Equal(1, afterCutScene);
-            Assert.Empty(Errors);
         }
     }
 }

@@ -6,7 +6,6 @@ using System.Threading;
 using Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 using ZalvaFen.Hud;
 using ZalvaFen.Managers;
@@ -64,7 +63,7 @@ namespace Game.Tests
         {
             PlayerPrefsManager.SetFirstInformationStatus(true);
             StartGame();
-            Assert.Equal(GameStatus.MainMenu, GameStatusData.Instance.StatusOfGame);
+            Assert.Equal(GameStatus.MainMenu, Status);
             Assert.True(Shown("MainMenuCanvas"));
             Assert.False(Shown("SeasonMenuCanvas"));
 
@@ -72,14 +71,14 @@ namespace Game.Tests
             PlayerPrefsManager.SetFirstInformationStatus(true);
             PlayerPrefsManager.SetEnterFromMiniGameMenu(true);
             StartGame();
-            Assert.Equal(GameStatus.MiniGameMenu, GameStatusData.Instance.StatusOfGame);
+            Assert.Equal(GameStatus.MiniGameMenu, Status);
             Assert.True(Shown("MiniGameMenuCanvas"));
 
             EngineHost.Reset();
             PlayerPrefsManager.SetFirstInformationStatus(true);
             PlayerPrefsManager.SetEndOfSeasonOneStatus(true);
             StartGame();
-            Assert.Equal(GameStatus.SeasonMenu, GameStatusData.Instance.StatusOfGame);
+            Assert.Equal(GameStatus.SeasonMenu, Status);
             Assert.True(Shown("SeasonMenuCanvas"));
             // A step right from the main menu's route and one from the season menu's ShowLockedSeason,
             // each loading the season's data from the list (on a device the list is there by then).
@@ -146,7 +145,7 @@ namespace Game.Tests
             EngineHost.Frame();
             Assert.True(SceneZero.Tap("PauseButton"));
             EngineHost.Frame();
-            Assert.Equal(GameStatus.PausePopup, GameStatusData.Instance.StatusOfGame);
+            Assert.Equal(GameStatus.PausePopup, Status);
             Assert.Equal(0f, Time.timeScale);
             Assert.True(Shown("PausePopupCanvas"));
             Assert.True(Shown("GrayCanvas"));
@@ -154,7 +153,7 @@ namespace Game.Tests
             EngineHost.SetKey(KeyCode.Escape, true);
             EngineHost.Frame();
             EngineHost.Frame();
-            Assert.Equal(GameStatus.InGame, GameStatusData.Instance.StatusOfGame);
+            Assert.Equal(GameStatus.InGame, Status);
             Assert.Equal(1f, Time.timeScale);
             Assert.False(Shown("GrayCanvas"));
 

@@ -47,7 +47,7 @@ namespace Game.Tests
             steps.loop = true;
             var sound = go.AddComponent<Season2CharacterSound>();
             Set(sound, "audioSource", steps);
-            Set(sound, "audioDatas", new[] {Audio("walk"), Audio("run")});
+            Set(sound, "audioDatas", new[] {Sound("walk"), Sound("run")});
             var holder = Make("Particles");
             holder.transform.SetParent(go.transform);
             var particle = Make("Dust", typeof(ParticleSystem), typeof(Season2CharacterParticle));
@@ -180,8 +180,7 @@ namespace Game.Tests
             PlayerPrefsManager.SetCharacterPos(1);
             PlayerPrefsManager.SetNextSceneDoorSound(true);
             Missions.s2Mission[(int) S2.Recovery].infoForMission.missionIsDone = true;
-            var door = Audio("door");
-            GameAnalytics.Events.Clear();
+            var door = Sound("door");
             var manager = Boot(() => World(new[] {-4f, 6f}, l =>
             {
                 Set(l, "saveThisLevelForCheckpoint", true);
@@ -241,7 +240,7 @@ namespace Game.Tests
             var manager = Boot(() => World(new[] {10f}));
             var person = Person(-1);
             var acted = 0;
-            var fx = Audio("knock");
+            var fx = Sound("knock");
             var zone = Zone("Zone", 0, z =>
             {
                 z.typeOfZone = Season2ActionManager.ZoneType.DialogBox;
@@ -697,8 +696,8 @@ namespace Game.Tests
         {
             var manager = Boot(() => World(new[] {0f}));
             Missions.s2Mission[(int) S2.FindTorch].infoForMission.missionAssigned = true;
-            var music = Audio("music");
-            var hint = Audio("hint");
+            var music = Sound("music");
+            var hint = Sound("hint");
             var player = Built<PlayMusic>("Music", m =>
             {
                 Set(m, "musicData", music);

@@ -22,18 +22,6 @@ namespace Game.Tests
     /// <summary>What the explorable levels' tests share: the start's scene 0 and a level scene loaded after it.</summary>
     public abstract class WorldTest : GameTest
     {
-        /// <summary>The start's scene 0 (GameManager, HUD, tablet, bag, sound sources), then the level scene the builder makes.</summary>
-        protected static GameManager Boot(System.Action level, ScenesList scene = ScenesList.StadiumSaloon)
-        {
-            Example.SceneZero.Register();
-            Example.SceneZero.Build();
-            EngineHost.Frame();
-            EngineHost.RegisterScene(scene.ToString(), level);
-            SceneManager.LoadScene(scene.ToString());
-            EngineHost.Frame();
-            return GameManager.Instance;
-        }
-
         /// <summary>A component whose serialized fields are set before its object wakes, as a loaded scene's are.</summary>
         protected static T Built<T>(string name, System.Action<T> fields) where T : Component
         {
@@ -49,14 +37,6 @@ namespace Game.Tests
             fields(component);
             go.SetActive(true);
             return component;
-        }
-
-        protected static AudioData Audio(string name)
-        {
-            var data = ScriptableObject.CreateInstance<AudioData>();
-            data.name = name;
-            data.audioClip = new AudioClip {name = name};
-            return data;
         }
 
         protected static PlayableDirector Director(GameObject owner, float seconds)
@@ -88,7 +68,6 @@ namespace Game.Tests
         }
 
         protected static AudioSource Source(GameManager manager, string name) => (AudioSource) Get(manager, name);
-        protected static GameStatus Status => GameStatusData.Instance.StatusOfGame;
     }
 
     /// <summary>Season 1 explorable levels, the tutorials and the root helpers.</summary>
@@ -114,7 +93,7 @@ namespace Game.Tests
             steps.loop = true;
             var sound = go.AddComponent<CharacterSound>();
             Set(sound, "audioSource", steps);
-            Set(sound, "audioDatas", new[] {Audio("walk"), Audio("run")});
+            Set(sound, "audioDatas", new[] {Sound("walk"), Sound("run")});
             var holder = Make("Particles");
             holder.transform.SetParent(go.transform);
             var particle = Make("Dust", typeof(ParticleSystem), typeof(CharacterParticle));
@@ -234,8 +213,8 @@ namespace Game.Tests
             PlayerPrefsManager.SetNextSceneDoorSound(true);
             Missions.mission[(int) M.FindBag].infoForMission.missionIsDone = true;
             Missions.mission[(int) M.GetDepotKey].infoForMission.missionAssigned = true;
-            var door = Audio("door");
-            var hint = Audio("hint");
+            var door = Sound("door");
+            var hint = Sound("hint");
             var manager = Boot(() =>
             {
                 Built<CheckPointStatus>("CheckPoint", c =>
@@ -313,7 +292,7 @@ namespace Game.Tests
         public void ALockedDoorSaysItsLineUntilTheKeyIsInTheBagAndAPopupDoorAsksFirst()
         {
             ActionManager door = null, asking = null;
-            var line = Audio("locked");
+            var line = Sound("locked");
             var manager = Boot(() =>
             {
                 World(new[] {1.5f});
@@ -349,7 +328,6 @@ namespace Game.Tests
         [Fact]
         public void EquipmentFirstTapZoomsTheSecondTakesItIntoTheOpenBagAndTicksTheMission()
         {
-            EventManager.ItemName.Clear();
             ActionManager zone = null;
             GameObject key = null;
             var manager = Boot(() =>
@@ -392,8 +370,8 @@ namespace Game.Tests
         public void ActionSoundSetsTheDoorFlagATimedExitLoadsTheNextSceneAndItPlaysTheClosingDoor()
         {
             ActionManager exit = null;
-            var knock = Audio("knock");
-            var closing = Audio("closing");
+            var knock = Sound("knock");
+            var closing = Sound("closing");
             var manager = Boot(() =>
             {
                 World(new[] {1.5f});
