@@ -53,13 +53,21 @@ namespace UnityEngine
         // loaded assets, PlayerPrefs (and their file), time, input, scenes, quit and opened URLs.
         public static void Reset()
         {
+            Restart();
+            PlayerPrefs.Reset(true);
+        }
+
+        // The program ends and starts again on the same device: as Reset, but what it saved on disk
+        // (PlayerPrefs, files under persistentDataPath) stays and is read again.
+        public static void Restart()
+        {
             foreach (Object o in Object.Live) o.destroyed = true;
             Object.Live.Clear();
             Object.PendingDestroy.Clear();
             Lifecycle.Reset();
             Coroutines.Reset();
             Resources.Reset();
-            PlayerPrefs.Reset();
+            PlayerPrefs.Reset(false);
             Time.Reset();
             Input.Reset();
             SceneManager.Reset();

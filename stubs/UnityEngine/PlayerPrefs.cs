@@ -72,11 +72,11 @@ namespace UnityEngine
             File.WriteAllText(FilePath, JsonSerializer.Serialize(new Dictionary<string, object> {{"ints", ints}, {"floats", floats}, {"strings", strings}}));
         }
 
-        // EngineHost.Reset: forgets every value and deletes the file.
-        internal static void Reset()
+        // EngineHost.Reset and Restart: forgets every value (read again from the file on next use); Reset deletes the file.
+        internal static void Reset(bool deleteFile)
         {
             prefs = null;
-            if (File.Exists(FilePath)) File.Delete(FilePath);
+            if (deleteFile && File.Exists(FilePath)) File.Delete(FilePath);
         }
     }
 }
