@@ -1,6 +1,7 @@
 /*
  * The start: does Unity's part for build scene 0 and runs the frame loop. It prints the game's log,
- * every game status change and every scene load; each line of standard input names a button to tap.
+ * every game status change and every scene load; each line of standard input names a button to tap,
+ * or, as "field=text", types the text into the input field of that name and ends the edit.
  * It ends at the end of input or when the game quits.
  */
 using System;
@@ -27,7 +28,9 @@ namespace Example
             {
                 line = line.Trim();
                 if (line.Length == 0) continue;
-                Console.WriteLine(SceneZero.Tap(line) ? "tap: " + line : "no button: " + line);
+                var typed = line.Split('=', 2);
+                if (typed.Length == 2) Console.WriteLine(SceneZero.Type(typed[0].Trim(), typed[1]) ? "typed: " + line : "no field: " + line);
+                else Console.WriteLine(SceneZero.Tap(line) ? "tap: " + line : "no button: " + line);
                 RunRealTime(3f);
             }
         }

@@ -25,4 +25,17 @@ namespace UnityEngine.Events
             foreach (UnityAction call in listeners.ToArray()) call();
         }
     }
+
+    [Serializable]
+    public class UnityEvent<T0>
+    {
+        [NonSerialized] List<UnityAction<T0>> calls;
+
+        public void AddListener(UnityAction<T0> call) { (calls ??= new List<UnityAction<T0>>()).Add(call); }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (UnityAction<T0> call in calls?.ToArray() ?? new UnityAction<T0>[0]) call(arg0);
+        }
+    }
 }

@@ -66,8 +66,24 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        [SerializeField] string m_Text = "";
+        public class SubmitEvent : UnityEvent<string> { }
 
-        public string text { get => m_Text; set => m_Text = value ?? ""; }
+        [SerializeField] string m_Text = "";
+        [SerializeField] Text m_TextComponent;
+        [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
+
+        // The label shows the text, as Unity updates it.
+        public string text
+        {
+            get => m_Text;
+            set
+            {
+                m_Text = value ?? "";
+                if (m_TextComponent != null) m_TextComponent.text = m_Text;
+            }
+        }
+
+        public Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
+        public SubmitEvent onEndEdit { get => m_OnEndEdit ??= new SubmitEvent(); set => m_OnEndEdit = value; }
     }
 }

@@ -102,12 +102,14 @@ namespace Game.Tests
             Assert.Equal(GameStatus.FirstIntro, Status);
             Assert.True(Shown("FirstPopupCanvas"));
             Assert.False(Shown("MainMenuCanvas"));
+            Tap("confirmButton"); // no name yet
+            Frames();
+            Assert.Equal(GameStatus.FirstIntro, Status);
+            Assert.True(Shown("FirstPopupCanvas"));
 
             Tap("rightButton");
             Tap("rightButton");
-            var name = Find<UserNameHandler>();
-            name.nameInputField.text = name.GetComponent<Text>().text = "Sara";
-            name.SaveName();
+            Assert.True(SceneZero.Type("NameField", "Sara"));
             Tap("confirmButton");
             Frames();
             Assert.Equal(GameStatus.MainMenu, Status);
@@ -117,9 +119,10 @@ namespace Game.Tests
             Assert.Equal("Sara", PlayerPrefs.GetString("userName"));
             Assert.Contains("\"userName\":\"Sara\",\"userAge\":6", PlayerPrefs.GetString("Detail"));
 
-            // The next start: the information is given, the popup stays closed.
-            EngineHost.Reset();
-            StartGame();
+            // The next start on the same device: the information is given, the popup stays closed.
+            NextStart();
+            StartGame(false);
+            Assert.Equal(GameStatus.MainMenu, Status);
             Assert.False(Shown("FirstPopupCanvas"));
 
             // A first start left without confirming: a new user of the chosen age.
@@ -151,12 +154,8 @@ namespace Game.Tests
             Assert.Equal("-5", label.text);
             Assert.Equal(4, PlayerPrefs.GetInt("userAge"));
 
-            var name = new GameObject("Name").AddComponent<UserNameHandler>();
-            name.nameInputField = name.gameObject.AddComponent<InputField>();
-            Frames();
-            Assert.Equal("نام", name.nameInputField.text);
-            name.nameInputField.text = "Reza";
-            name.SaveName();
+            Assert.Equal("نام", Find<Text>("ProfileNameFieldText").text);
+            Assert.True(SceneZero.Type("ProfileNameField", "Reza"));
             Assert.Equal("Reza", PlayerPrefs.GetString("userName"));
         }
 
@@ -189,7 +188,8 @@ namespace Game.Tests
             Tap("backButton");
             Assert.False(Shown("passwordBoard"));
 
-            Find<GameCenterController>().Register("sara99");
+            Assert.True(SceneZero.Type("UserNameField", "sara99"));
+            Tap("registerButton");
             Assert.True(Shown("MessageCanvas"));
             Tap("confirmButton");
             Frames();
@@ -201,22 +201,25 @@ namespace Game.Tests
             Frames();
             Assert.Equal(GameStatus.MainMenu, Status);
             Assert.False(Shown("RegisterPopup"));
+
+            // The next start: the profile shows the registered player.
+            NextStart();
+            StartGame();
             Tap("ProfileButton");
             Assert.True(Shown("userInfoPanel"));
             Assert.Equal("Sara sara99 +15", string.Join(" ", new[] {"nameText", "userNameText", "ageText"}.Select(t => Find<Text>(t).text)));
         }
 
         [Fact]
-        public void SettingsToggleSoundOpenLinksAndCloseToMainMenu()
+        public void SettingsToggleSoundOpenLinksAndCloseToMainMenuAndTheSoundStaysOffAtTheNextStart()
         {
-            PlayerPrefs.SetInt("soundKey", 0);
             StartGame();
-            Assert.True(Find<Animator>("SoundIcon").GetCurrentAnimatorStateInfo(0).IsName("SoundOff"));
             Tap("SettingButton");
-            Frames();
+            Assert.True(Find<Animator>("SettingMenu").GetCurrentAnimatorStateInfo(0).IsName("PopUp"));
+            Tap("soundButton");
             Assert.Equal(-80f, Mixer("volume"));
             Tap("soundOffButton");
-            Tap("soundButton");
+            Tap("soundOnButton");
             Assert.Equal(1, PlayerPrefs.GetInt("soundKey"));
             Assert.Equal(0f, Mixer("volume"));
             Assert.True(Find<Animator>("SoundAnimator").GetCurrentAnimatorStateInfo(0).IsName("SoundOn"));
@@ -239,7 +242,12 @@ namespace Game.Tests
             Frames();
             Assert.Equal(GameStatus.MainMenu, Status);
             Assert.True(Find<Animator>("SettingMenu").GetBool("PopDown"));
-            Assert.False(Shown("SettingMenu"));
+
+            // The next start: muted, and the icon says so, before the settings are opened.
+            NextStart();
+            StartGame();
+            Assert.Equal(-80f, Mixer("volume"));
+            Assert.True(Find<Animator>("SoundIcon").GetCurrentAnimatorStateInfo(0).IsName("SoundOff"));
         }
 
         [Fact]
@@ -402,35 +410,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MiniGameMenuUnlocksWonMiniGamesAndLockedOnesSaySo()
+        public void MiniGameMenuCardsPlayWonMiniGamesInMenuModeAndLockedOnesSaySo()
         {
+            PlayerPrefsManager.SetMiniGameStatus(Missions.MissionName.PlaySamePic, true);
             StartGame();
-            PlayerPrefs.SetInt("miniGameStatus_PlayGameName", 1);
-            var cards = new MiniGameContent[2];
-            EngineHost.RegisterScene("MiniGameMenu", () =>
-            {
-                new GameObject("MiniGameController").AddComponent<MiniGameController>();
-                for (var i = 0; i < 2; i++)
-                {
-                    cards[i] = Level<MiniGameContent>("Card" + i, ("season", (ZalvaFen.Scene.Season) i), ("lockAudioData", Sound()));
-                    cards[i].missionToUnlockMiniGame = Missions.MissionName.PlayGameName;
-                    cards[i].s2MissionToUnlockMiniGame = Season2Missions.S2MissionName.RepairBridge;
-                    Set(cards[i], "lockIcon", new GameObject("Lock" + i));
-                    Set(cards[i], "lockAnimator", cards[i].gameObject.AddComponent<Animator>());
-                    cards[i].gameObject.SetActive(true);
-                }
-            });
-            manager.sceneController.LoadNextScene((int) ScenesList.MiniGameMenu);
-            EngineHost.Run(2.5f);
+            Tap("MiniGamesButton");
+            Frames();
             Assert.Equal(GameStatus.MiniGameMenu, Status);
-            Assert.True(Shown("MiniGameMenuCanvas"));
-            Assert.False(cards[0].isLocked || Shown("Lock0"));
-            Assert.True(cards[1].isLocked && Shown("Lock1"));
+            Assert.False(Find<MiniGameContent>("SamePicCard").isLocked || Shown("SamePicLock"));
+            Assert.True(Find<MiniGameContent>("BridgeCard").isLocked && Shown("BridgeLock"));
 
-            cards[1].LockAnimation();
-            cards[0].LockAnimation();
-            Assert.True(cards[1].GetComponent<Animator>().GetBool("Lock"));
-            Assert.False(cards[0].GetComponent<Animator>().GetBool("Lock"));
+            Tap("BridgeCard");
+            Assert.True(Find<Animator>("BridgeCard").GetBool("Lock"));
+            Assert.False(Find<Animator>("SamePicCard").GetBool("Lock"));
+            EngineHost.Run(2.5f);
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.False(PlayerPrefsManager.GetEnterFromMiniGameMenu());
+
+            Tap("SamePicCard");
+            EngineHost.Run(2.5f);
+            Assert.Equal("SamePic", SceneManager.GetActiveScene().name);
+            Assert.True(PlayerPrefsManager.GetEnterFromMiniGameMenu());
         }
 
         [Fact]

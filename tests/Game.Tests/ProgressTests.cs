@@ -47,28 +47,20 @@ namespace Game.Tests
             Assert.Equal("1", Prefs("levelIndexForSavingObnezoIndoorHouse"));
             Assert.Equal("2-4", PlayerPrefs.GetString("levelStatusKey_ObnezoIndoorHouse"));
 
+            // The season 1 board of the season menu lists it; its slot loads it.
+            Until(() => Loaded(1));
             Send(GameStatus.SeasonMenu);
             Frames();
-            var board = Find<Season>("Season1").checkPointBoard;
-            var menu = board.AddComponent<CheckPointMenu>();
-            menu.checkpointImage = Enumerable.Range(0, 2).Select(i => new GameObject("Checkpoint" + i).AddComponent<Image>()).ToList();
-            menu.checkpointImage.ForEach(image => image.transform.SetParent(board.transform));
-            menu.checkpointImage.ForEach(image => image.enabled = false);
-            menu.checkpointButton = menu.checkpointImage.Select(image => image.gameObject.AddComponent<Button>()).ToList();
-            menu.checkpointButton.ForEach(button => Set(button.gameObject.AddComponent<CheckPointButton>(), "buttonFx", Sound()).button = button);
-            menu.checkpointIndex = new System.Collections.Generic.List<int>();
-            Set(menu, "firstLoadButton", Find<Button>("NewGameSeason1"));
-            Set(menu, "sceneToLoadFirstIntro", ScenesList.ObnezoIndoorHouse);
-            board.SetActive(true);
+            Tap("Season1Button");
             Frames();
-            Assert.True(menu.checkpointImage[0].enabled);
-            Assert.False(menu.checkpointImage[1].enabled);
-            Assert.False(Shown("NewGameSeason1"));
+            Assert.True(Find<Image>("Season1CheckPoint0").enabled);
+            Assert.False(Find<Image>("Season1CheckPoint1").enabled);
+            Assert.False(Example.SceneZero.Tap("Season1CheckPoint1"));
+            Assert.True(Shown("NewGameSeason1")); // its first scene, ObnezoRoom, is not saved
 
             S1.mission[7].infoForMission.missionIsDone = S1.mission[7].items[0].itemIsTaken = true;
             PlayerPrefs.SetInt("zoomStatus", 1);
-            menu.checkpointButton[0].GetComponent<CheckPointButton>().Materials = new Material[0];
-            menu.checkpointButton[0].onClick.Invoke();
+            Tap("Season1CheckPoint0");
             EngineHost.Run(2.5f);
             Assert.Equal("ObnezoIndoorHouse", SceneManager.GetActiveScene().name);
             Assert.Equal(new[] {2, 4}, Done());
@@ -174,14 +166,10 @@ namespace Game.Tests
             StartGame();
             manager.eventManager.SetMissionStatus(true, (int) Missions.MissionName.GetDepotKey, 0);
             S1.mission[4].infoForMission.missionIsDone = true;
-            OptionMenuPopup options = null;
             ActionManager zone = null;
             Load(ScenesList.ObnezoRoom, () =>
             {
                 new GameObject("EventSystem").AddComponent<EventSystem>();
-                var canvas = new GameObject("OptionCanvas");
-                options = Level<OptionMenuPopup>("OptionPopup", ("questionText", canvas.AddComponent<Text>()), ("canvas", canvas),
-                    ("yesButton", new GameObject("Yes").AddComponent<Button>()), ("noButton", new GameObject("No").AddComponent<Button>()));
                 zone = Level<ActionManager>("Zone");
                 (zone.missionNameToUnlock, zone.actionBox) = (Missions.MissionName.GoToFamily, new GameObject("ActionBox"));
                 Set(zone.gameObject.AddComponent<PopupHandler>(), "popUpAudioData", Sound("", 2f));
@@ -191,7 +179,6 @@ namespace Game.Tests
                     yesChoice = new SceneToLoad {currentScene = ScenesList.ObnezoRoom, nextScene = ScenesList.Depot, posToLoad = (ScenePos) 2, missionHasDone = Missions.MissionName.FindBag},
                     cameraStatusForYesChoice = Set(new CameraStatus(), "changeCameraPos", true), noChoice = new SceneToLoad(), cameraStatusForNoChoice = new CameraStatus()
                 });
-                options.gameObject.SetActive(true);
                 zone.gameObject.SetActive(true);
             });
             zone.Act(null);
@@ -199,12 +186,12 @@ namespace Game.Tests
             Assert.False(zone.actionBox.activeSelf);
             Send(GameStatus.OptionPopupMode);
             Frames();
-            Assert.Equal("Go to the depot?", ((Text) Get(options, "questionText")).text);
+            Assert.Equal("Go to the depot?", Find<Text>("QuestionText").text);
 
-            ((Button) Get(options, "yesButton")).onClick.Invoke();
+            Tap("OptionYesButton");
             Assert.Equal("6,2,1,3", Prefs("SceneName", "PositionKey", "posState", "currentSceneIndex"));
             Assert.Equal(new[] {4, 5, 6}, Done());
-            Assert.False(Shown("OptionCanvas"));
+            Assert.False(Shown("OptionPopupCanvas"));
             Assert.False(Slots[0].enabled);
             EngineHost.Run(0.9f);
             Assert.Equal("ObnezoRoom", SceneManager.GetActiveScene().name);

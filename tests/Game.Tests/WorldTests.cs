@@ -293,7 +293,7 @@ namespace Game.Tests
         {
             ActionManager door = null, asking = null;
             var line = Sound("locked");
-            var manager = Boot(() =>
+            System.Action level = () =>
             {
                 World(new[] {1.5f});
                 door = Zone("Door", 0, z =>
@@ -306,13 +306,16 @@ namespace Game.Tests
                     entrance.unlockKeyName = Missions.NameItem.DepotKey;
                     entrance.audioDatas = new[] {line};
                 }, typeof(NextSceneStatus), typeof(Entrance));
-                asking = Zone("AskingDoor", 3, z => z.hasOptionPopupMenu = true, typeof(NextSceneStatus), typeof(Entrance));
-            });
+                asking = Zone("AskingDoor", 3, z =>
+                {
+                    z.hasOptionPopupMenu = true;
+                    Set(z.GetComponent<PopupHandler>(), "optionPopupData", new OptionPopupData {questionText = "Go home?", noAudioData = Sound(),
+                        noChoice = new SceneToLoad {nextScene = ScenesList.ObnezoRoom}, cameraStatusForNoChoice = new CameraStatus()});
+                }, typeof(NextSceneStatus), typeof(Entrance), typeof(PopupHandler));
+            };
+            var manager = Boot(level);
+            EngineHost.RegisterScene(ScenesList.Depot.ToString(), level); // the next level has the same doors
             EngineHost.Run(0.1f);
-            TapOn(asking.actionBox);
-            Assert.Equal(GameStatus.OptionPopupMode, Status);
-            GameStatusData.Instance.responseGameStatus(GameStatus.InGame, 0);
-
             TapOn(door.actionBox);
             Assert.Same(line.audioClip, Source(manager, "dialogSource").clip);
             EngineHost.Run(3);
@@ -323,6 +326,15 @@ namespace Game.Tests
             Assert.Empty(manager.inventory.itemIndex);
             EngineHost.Run(3);
             Assert.Equal(ScenesList.Depot.ToString(), SceneManager.GetActiveScene().name);
+
+            // A question door: the HUD's option popup asks, and its no loads the no-choice scene.
+            TapOn(asking.actionBox);
+            Assert.Equal(GameStatus.OptionPopupMode, Status);
+            EngineHost.Frame();
+            Assert.Equal("Go home?", System.Array.Find(Object.FindObjectsOfType<UnityEngine.UI.Text>(), t => t.name == "QuestionText").text);
+            Assert.True(Example.SceneZero.Tap("OptionNoButton"));
+            EngineHost.Run(3);
+            Assert.Equal(ScenesList.ObnezoRoom.ToString(), SceneManager.GetActiveScene().name);
         }
 
         [Fact]

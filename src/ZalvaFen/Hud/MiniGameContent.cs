@@ -20,6 +20,7 @@ namespace ZalvaFen.Hud
         public Sprite onSprite;
         public Sprite offSprite;
         [SerializeField] private Button button;
+        [SerializeField] private ScenesList miniGameScene;
         [SerializeField] private GameObject lockIcon;
         [SerializeField] private Animator lockAnimator;
         private static readonly int Lock = Animator.StringToHash("Lock");
@@ -31,6 +32,23 @@ namespace ZalvaFen.Hud
         private void OnEnable()
         {
             UnlockMiniGame();
+        }
+
+        private void Start()
+        {
+            button.onClick.AddListener(PlayMiniGame);
+        }
+
+        private void PlayMiniGame()
+        {
+            if (isLocked)
+            {
+                LockAnimation();
+                return;
+            }
+
+            PlayerPrefsManager.SetEnterFromMiniGameMenu(true);
+            GameManager.Instance.sceneController.LoadNextScene((int) miniGameScene);
         }
 
         private void UnlockMiniGame()
