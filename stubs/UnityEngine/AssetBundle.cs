@@ -1,4 +1,5 @@
-// Part of the plain stand-in of the Unity engine: AssetBundle and Caching. An AssetBundle file is
+// Part of the plain stand-in of the Unity engine: AssetBundle and Caching, the bundle cache (files
+// under Application.persistentDataPath/UnityCache, one per bundle name and version). An AssetBundle file is
 // the stand-in's own plain format, a small JSON file:
 //   {"name": "season1_clips_v3",
 //    "scenes": ["Assets/Scenes/ComicSeason1.unity", ...],
@@ -110,10 +111,37 @@ namespace UnityEngine
 
     public static class Caching
     {
-        /// <summary>The stand-in keeps no bundle cache (every GetAssetBundle request downloads),
-        /// so there is nothing to clear.</summary>
+        internal static string Folder => Path.Combine(Application.persistentDataPath, "UnityCache");
+        internal static readonly object Lock = new object();
+
+        /// <summary>Counts the clears: a request made before a clear keeps nothing after it.</summary>
+        internal static int Generation;
+
+        /// <summary>Keeps a downloaded bundle, unless the cache was cleared since its request was made.</summary>
+        internal static void Keep(string file, byte[] data, int generation)
+        {
+            lock (Lock)
+            {
+                if (generation == Generation && !File.Exists(file))
+                {
+                    Directory.CreateDirectory(Folder);
+                    File.WriteAllBytes(file, data);
+                }
+            }
+        }
+
+        /// <summary>Deletes every kept bundle.</summary>
         public static bool ClearCache()
         {
+            lock (Lock)
+            {
+                Generation++;
+                if (Directory.Exists(Folder))
+                {
+                    Directory.Delete(Folder, true);
+                }
+            }
+
             return true;
         }
     }

@@ -1,7 +1,9 @@
 /*
  * Part of the plain stand-in of the Unity engine: Camera, its settings as plain state. Nothing is
- * rendered: ScreenToWorldPoint and WorldToScreenPoint are the identity
- * (z kept), and the pixel size is the screen's.
+ * rendered. The camera is orthographic and looks along +z: ScreenToWorldPoint and WorldToScreenPoint
+ * convert between screen pixels and world units around the camera's position (the view is
+ * 2 * orthographicSize high, its width follows the screen's aspect; a screen point's z is its depth
+ * in front of the camera), and the pixel size is the screen's.
  */
 namespace UnityEngine
 {
@@ -29,7 +31,18 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            var unitsPerPixel = 2f * orthographicSize / pixelHeight;
+            return transform.position + new Vector3((position.x - pixelWidth / 2f) * unitsPerPixel,
+                (position.y - pixelHeight / 2f) * unitsPerPixel, position.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            var pixelsPerUnit = pixelHeight / (2f * orthographicSize);
+            var offset = position - transform.position;
+            return new Vector3(offset.x * pixelsPerUnit + pixelWidth / 2f, offset.y * pixelsPerUnit + pixelHeight / 2f, offset.z);
+        }
     }
 }

@@ -50,11 +50,12 @@ namespace UnityEngine
         }
 
         // Everything goes, without messages: objects (DontDestroyOnLoad ones too), coroutines,
-        // loaded assets, PlayerPrefs (and their file), time, input, scenes, quit and opened URLs.
+        // loaded assets, PlayerPrefs (and their file), the bundle cache, time, input, scenes, quit and opened URLs.
         public static void Reset()
         {
             Restart();
             PlayerPrefs.Reset(true);
+            Caching.ClearCache();
         }
 
         // The program ends and starts again on the same device: as Reset, but what it saved on disk

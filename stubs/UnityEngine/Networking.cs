@@ -4,7 +4,9 @@
 // polls it frame by frame without blocking the frame loop. The scheme://host:port of every http(s)
 // URL is replaced by the setting GAME_SERVER_URL (environment variable; default
 // http://127.0.0.1:8765), keeping path and query, so no run calls the outside network. A URL
-// that is a local path (or file://) is read from disk.
+// that is a local path (or file://) is read from disk. A bundle asked for with a version
+// (UnityWebRequestAssetBundle.GetAssetBundle) is kept in the bundle cache once downloaded (see
+// Caching) and is read from there, without the network, by the next request for that name and version.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -34,6 +36,8 @@ namespace UnityEngine.Networking
         public string url { get; set; }
         public int timeout { get; set; }
         public DownloadHandler downloadHandler { get; set; }
+        internal string cacheFile;
+        internal int cacheGeneration;
         public string error { get; private set; }
         internal Result result { get; private set; }
         public bool isDone => done;
@@ -84,9 +88,16 @@ namespace UnityEngine.Networking
                 try
                 {
                     var serverUri = ServerUri(url);
-                    var data = serverUri == null
+                    var data = cacheFile != null && File.Exists(cacheFile)
+                        ? await File.ReadAllBytesAsync(cacheFile, cancel.Token)
+                        : serverUri == null
                         ? await File.ReadAllBytesAsync(url.StartsWith("file:") ? new Uri(url).LocalPath : url, cancel.Token)
                         : await Download(serverUri, cancel.Token);
+                    if (cacheFile != null && result == Result.InProgress)
+                    {
+                        Caching.Keep(cacheFile, data, cacheGeneration);
+                    }
+
                     downloadHandler?.Receive(data);
                     if (result == Result.InProgress)
                     {
@@ -184,11 +195,15 @@ namespace UnityEngine.Networking
 
     public static class UnityWebRequestAssetBundle
     {
-        /// <summary>The stand-in keeps no bundle cache: every request downloads; version and crc
-        /// are not checked.</summary>
+        /// <summary>As in Unity, the bundle (named by the URL's last path segment) comes from the
+        /// cache once that version of it was downloaded; crc is not checked.</summary>
         public static UnityWebRequest GetAssetBundle(string uri, uint version, uint crc)
         {
-            return new UnityWebRequest(uri, new DownloadHandlerAssetBundle());
+            return new UnityWebRequest(uri, new DownloadHandlerAssetBundle())
+            {
+                cacheFile = Path.Combine(Caching.Folder, Path.GetFileName(uri) + "_" + version),
+                cacheGeneration = Caching.Generation
+            };
         }
     }
 }

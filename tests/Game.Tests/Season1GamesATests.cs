@@ -106,7 +106,7 @@ namespace Game.Tests
 
         protected static void Tap(Component item)
         {
-            EngineHost.MousePosition = item.transform.position;
+            PointAt(item.transform.position);
             item.gameObject.SendMessage("OnMouseDown");
         }
 
@@ -647,7 +647,7 @@ namespace Game.Tests
             {
                 dragged.Click();
                 EngineHost.SetMouseButton(0, true);
-                EngineHost.MousePosition = box.transform.position;
+                PointAt(box.transform.position);
                 EngineHost.Frame();
                 dragged.UnClick();
                 EngineHost.SetMouseButton(0, false);

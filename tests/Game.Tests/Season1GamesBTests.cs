@@ -61,7 +61,7 @@ namespace Game.Tests
         /// <summary>A press on an object: the pointer goes down on it and the engine sends OnMouseDown.</summary>
         protected static void Press(GameObject go)
         {
-            EngineHost.MousePosition = go.transform.position;
+            PointAt(go.transform.position);
             EngineHost.SetMouseButton(0, true);
             go.SendMessage("OnMouseDown");
         }
@@ -69,7 +69,7 @@ namespace Game.Tests
         /// <summary>The pointer, held, moves to a point over some frames; then it is let go over the object.</summary>
         protected static void DragTo(GameObject go, Vector3 to, float seconds = 0.5f)
         {
-            EngineHost.MousePosition = to;
+            PointAt(to);
             EngineHost.Run(seconds);
             EngineHost.SetMouseButton(0, false);
             go.SendMessage("OnMouseUp");
@@ -163,7 +163,7 @@ namespace Game.Tests
             void Overlap(string message, Vector3 to)
             {
                 Press(items[1].gameObject);
-                EngineHost.MousePosition = to;
+                PointAt(to);
                 EngineHost.Frame();
                 items[0].SendMessage(message, items[1].GetComponent<Collider2D>()); // the physics step after the move
                 items[1].SendMessage(message, items[0].GetComponent<Collider2D>());
@@ -223,7 +223,7 @@ namespace Game.Tests
             {
                 picture.Click(); // pointer down on the picture
                 EngineHost.SetMouseButton(0, true);
-                EngineHost.MousePosition = bowl.transform.position + new Vector3(0, 0, -10);
+                PointAt(bowl.transform.position);
                 EngineHost.Frame();
                 EngineHost.SetMouseButton(0, false);
                 picture.UnClick();

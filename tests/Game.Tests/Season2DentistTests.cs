@@ -63,7 +63,7 @@ namespace Game.Tests
             Set(level, "storySceneToLoad", Story(S2MissionName.RepairGirlsTooth));
             Set(level, "sfxAudioSource", Make<AudioSource>());
             Set(level, "itemToTake", new NameItem[0]);
-            EngineHost.MousePosition = new Vector3(3, 2, 0);
+            PointAt(new Vector3(3, 2, 0));
             EngineHost.Frame();
 
             // Salt, brush, oil, brush, water, brush: the usable button, then its tool on the mouth.
@@ -118,7 +118,7 @@ namespace Game.Tests
             }
 
             Make<DentistLevelManager>();
-            EngineHost.MousePosition = new Vector3(2, 1, 0);
+            PointAt(new Vector3(2, 1, 0));
             EngineHost.Frame();
 
             void Use(ToolsType kind)

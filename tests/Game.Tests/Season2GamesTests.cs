@@ -232,7 +232,7 @@ namespace Game.Tests
             for (var step = 1; step <= System.Math.Abs(turns) * 12; step++)
             {
                 var angle = (15 + System.Math.Sign(turns) * step * 30) * System.MathF.PI / 180;
-                EngineHost.MousePosition = screw.transform.position + new Vector3(System.MathF.Cos(angle) - .25f, System.MathF.Sin(angle) - .25f);
+                PointAt(screw.transform.position + new Vector3(System.MathF.Cos(angle) - .25f, System.MathF.Sin(angle) - .25f));
                 EngineHost.Frame();
             }
         }

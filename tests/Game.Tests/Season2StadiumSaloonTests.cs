@@ -24,7 +24,7 @@ namespace Game.Tests
 
         static void Tap(float x, Component target = null)
         {
-            EngineHost.MousePosition = new Vector3(x, 0, 0);
+            PointAt(new Vector3(x, 0, 0));
             EngineHost.SetMouseButton(0, true);
             target?.SendMessage("OnMouseDown");
             EngineHost.Frame();

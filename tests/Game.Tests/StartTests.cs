@@ -104,17 +104,24 @@ namespace Game.Tests
         [Fact]
         public void WithoutServerTheCachedListIsUsedElseQuitIsOffered()
         {
-            server.Dispose();
+            StartGame();
+            RunUntil(() => Resources.Load<ClipData>("Clip/ClipData").clips.Count > 0);
+
+            server.Dispose(); // the next start on the same device is offline: the list, bundle and clip kept are used
+            NextStart();
+            StartGame();
+            RunUntil(() => Resources.Load<ClipData>("Clip/ClipData").clips.Count > 0);
+            Assert.Equal(2, AssetLoader.Instance.dataItems.Count);
+            Assert.Equal("season1_scene_v3", AssetLoader.Instance.sceneAssetBundle.name);
+            Assert.Equal("season1_clips_v3", AssetLoader.Instance.clipAssetBundle.name);
+            Assert.False(Shown("MessageCanvas"));
+            Assert.False(Shown("LoadingData"));
+
+            EngineHost.Reset(); // nothing kept
             StartGame();
             RunUntil(() => Shown("MessageCanvas"));
             Assert.True(SceneZero.Tap("confirmButtonAction"));
             Assert.True(EngineHost.QuitRequested);
-
-            EngineHost.Reset();
-            PlayerPrefsManager.SetDataStatus("[{\"Title\":\"\",\"Asset\":\"\",\"Music\":\"\",\"Version\":1}]");
-            StartGame();
-            RunUntil(() => AssetLoader.Instance.dataItems.Count == 1);
-            Assert.False(Shown("MessageCanvas"));
         }
 
         [Fact]

@@ -604,8 +604,7 @@ namespace Game.Tests
             camera.hasParallaxView = true;
             Set(camera, "background", new[] {back});
             Set(camera, "backgroundRange", 0.1f);
-            Tap(10);
-            EngineHost.Run(8);
+            Hold(1900, 8);
             Assert.InRange(camera.transform.position.x, 2.5f, 3.2f);
             Assert.Equal(camera.transform.position.x * 0.1f, back.position.x, 3);
 

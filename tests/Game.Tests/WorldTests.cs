@@ -51,16 +51,25 @@ namespace Game.Tests
 
         protected static void Tap(float x)
         {
-            EngineHost.MousePosition = new Vector3(x, 0, 0);
+            PointAt(new Vector3(x, 0, 0));
             EngineHost.SetMouseButton(0, true);
             EngineHost.Frame();
+            EngineHost.SetMouseButton(0, false);
+        }
+
+        /// <summary>A finger held at a pixel of the screen's middle row for some seconds.</summary>
+        protected static void Hold(float x, float seconds)
+        {
+            EngineHost.MousePosition = new Vector3(x, 540);
+            EngineHost.SetMouseButton(0, true);
+            EngineHost.Run(seconds);
             EngineHost.SetMouseButton(0, false);
         }
 
         /// <summary>A tap on an icon: the touch goes down on it and the engine sends OnMouseDown.</summary>
         protected static void TapOn(GameObject icon)
         {
-            EngineHost.MousePosition = icon.transform.position;
+            PointAt(icon.transform.position);
             EngineHost.SetMouseButton(0, true);
             icon.SendMessage("OnMouseDown");
             EngineHost.Frame();
@@ -80,7 +89,7 @@ namespace Game.Tests
         protected CameraController camera;
 
         /// <summary>A level: the player (input, movement, Spine animation, footsteps, dust, eyes), the camera
-        /// following it (the stand-in's screen-to-world is the identity, so its bounds hold the screen's pixels), and the level controller (scene sides -10..10) with entry zones at the given x.</summary>
+        /// following it inside its bounds (24 by 20 world units), and the level controller (scene sides -10..10) with entry zones at the given x.</summary>
         void World(float[] entries, System.Action<LevelController> levelFields = null)
         {
             var go = Make("Player", typeof(Targeting));
@@ -108,7 +117,7 @@ namespace Game.Tests
             camera = Built(eye, (CameraController c) =>
             {
                 var bound = Make<BoxCollider2D>("Bound");
-                bound.size = new Vector2(5000, 3000);
+                bound.size = new Vector2(24, 20);
                 Set(c, "cameraBound", bound);
                 Set(c, "fallowTarget", player.transform);
             });
@@ -199,11 +208,12 @@ namespace Game.Tests
             Assert.Equal("run", skeleton.AnimationName);
             Assert.Equal(1, player.transform.localScale.x);
 
-            EngineHost.MousePosition = new Vector3(30, 0, 0);
-            EngineHost.SetMouseButton(0, true);
-            EngineHost.Run(8);
+            Hold(1900, 8); // at the screen's right edge: the camera follows until its view meets the bound (12)
             Assert.Equal(10, player.transform.position.x);
-            Assert.InRange(camera.transform.position.x, 6, 10);
+            Assert.InRange(camera.transform.position.x, 2.5f, 3.2f);
+            Hold(20, 11);
+            Assert.Equal(-10, player.transform.position.x);
+            Assert.InRange(camera.transform.position.x, -3.2f, -2.5f);
         }
 
         [Fact]
