@@ -1,4 +1,4 @@
-// Part of the plain stand-in of the Unity engine: UnityEngine.Events, the UnityAction delegates and UnityEvent (runtime listeners only).
+// Part of the plain stand-in of the Unity engine: UnityEngine.Events, the UnityAction delegates and UnityEvent, UnityEvent<T0> (runtime listeners only).
 using System;
 using System.Collections.Generic;
 
@@ -31,11 +31,13 @@ namespace UnityEngine.Events
     {
         [NonSerialized] List<UnityAction<T0>> calls;
 
-        public void AddListener(UnityAction<T0> call) { (calls ??= new List<UnityAction<T0>>()).Add(call); }
+        List<UnityAction<T0>> listeners => calls ??= new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
 
         public void Invoke(T0 arg0)
         {
-            foreach (UnityAction<T0> call in calls?.ToArray() ?? new UnityAction<T0>[0]) call(arg0);
+            foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0);
         }
     }
 }
