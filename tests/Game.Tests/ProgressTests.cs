@@ -17,7 +17,7 @@ namespace Game.Tests
 {
     public class ProgressTests : HudTest
     {
-        private Image[] Slots => Enumerable.Range(0, 4).Select(i => Find<Image>("Slot" + i)).ToArray();
+        private Image[] Slots => Enumerable.Range(0, 6).Select(i => Find<Image>("Slot" + i)).ToArray();
 
         private static int[] Done() => Enumerable.Range(0, S1.mission.Length).Where(i => S1.mission[i].infoForMission.missionIsDone).ToArray();
 
@@ -105,20 +105,19 @@ namespace Game.Tests
             Assert.True(S1.mission[6].items[0].itemIsTaken);
             Assert.Equal("1", Prefs("item_index"));
             Assert.Equal("DepotKey", slots[0].sprite.name);
-            manager.inventory.RemoveItem(Missions.NameItem.DepotKey);
-            Assert.False(slots[0].enabled);
 
-            manager.eventManager.SetMissionStatus(true, (int) Missions.MissionName.CollectTravelItems, 0);
-            Assert.Equal(new[] {"Torch", "SleepBag", "Rope", "Hellmet"}, slots.Select(s => s.enabled ? s.sprite.name : null));
+            manager.eventManager.SetMissionStatus(true, (int) Missions.MissionName.CollectTravelItems, 0); // the key still in the bag
+            Assert.Equal(new[] {"DepotKey", "Torch", "SleepBag", "Rope", "Hellmet", null}, slots.Select(s => s.enabled ? s.sprite.name : null));
             manager.inventory.RemoveItem(Missions.NameItem.SleepBag);
-            Assert.Equal(new[] {true, false, true, true}, slots.Select(s => s.enabled));
+            Assert.Equal(new[] {true, true, false, true, true, false}, slots.Select(s => s.enabled));
             manager.inventory.ClearItems();
             Assert.DoesNotContain(slots, s => s.enabled);
             Assert.Empty(EventManager.ItemName);
 
             Season2EventManager.Instance.SetMissionStatus(true, (int) Season2Missions.S2MissionName.FindFuse);
             Assert.True(S2.s2Mission[6].infoForMission.missionIsDone);
-            Assert.Equal("Fuse", slots[0].sprite.name);
+            Season2EventManager.Instance.SetMissionStatus(true, (int) Season2Missions.S2MissionName.FindBridgeItems);
+            Assert.Equal(new[] {"Fuse", "BridgeItem"}, slots.Take(2).Select(s => s.sprite.name));
             manager.inventory.ClearSeason2Items();
             Assert.False(slots[0].enabled);
 

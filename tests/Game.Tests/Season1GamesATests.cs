@@ -61,25 +61,12 @@ namespace Game.Tests
             return target;
         }
 
-        /// <summary>Scene 0's persistent objects that a mini-game reports to: the GameManager with its HUD,
-        /// scene loader, mission events, bag and sound sources, and the main camera.</summary>
-        protected void Persistent()
+        /// <summary>The start's scene 0 (the GameManager with its HUD, bag and sound sources), then the mini-game's scene
+        /// is loaded: its main camera and the objects made next are that scene's.</summary>
+        protected void Persistent(ScenesList game)
         {
-            var gm = Obj<GameManager>("GameManager", typeof(GameHud), typeof(HudMenuStatus), typeof(FadeScreen), typeof(Animator),
-                typeof(SceneController), typeof(AssetLoader), typeof(Loading), typeof(EventManager), typeof(MissionInformationOnTablet), typeof(Inventory));
-            gm.gameHud = gm.GetComponent<GameHud>();
-            gm.gameHud.hudMenuStatus = gm.GetComponent<HudMenuStatus>();
-            gm.gameHud.fadeScreen = With(gm.GetComponent<FadeScreen>(), "fadeAnimator", gm.GetComponent<Animator>());
-            gm.sceneController = gm.GetComponent<SceneController>();
-            gm.sceneController.loadingPanelData = Resources.Load<LoadingPanelData>("HUD/LoadingPanelData");
-            gm.GetComponent<AssetLoader>().enabled = false;
-            gm.eventManager = gm.GetComponent<EventManager>();
-            gm.missionInformationOnTablet = gm.GetComponent<MissionInformationOnTablet>();
-            gm.inventory = gm.GetComponent<Inventory>();
-            foreach (var source in new[] {"musicSource", "fxSource", "dialogSource"}) Set(gm, source, Child<AudioSource>(gm, source));
-            var images = Enumerable.Range(0, 4).Select(i => Child<Image>(gm, "Item" + i)).ToList();
-            images.ForEach(image => image.enabled = false);
-            Set(gm.inventory, "itemImages", images);
+            PlayerPrefsManager.SetFirstInformationStatus(true); // a player who has been through the first intro
+            Boot(null, game);
             Obj<Camera>("Main Camera").tag = "MainCamera";
         }
 
@@ -112,9 +99,6 @@ namespace Game.Tests
 
         protected static TutorialItems.MyItem Tutorial(int index) => TutorialItems.Instance.items[index];
         protected static string ActiveScene => SceneManager.GetActiveScene().name;
-
-        /// <summary>The win popup's continue.</summary>
-        protected static void Continue() => GameManager.Instance.GoNextScene();
     }
 
     public class BicycleTests : Season1GamesATest
@@ -124,6 +108,7 @@ namespace Game.Tests
 
         public BicycleTests()
         {
+            Persistent(ScenesList.BicycleMatch);
             endLine = Obj<BicycleEndLine>("EndLine").transform;
             endLine.position = new Vector3(100f, 0f);
             speedData.minSpeed = new[] {1f, 2f, 3f};
@@ -174,7 +159,6 @@ namespace Game.Tests
         {
             PlayerPrefsManager.SetAge(13);
             PlayerPrefsManager.SetTutorialDone(Tutorial(1), true);
-            Persistent();
             var player = MakeRacer(0, 3, 0f, false);
             var ai = MakeRacer(1, 0, 2f, true);
             var manager = MakeRace(player, ai);
@@ -212,7 +196,6 @@ namespace Game.Tests
         [Fact]
         public void TheTutorialStartsTheCountdownABoostEndsAndAnotherRacerFirstOverTheLineLoses()
         {
-            Persistent();
             var player = MakeRacer(0, 3, 0f, false);
             var ai = MakeRacer(1, 1, 0f, true);
             MakeRace(player, ai);
@@ -269,7 +252,7 @@ namespace Game.Tests
         [Fact]
         public void TheHubLoadsTheChosenGameAndItsExitOpensAfterTwoGamesAndLeavesForTheNextScene()
         {
-            Persistent();
+            Persistent(ScenesList.BusInside);
             Mission(MissionName.PlaySamePic).infoForMission.missionAssigned = true;
             var bus = MakeBus();
             Load();
@@ -355,7 +338,7 @@ namespace Game.Tests
         [Fact]
         public void TheLightStartsTheSearchFoundItemsMarkTheirIconsAHintShowsAndTheLastItemWinsTheKey()
         {
-            Persistent();
+            Persistent(ScenesList.Depot);
             MakeDepot(3, 0);
             Load();
             Tap(items[0]); // dark: nothing to find yet
@@ -388,7 +371,7 @@ namespace Game.Tests
         public void FromTheMiniGameMenuFourRandomItemsArePlayableAtOnceAndTheWinLeadsBackToTheMenu()
         {
             PlayerPrefsManager.SetEnterFromMiniGameMenu(true);
-            Persistent();
+            Persistent(ScenesList.Depot);
             MakeDepot(0, 6);
             Load();
             EngineHost.Frame();
@@ -405,8 +388,7 @@ namespace Game.Tests
         [Fact]
         public void Season2FoundItemsMarkTheirIconsAndTheLastOneWinsThroughTheSeason2LevelManager()
         {
-            Persistent();
-            Obj<Season2EventManager>();
+            Persistent(ScenesList.ForgingDepot);
             var data = ScriptableObject.CreateInstance<HiddenObjectItemsData>();
             var sound = Obj<Season2HiddenObjectSoundHandler>();
             var s2Items = Items<Season2HiddenObjectItems>(2, data, sound, (item, i) => item.itemIndex = i,
@@ -449,7 +431,7 @@ namespace Game.Tests
 
         void MakeDodge()
         {
-            Persistent();
+            Persistent(ScenesList.Dodge);
             Level(ScenesList.Dodge);
             var manager = Obj<DodgeLevelManager>("Dodge", typeof(TouchManager), typeof(CharacterDoge), typeof(DogeCharacterMove));
             character = Child<CharacterHit>(manager, "Character").transform;
@@ -536,7 +518,7 @@ namespace Game.Tests
         {
             PlayerPrefsManager.SetCloth((CharacterClothes) 1);
             PlayerPrefsManager.SetClothesMaterial(2);
-            Persistent();
+            Persistent(ScenesList.Dresser);
             var manager = Obj<DresserLevelManager>();
             var skeleton = manager.skeletonAnimation = Child<SkeletonAnimation>(manager);
             var groups = new DresserGroupButton[3];
@@ -569,6 +551,8 @@ namespace Game.Tests
             Assert.Equal(new[] {false, false, true}, contents.Select(c => c.gameObject.activeSelf));
             Assert.Equal(((CharacterClothes) 2).ToString(), skeleton.Skeleton.Skin.Name);
             Assert.Equal(2, (int) PlayerPrefsManager.GetClothes());
+            Assert.Same(data.materials[0], skeleton.CustomMaterialOverride[data.currentMaterial]);
+            Assert.Equal(0, PlayerPrefsManager.GetClothesMaterial()); // the shown colour is saved with the group
             var colour = ((DresserSelectButton[]) Get(contents[2], "dresserSelectButtons"))[3];
             contents[2].ChangeButtonIcon(colour); // the colour's button
             Assert.True(colour.selectOn.activeSelf);
@@ -590,7 +574,7 @@ namespace Game.Tests
         [Fact]
         public void TapsPushAgainstTheWindFallingBehindFellsTheCharacterAndReachingTheBirdGoesOn()
         {
-            Persistent();
+            Persistent(ScenesList.Escape);
             Set(Obj<EscapeLevelManager>(), "sceneToLoad", new SceneToLoad {currentScene = ScenesList.Escape, nextScene = ScenesList.Dodge, gameStatus = GameStatus.MiniGame});
             var move = Obj<EscapeMoveCharacter>();
             var character = Child<SkeletonAnimation>(move);
@@ -625,7 +609,7 @@ namespace Game.Tests
         public void RightWordsDraggedIntoTheirBoxesTurnGreenWrongOnesRedAndComeBackAndAllRightWordsWin()
         {
             UnityEngine.Random.InitState(5);
-            Persistent();
+            Persistent(ScenesList.GameName);
             var level = Obj<GameNameLevel>();
             level.missionName = MissionName.PlayGameName;
             var word = With(Prefab<GameNameContent>("Word", typeof(RectTransform), typeof(Image), typeof(BoxCollider2D)), "pickAudioData", Sound());

@@ -37,13 +37,6 @@ namespace Game.Tests
             return Boot(null, game);
         }
 
-        /// <summary>The win popup shows (after the delay the game asked for); its continue is tapped.</summary>
-        protected static void Continue()
-        {
-            EngineHost.Run(1.1f);
-            Assert.True(Example.SceneZero.Tap("ContinueButton"));
-        }
-
         protected GameObject MainCamera(params Type[] more)
         {
             var go = Obj("Main Camera", more.Prepend(typeof(Camera)).ToArray());

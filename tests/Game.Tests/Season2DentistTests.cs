@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using ZalvaFen.Managers;
+using ZalvaFen.Scene;
 using static ZalvaFen.MissionAndItems.Season2Missions;
 
 namespace Game.Tests
@@ -21,7 +22,7 @@ namespace Game.Tests
         [Fact]
         public void Dentist_OnlyTheStepsToolWorksAndTreatedTeethBrushedCleanWin()
         {
-            Tablet(S2MissionName.RepairGirlsTooth);
+            Tablet(S2MissionName.RepairGirlsTooth, ScenesList.Dentist);
             Make<Camera>();
             var step = Make<DeGameStep>();
             var mouth = Make("mouth", typeof(DeToothController)).GetComponent<DeToothController>();

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using ZalvaFen.Managers;
+using ZalvaFen.Scene;
 using static ZalvaFen.MissionAndItems.Season2Missions;
 using Light = Season2.MiniGames.Electrification.Script.Light;
 
@@ -18,7 +19,7 @@ namespace Game.Tests
             return go.AddComponent<T>();
         }
 
-        /// <summary>A power source feeding up into a wire turned right, and a light above that takes power from below.</summary>
+        /// <summary>A straight power source (left-right, turned right) feeding up into a wire turned right, and a light above that takes power from below.</summary>
         static GameObject Level(ElLevelController.ColorLight colour, bool active)
         {
             var level = new GameObject("level");
@@ -26,7 +27,8 @@ namespace Game.Tests
             var power = Tile<ElPowerSource>(level);
             power.tileType = ElTile.TileType.Power;
             power.voltage = colour;
-            power.connections = new[] { 0 };
+            power.connections = new[] { 1, 3 };
+            power.tileDirection = ElTile.TileDirection.Right;
             var line = Tile<ElLine>(level);
             line.tileType = ElTile.TileType.ConnectorLine;
             line.tileDirection = ElTile.TileDirection.Right;
@@ -53,7 +55,7 @@ namespace Game.Tests
         [Fact]
         public void Electrification_TurnedWiresLightTheLightsLevelByLevelAndTheLastWins()
         {
-            Tablet(S2MissionName.TurnPowerOn);
+            Tablet(S2MissionName.TurnPowerOn, ScenesList.Electrification);
             Make<Camera>();
             var manager = Make<ElLevelManager>();
             var levels = new[] { Level(ElLevelController.ColorLight.Red, true), Level(ElLevelController.ColorLight.Green, false) };
@@ -95,7 +97,8 @@ namespace Game.Tests
                 var power = Tile<PowerSource>(level);
                 power.tileType = TileType.Power;
                 power.voltage = ColorLight.Blue;
-                power.connections = new[] { 0 };
+                power.connections = new[] { 1, 3 };
+                Set(power, "rotateNumber", 1);
                 var line = Tile<ElectricLine>(level);
                 line.tileType = TileType.Line;
                 Set(line, "rotateNumber", 1);

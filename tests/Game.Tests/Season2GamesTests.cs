@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Assets.Season2.MiniGames.BookShelf.Script;
 using Season2.MiniGames.BookShelf.Script;
 using Season2.MiniGames.Bridge.Script;
@@ -6,7 +5,6 @@ using Season2.MiniGames.CoolerChannel.Script;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using ZalvaFen.Hud;
 using ZalvaFen.Managers;
 using ZalvaFen.MissionAndItems;
 using ZalvaFen.Scene;
@@ -22,30 +20,13 @@ namespace Game.Tests
         protected static Season2SceneToLoad Story(S2MissionName mission) => new Season2SceneToLoad
             { gameStatus = GameStatus.MiniGame, nextScene = ScenesList.StadiumSaloon, s2MissionHasDone = mission };
 
-        /// <summary>The persistent GameManager of the first scene, its tablet listing the mission; returns the line's tick.</summary>
-        protected static GameObject Tablet(S2MissionName mission)
+        /// <summary>The start's scene 0, then the mini-game's scene, its mission listed on the tablet; returns the line's tick.</summary>
+        protected static GameObject Tablet(S2MissionName mission, ScenesList game)
         {
             PlayerPrefsManager.SetFirstInformationStatus(true);
-            var go = new GameObject("GameManager");
-            go.SetActive(false);
-            var gm = go.AddComponent<GameManager>();
-            foreach (var source in new[] { "musicSource", "fxSource", "dialogSource" }) Set(gm, source, go.AddComponent<AudioSource>());
-            gm.gameHud = Make<GameHud>();
-            gm.gameHud.hudMenuStatus = Make<HudMenuStatus>();
-            gm.gameHud.fadeScreen = Set(Make<FadeScreen>(), "fadeAnimator", Make<Animator>());
-            var line = Make<MissionControllerOnUi>();
-            line.text = Make<Text>();
-            line.boxIcon = new GameObject();
-            line.checkIcon = new GameObject();
-            line.checkIcon.SetActive(false);
-            var tablet = gm.missionInformationOnTablet = Make<MissionInformationOnTablet>();
-            Set(tablet, "missionControllersOnUi", new[] { line });
-            Set(tablet, "lineIndex", new int[1]);
-            tablet.missionInfos = new List<string>();
-            go.SetActive(true);
-            EngineHost.Frame();
+            var tablet = Boot(null, game).missionInformationOnTablet;
             tablet.addSeason2SelectedMission((int) mission);
-            return line.checkIcon;
+            return ((MissionControllerOnUi[]) Get(tablet, "missionControllersOnUi"))[0].checkIcon;
         }
     }
 
@@ -80,7 +61,7 @@ namespace Game.Tests
         [Fact]
         public void BookShelf_SwappedBooksInTrueOrderMoveToTheNextShelfAndTheLastWins()
         {
-            var tick = Tablet(S2MissionName.ArrangeBookShelf);
+            var tick = Tablet(S2MissionName.ArrangeBookShelf, ScenesList.MasqueLibrary);
             var library = Make<LibraryLevelManager>();
             var first = Shelf(new[] { 1, 0 }, true);
             var second = Shelf(new[] { 1, 2, 0 }, false);
@@ -165,7 +146,7 @@ namespace Game.Tests
         [Fact]
         public void Bridge_PartsOfTheChosenMaterialAreSetThenTheCarCrossesAndWins()
         {
-            var tick = Tablet(S2MissionName.RepairBridge);
+            var tick = Tablet(S2MissionName.RepairBridge, ScenesList.Bridge);
             var bridge = Bridge();
             var wood = Part(BridgeItemType.Wood);
             var screw = Part(BridgeItemType.Screw);
@@ -199,7 +180,7 @@ namespace Game.Tests
         public void Bridge_FromTheMiniGameMenuPlaysItsLevelsInTurn()
         {
             PlayerPrefsManager.SetEnterFromMiniGameMenu(true);
-            var tick = Tablet(S2MissionName.RepairBridge);
+            var tick = Tablet(S2MissionName.RepairBridge, ScenesList.Bridge);
             var levels = new[] { new GameObject("level1"), new GameObject("level2") };
             levels[1].SetActive(false);
             var bridge = Bridge(levels);
@@ -240,7 +221,7 @@ namespace Game.Tests
         [Fact]
         public void CoolerChannel_ScrewsTurnedOutWithTheScrewdriverFallAndTheFourthWins()
         {
-            Tablet(S2MissionName.FindFuse);
+            Tablet(S2MissionName.FindFuse, ScenesList.CoolerChannel);
             var camera = Make<Camera>();
             var gate = Make<CoolerGate>();
             var hint = new GameObject("hint");

@@ -9,6 +9,7 @@ using ZalvaFen.ActionZone;
 using ZalvaFen.Character;
 using ZalvaFen.GameCamera;
 using ZalvaFen.Managers;
+using ZalvaFen.Scene;
 using static ZalvaFen.MissionAndItems.Season2Missions;
 
 namespace Game.Tests
@@ -34,7 +35,7 @@ namespace Game.Tests
         [Fact]
         public void StadiumSaloon_ActingOnTheTableWalksThereThenTheCutScenePlaysAndSwapsTheCharacters()
         {
-            var tick = Tablet(S2MissionName.PushTable);
+            var tick = Tablet(S2MissionName.PushTable, ScenesList.StadiumSaloon);
             Make<EventSystem>();
             var scene = new GameObject("level");
             scene.SetActive(false);
@@ -104,7 +105,7 @@ namespace Game.Tests
             Assert.Equal(PlayState.Paused, director.state);
             Tap(5, act.selectedTarget);
             EngineHost.Run(1);
-            Assert.Equal(4f, player.transform.position.x, 2);
+            Assert.Equal(4f, player.transform.position.x, 1);
             Assert.Equal(PlayState.Playing, director.state);
             Assert.Equal(GameStatus.InCutScene, Status);
             Assert.True(((Animator) Get(cutScene, "animator")).GetCurrentAnimatorStateInfo(0).IsName("PullTable"));

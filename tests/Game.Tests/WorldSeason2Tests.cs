@@ -397,6 +397,8 @@ namespace Game.Tests
             {
                 World(new[] {2.5f});
                 person = Person(5);
+                person.linkToAnotherCharacter = true;
+                person.nextCharacter = Person(6);
                 zone = Zone("Talk", 0, z =>
                 {
                     z.typeOfZone = Season2ActionManager.ZoneType.DialogBox;
@@ -415,7 +417,9 @@ namespace Game.Tests
                     Set(box, "addMissionOnTablet", true);
                     Set(box, "showMissionOnTablet", true);
                     Set(box, "s2MissionToAssign", S2.TalkAfterRecovery);
-                }, typeof(Season2DialogController), typeof(Season2DialogBox));
+                    (box.afterClickChangeScene, box.delayForSceneChange, box.nextScene) = (true, 4, ScenesList.StadiumHallWay);
+                    box.nextSceneStatus = z.GetComponent<Season2NextSceneStatus>();
+                }, typeof(Season2DialogController), typeof(Season2DialogBox), typeof(Season2NextSceneStatus));
             });
             EngineHost.Run(0.1f);
             Assert.True(zone.selectedTarget.CanAct);
@@ -426,6 +430,7 @@ namespace Game.Tests
             Assert.Equal(GameStatus.InCutScene, Status);
             Assert.False(zone.actionBox.activeSelf);
             Assert.Equal(-1, player.transform.localScale.x);
+            Assert.True(player.CharacterEyeController.HaveTalk); // the linked person keeps the eye lock
             Assert.True(Missions.s2Mission[(int) S2.TalkAfterRecovery].infoForMission.missionAssigned);
             Assert.Contains("TalkAfterRecovery", manager.missionInformationOnTablet.missionInfos);
             Assert.True(Missions.s2Mission[(int) S2.Recovery].infoForMission.missionIsDone);
@@ -438,6 +443,9 @@ namespace Game.Tests
             Assert.True(manager.gameHud.TabletIsOpen);
             Assert.True(manager.gameHud.tabletMenu.MissionMenuIsOn);
             Assert.Equal(GameStatus.TabletPopup, Status);
+            Assert.False(person.nextCharacter.characterEyeController.HaveTalk);
+            EngineHost.Run(4);
+            Assert.Equal(ScenesList.StadiumHallWay.ToString(), SceneManager.GetActiveScene().name);
         }
 
         [Fact]
@@ -660,7 +668,7 @@ namespace Game.Tests
         [Fact]
         public void EyesLookWhileTalkingPeopleTurnForTheTimelineAndThePlayerWearsTheDresserClothes()
         {
-            PlayerPrefsManager.SetClothesMaterial(1);
+            PlayerPrefsManager.SetClothesMaterial(3);
             World(new[] {0f});
             var person = Person(3);
             person.HaveTalk = true;
@@ -688,7 +696,7 @@ namespace Game.Tests
             var skin = body.GetComponent<SkeletonAnimation>();
             Assert.Equal(CharacterClothes.BlueCloth.ToString(), skin.Skeleton.Skin.Name);
             var dresser = Resources.Load<Season1.MiniGames.Dresser.Script.DresserContentData>("Dresser/S2DresserContentData");
-            Assert.Same(dresser.materials[1], skin.CustomMaterialOverride[body.GetComponent<MeshRenderer>().sharedMaterial]);
+            Assert.Same(dresser.materials[3], skin.CustomMaterialOverride[body.GetComponent<MeshRenderer>().sharedMaterial]);
         }
 
         [Fact]

@@ -248,6 +248,8 @@ namespace Game.Tests
             {
                 World(new[] {0.5f});
                 person = Person(-2);
+                person.linkToAnotherCharacter = true;
+                person.nextCharacter = Person(-3);
                 zone = Zone("Talk", 0, z =>
                 {
                     z.typeOfZone = ActionManager.ZoneType.DialogBox;
@@ -286,6 +288,7 @@ namespace Game.Tests
             Assert.False(person.HaveTalk);
             Assert.False(player.CharacterEyeController.HaveTalk);
             Assert.False(person.characterEyeController.HaveTalk);
+            Assert.False(person.nextCharacter.characterEyeController.HaveTalk);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using Assets.ZalvaFen.Scene;
 using ZalvaFen.Character;
 using ZalvaFen.Managers;
 using ZalvaFen.MissionAndItems;
@@ -26,7 +27,7 @@ namespace ZalvaFen.ActionZone
         [SerializeField] private ComicList nextComic;
         [SerializeField] private ScenesList nextSceneAfterComic;
 
-        public NextSceneStatus nextSceneStatus;
+        public Season2NextSceneStatus nextSceneStatus;
 
         private void Start()
         {
@@ -82,7 +83,7 @@ namespace ZalvaFen.ActionZone
         {
             yield return Yielding.Get(delayForSceneChange);
 
-            nextSceneStatus.GoNextScene(nextScene, nextScenePos, nextComic, nextSceneAfterComic, false, null, false);
+            nextSceneStatus.GoNextScene(nextScene, nextScenePos, nextScene == ScenesList.Season2Comic, nextComic, nextSceneAfterComic, false, null, false);
         }
     }
 }

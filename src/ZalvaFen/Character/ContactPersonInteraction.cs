@@ -15,13 +15,15 @@ namespace ZalvaFen.Character
 
         public bool HaveTalk { get; set; }
         public bool MoveCharacter { get; set; }
+        private bool hadTalk;
 
         void Update()
         {
             if (HaveTalk)
                 characterEyeController.HaveTalk = true;
-            else
+            else if (hadTalk)
                 CharacterEyeController.ReturnEyesToDefault(this);
+            hadTalk = HaveTalk;
         }
     }
 }

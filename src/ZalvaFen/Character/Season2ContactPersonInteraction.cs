@@ -16,13 +16,15 @@ namespace ZalvaFen.Character
 
         public bool HaveTalk { get; set; }
         public bool MoveCharacter { get; set; }
+        private bool hadTalk;
 
         private void Update()
         {
             if (HaveTalk)
                 characterEyeController.HaveTalk = true;
-            else
+            else if (hadTalk)
                 Season2CharacterEyeController.ReturnEyesToDefault(this);
+            hadTalk = HaveTalk;
         }
     }
 }

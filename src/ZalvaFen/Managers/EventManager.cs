@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ZalvaFen.MissionAndItems;
 using UnityEngine;
 
@@ -33,7 +34,7 @@ namespace ZalvaFen.Managers
 
         public static Sprite GetSprite(int index)
         {
-            return missionsSource.mission[(int) MissionName].items[index].itemsIcon;
+            return missionsSource.mission.SelectMany(mission => mission.items).First(item => item.itemsName == ItemName[index]).itemsIcon;
         }
 
         //---------------------- Missions --

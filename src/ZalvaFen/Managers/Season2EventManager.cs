@@ -1,5 +1,6 @@
 using ZalvaFen.MissionAndItems;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace ZalvaFen.Managers {
@@ -21,7 +22,7 @@ namespace ZalvaFen.Managers {
 		}
 
 		public static Sprite GetSprite(int index) {
-			return missionsSource.s2Mission[(int) S2MissionName].items[index].itemsIcon;
+			return missionsSource.s2Mission.SelectMany(mission => mission.items).First(item => item.itemsName == ItemName[index]).itemsIcon;
 		}
 
 		public void SetMissionStatus (bool itemIsTaken, int missionIndexToDone, int itemIndex = 0) {

@@ -29,6 +29,7 @@ namespace Season1.MiniGames.Dresser.Script
             skeletonAnimation.CustomMaterialOverride.Clear();
             skeletonAnimation.CustomMaterialOverride.Add(dresserContentData.currentMaterial, dresserContentData.materials[dresserContentData.currentShelfIndex[index]]);
             PlayerPrefsManager.SetCloth(characterClothes);
+            PlayerPrefsManager.SetClothesMaterial(dresserContentData.currentShelfIndex[index]);
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Season2.MiniGames.Electrification.Script
         {
             for (int i = connections.Length - 1; i > -1; i--)
             {
-                ElLevelController.Instance.ChangeState(x, y, (i + this.rotateNumber + this.currentState) % 4, intVoltage);
+                ElLevelController.Instance.ChangeState(x, y, (connections[i] + this.rotateNumber + this.currentState) % 4, intVoltage);
             }
         }
     }

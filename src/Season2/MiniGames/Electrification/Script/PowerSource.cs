@@ -17,7 +17,7 @@ namespace Season2.MiniGames.Electrification.Script
             {
                 Electrification.instance
                     .ChangeState(x, y,
-                                 (i + this.rotateNumber + this.currentState) % 4,
+                                 (connections[i] + this.rotateNumber + this.currentState) % 4,
                                  intVoltage);
             }
         }
