@@ -330,7 +330,7 @@ namespace Game.Tests
             particle.targetBurstPrefab = Child<ParticleSystem>(handler, "Target");
             With(Obj<HiddenObjectLevelManager>(), "cameraStatus", new CameraStatus(), "itemToTake", new[] {NameItem.DepotKey},
                 "storySceneToLoad", new SceneToLoad {currentScene = ScenesList.Depot, nextScene = ScenesList.ObnezoOutDoorHouse, gameStatus = GameStatus.MiniGame, missionHasDone = MissionName.GetDepotKey},
-                "miniGameSceneToLoad", new SceneToLoad {nextScene = ScenesList.MiniGameMenu});
+                "miniGameSceneToLoad", new SceneToLoad {nextScene = ScenesList.MainMenu});
         }
 
         List<HiddenObjectUiItems> Icons => (List<HiddenObjectUiItems>) Get(handler, "uiPrefabs");
@@ -370,19 +370,28 @@ namespace Game.Tests
         [Fact]
         public void FromTheMiniGameMenuFourRandomItemsArePlayableAtOnceAndTheWinLeadsBackToTheMenu()
         {
-            PlayerPrefsManager.SetEnterFromMiniGameMenu(true);
-            Persistent(ScenesList.Depot);
-            MakeDepot(0, 6);
-            Load();
+            PlayerPrefsManager.SetMiniGameStatus(MissionName.GetDepotKey, true); // won in the story
+            Persistent(ScenesList.MainMenu);
+            EngineHost.RegisterScene(ScenesList.Depot.ToString(), () =>
+            {
+                Obj<Camera>("Main Camera").tag = "MainCamera";
+                MakeDepot(0, 6);
+                scene.ForEach(go => go.SetActive(true));
+            });
             EngineHost.Frame();
+            Assert.True(Example.SceneZero.Tap("MiniGamesButton"));
+            EngineHost.Run(0.1f);
+            Assert.True(Example.SceneZero.Tap("DepotCard"));
+            EngineHost.Run(3f);
+            Assert.Equal("Depot", ActiveScene);
             Assert.False(lightSwitch.gameObject.activeSelf);
             Assert.Equal(4, Icons.Count);
             foreach (var icon in Icons) Tap(items[icon.itemIndex]);
             Assert.Equal(GameStatus.WinPopup, Status);
-            Assert.False(PlayerPrefsManager.GetMiniGameStatus(MissionName.GetDepotKey));
             Continue();
             EngineHost.Run(3f);
-            Assert.Equal("MiniGameMenu", ActiveScene);
+            Assert.Equal("MainMenu", ActiveScene);
+            Assert.Equal(GameStatus.MiniGameMenu, Status);
         }
 
         [Fact]
