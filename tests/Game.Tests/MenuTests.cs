@@ -323,44 +323,72 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TabletOpensShowsMissionsKeepsTheWallpaperAndCloses()
+        public void TabletButtonOpensTheTabletItsButtonsGoBackToItsRootAndCloseIt()
         {
             StartGame();
             var hud = manager.gameHud;
             GameStatusData.Instance.CurrentGameStatus = GameStatus.InGame;
             Send(GameStatus.InGame);
             Tap("TabletButton");
-            Frames();
             Assert.Equal(GameStatus.TabletPopup, Status);
             Assert.True(Shown("Tablet"));
             Assert.False(Shown("TabletButton"));
-            Assert.True(hud.TabletIsOpen);
+            EngineHost.Run(0.6f); // the open animation plays; its next state shows the tablet button again
+            Assert.True(Shown("TabletButton"));
 
-            hud.tabletMenu.OpenMissionMenu();
+            Tap("MissionMenuButton");
             manager.missionInformationOnTablet.addSelectedMission((int) Missions.MissionName.GoToSchool);
-            manager.missionInformationOnTablet.checkSelectedMission((int) Missions.MissionName.GoToSchool);
             var row = Find<MissionControllerOnUi>("Mission0");
-            Assert.Equal("GoToSchool", row.text.text);
-            Assert.True(row.boxIcon.activeSelf && row.checkIcon.activeSelf);
-            Assert.True(S1.mission[2].infoForMission.missionAssigned);
-            hud.tabletInteraction.OnClickInteraction();
+            Assert.True(Shown("missionMenu") && row.text.text == "GoToSchool");
+            Tap("TabletButton");
             Assert.False(Shown("missionMenu"));
-            Assert.True(hud.IsOnTabletRoot);
+            Assert.True(hud.IsOnTabletRoot && hud.TabletIsOpen);
 
-            hud.tabletMenu.OpenBackGroundMenu();
-            hud.tabletMenu.SelectImage(2);
-            hud.tabletMenu.Confirmation();
-            hud.tabletMenu.Yes();
-            Assert.Equal(2, PlayerPrefs.GetInt("backgroudImage"));
-            Assert.Equal("False False True", string.Join(" ", Enumerable.Range(0, 3).Select(i => Find<Image>("SelectPoint" + i).enabled)));
-
-            hud.tabletInteraction.OnClickInteraction();
-            Frames();
+            Tap("TabletButton");
             Assert.False(hud.TabletIsOpen);
             Assert.Equal(GameStatus.InGame, Status);
             Assert.True(Find<Animator>("TabletHud").GetCurrentAnimatorStateInfo(0).IsName("CloseTablet"));
-            ScriptableObject.CreateInstance<AnimationStatus>().OnStateEnter(null, default, 0);
             Assert.True(Shown("TabletButton"));
+        }
+
+        [Fact]
+        public void TabletGalleryChoosesTheWallpaperKeptForTheNextStartAndCameraPicturesOpenOnceTheirMissionIsDone()
+        {
+            StartGame();
+            Tap("TabletButton");
+            EngineHost.Run(0.6f);
+            var background = Find<Image>("Tablet");
+            var points = new Func<string>(() => string.Join(" ", Enumerable.Range(0, 4).Select(i => Find<Image>("SelectPoint" + i).enabled)));
+            Assert.Equal("Wallpaper0", background.sprite.name);
+            Tap("GalleryButton");
+            Tap("TabletImage2");
+            Assert.Equal("Wallpaper2", background.sprite.name);
+            Tap("ConfirmImageButton");
+            Tap("ImageNoButton");
+            Assert.Equal("Wallpaper0", background.sprite.name);
+            Assert.Equal("True False False False", points());
+            Assert.False(Shown("galleryPopup"));
+            Tap("TabletImage2");
+            Tap("ConfirmImageButton");
+            Tap("ImageYesButton");
+            Assert.Equal(2, PlayerPrefs.GetInt("backgroudImage"));
+            Assert.False(Shown("galleryMenu"));
+
+            Tap("CameraPictureButton");
+            Assert.False(Shown("cameraPictureMenu"));
+            manager.eventManager.SetMissionStatus(false, (int) Missions.MissionName.EndOfSeason1, 0); // as the season's last mini-game does
+            Tap("CameraPictureButton");
+            Assert.True(Shown("cameraPictureMenu"));
+            Tap("TabletButton");
+            Assert.False(Shown("cameraPictureMenu"));
+            Assert.True(manager.gameHud.TabletIsOpen);
+
+            NextStart();
+            StartGame();
+            Tap("TabletButton");
+            Frames();
+            Assert.Equal("Wallpaper2", Find<Image>("Tablet").sprite.name);
+            Assert.Equal("False False True False", points());
         }
 
         [Fact]
@@ -402,9 +430,14 @@ namespace Game.Tests
             Assert.True(Shown("Notification"));
             var fx = Find<AudioSource>("fxSource");
             fx.clip = null;
-            Find<BellAlarm>().BellCanRing();
+            Tap("TouchScreen");
             Frames();
+            Assert.Null(fx.clip);
+            EngineHost.Run(0.6f); // the buttons' intro has played: the bell rings, once
             Assert.Equal("ButtonFx", fx.clip.name);
+            fx.clip = null;
+            EngineHost.Run(1f);
+            Assert.Null(fx.clip);
             Tap("MiniGamesButton");
             Assert.Equal(0, PlayerPrefs.GetInt("newMiniGame"));
         }

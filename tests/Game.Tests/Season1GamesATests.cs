@@ -9,6 +9,7 @@ using Season1.MiniGames.Dodge.Script;
 using Season1.MiniGames.Dresser.Script;
 using Season1.MiniGames.Escape.Script;
 using Season1.MiniGames.GameName.Script;
+using Season2.MiniGames.Bridge.Script;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -394,10 +395,9 @@ namespace Game.Tests
             Assert.Equal(GameStatus.MiniGameMenu, Status);
         }
 
-        [Fact]
-        public void Season2FoundItemsMarkTheirIconsAndTheLastOneWinsThroughTheSeason2LevelManager()
+        /// <summary>The forging depot (two items), whose win finds the bridge items and leads on to the Bridge.</summary>
+        (Season2HiddenObjectItems[], Season2HiddenObjectItemHandler) MakeForgingDepot()
         {
-            Persistent(ScenesList.ForgingDepot);
             var data = ScriptableObject.CreateInstance<HiddenObjectItemsData>();
             var sound = Obj<Season2HiddenObjectSoundHandler>();
             var s2Items = Items<Season2HiddenObjectItems>(2, data, sound, (item, i) => item.itemIndex = i,
@@ -412,6 +412,14 @@ namespace Game.Tests
             With(Obj<S2HiddenObjectLevelManager>(), "cameraStatus", new CameraStatus(), "itemToTake", new[] {Season2Missions.NameItem.BridgeItem},
                 "storySceneToLoad", new Season2SceneToLoad {currentScene = ScenesList.ForgingDepot, nextScene = ScenesList.Bridge, gameStatus = GameStatus.MiniGame,
                     season = ZalvaFen.Scene.Season.Season2, s2MissionHasDone = Season2Missions.S2MissionName.FindBridgeItems});
+            return (s2Items, s2Handler);
+        }
+
+        [Fact]
+        public void Season2FoundItemsMarkTheirIconsAndTheLastOneWinsThroughTheSeason2LevelManager()
+        {
+            Persistent(ScenesList.ForgingDepot);
+            var (s2Items, s2Handler) = MakeForgingDepot();
             Load();
             Tap(s2Items[0]); // the item bar is not in yet
             EngineHost.Run(1f);
@@ -429,6 +437,43 @@ namespace Game.Tests
             Assert.Contains((int) Season2Missions.NameItem.BridgeItem, GameManager.Instance.inventory.itemIndex);
             EngineHost.Run(3f);
             Assert.Equal("Bridge", ActiveScene);
+        }
+
+        [Fact]
+        public void TheForgingDepotsWinOpensTheBridgeCardWhoseGameIsPlayedFromTheMenuAndLeadsBackToIt()
+        {
+            Persistent(ScenesList.ForgingDepot);
+            var s2Items = MakeForgingDepot().Item1;
+            Load();
+            EngineHost.Run(1f);
+            Tap(s2Items[0]);
+            Tap(s2Items[1]);
+            Continue();
+
+            NextStart();
+            BridgeLevelManager bridge = null;
+            BridgeItem iron = null;
+            EngineHost.RegisterScene(ScenesList.Bridge.ToString(), () =>
+            {
+                bridge = Season2GamesTests.Bridge();
+                Set(bridge, "miniGameSceneToLoad", new Season2SceneToLoad {nextScene = ScenesList.MainMenu, s2MissionHasDone = Season2Missions.S2MissionName.RepairBridge});
+                iron = Season2GamesTests.Part(BridgeItemType.Iron);
+            });
+            Boot(null, ScenesList.MainMenu);
+            Assert.True(Example.SceneZero.Tap("MiniGamesButton"));
+            EngineHost.Run(0.1f);
+            Assert.True(Example.SceneZero.Tap("BridgeCard"));
+            EngineHost.Run(3f);
+            Assert.Equal("Bridge", ActiveScene);
+            bridge.CheckTutorialDone();
+            Season2GamesTests.Press(bridge, BridgeItemType.Iron);
+            iron.SendMessage("OnMouseDown");
+            EngineHost.Run(1.6f);
+            ((CarMoving) Get(bridge, "carMoving")).CarReachedEnd();
+            Continue();
+            EngineHost.Run(3f);
+            Assert.Equal("MainMenu", ActiveScene);
+            Assert.Equal(GameStatus.MiniGameMenu, Status);
         }
     }
 

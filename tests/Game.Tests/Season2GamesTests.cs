@@ -101,7 +101,7 @@ namespace Game.Tests
             Assert.Equal(GameStatus.WinPopup, Status);
             Assert.True(tick.activeSelf);
         }
-        static BridgeLevelManager Bridge(params GameObject[] levels)
+        internal static BridgeLevelManager Bridge(params GameObject[] levels)
         {
             var bridge = Make<BridgeLevelManager>();
             var buttons = new Button[3];
@@ -125,7 +125,7 @@ namespace Game.Tests
             return bridge;
         }
 
-        static BridgeItem Part(BridgeItemType type, GameObject level = null)
+        internal static BridgeItem Part(BridgeItemType type, GameObject level = null)
         {
             var part = Make("part", typeof(SpriteRenderer), typeof(Animator), typeof(BridgeItem)).GetComponent<BridgeItem>();
             part.itemType = type;
@@ -141,7 +141,7 @@ namespace Game.Tests
 
         static bool Plays(Component c, string state) => c.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
 
-        static void Press(BridgeLevelManager bridge, BridgeItemType type) => ((Button[]) Get(bridge, "buttons"))[(int) type - 1].onClick.Invoke();
+        internal static void Press(BridgeLevelManager bridge, BridgeItemType type) => ((Button[]) Get(bridge, "buttons"))[(int) type - 1].onClick.Invoke();
 
         [Fact]
         public void Bridge_PartsOfTheChosenMaterialAreSetThenTheCarCrossesAndWins()

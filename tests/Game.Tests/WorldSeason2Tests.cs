@@ -598,10 +598,17 @@ namespace Game.Tests
             EngineHost.Frame();
             director.playableAsset = ScriptableObject.CreateInstance<PlayableAsset>();
             director.Play();
+            var before = Status;
             director.Stop();
             Assert.Contains("PushTable", manager.missionInformationOnTablet.missionInfos);
             EngineHost.Run(1.1f);
             Assert.True(manager.gameHud.tabletMenu.MissionMenuIsOn);
+            Assert.True(Example.SceneZero.Tap("TabletButton")); // shown again once the tablet has opened: back to its root
+            Assert.False(manager.gameHud.tabletMenu.MissionMenuIsOn);
+            Assert.Equal(GameStatus.TabletPopup, Status);
+            Assert.True(Example.SceneZero.Tap("TabletButton"));
+            Assert.False(manager.gameHud.TabletIsOpen);
+            Assert.Equal(before, Status);
         }
 
         [Fact]
