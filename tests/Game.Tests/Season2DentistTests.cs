@@ -54,7 +54,6 @@ namespace Game.Tests
             }
 
             toolbar.tools = tools;
-            toolbar.toolIndex = new int[4];
             toolbar.toolsBtn = buttons;
             Set(step, "Buttons", buttons);
             Set(step, "deTools", tools);
@@ -108,7 +107,6 @@ namespace Game.Tests
             var toolbar = Make<Toolbars>();
             toolbar.tools = new GameObject[3];
             toolbar.toolsBtn = new Button[3];
-            toolbar.toolIndex = new int[3];
             for (var i = 0; i < 3; i++)
             {
                 var kind = i + 1;

@@ -127,5 +127,100 @@ namespace Game.Tests
             EngineHost.Run(1.6f);
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         }
+
+        /// <summary>Columns x 0..3, rows y 0..1: the power source feeds right into a wire standing up and down; turned, it feeds a
+        /// block of four wires that close a loop, one of which feeds a light on the left. Sides: 0 up, 1 right, 2 down, 3 left.</summary>
+        [Fact]
+        public void Electrification_AWireTurnedToFeedAClosedLoopLightsTheLightAndWins()
+        {
+            Tablet(S2MissionName.TurnPowerOn, ScenesList.Electrification);
+            Make<Camera>();
+            var manager = Make<ElLevelManager>();
+            var level = new GameObject("level");
+            level.SetActive(false);
+            ElTile Wire(params int[] sides)
+            {
+                var wire = Tile<ElLine>(level);
+                wire.tileType = ElTile.TileType.ConnectorLine;
+                wire.connections = new[] { new ElLine.Connection1 { tileConnections = sides } };
+                return wire;
+            }
+
+            var power = Tile<ElPowerSource>(level);
+            power.tileType = ElTile.TileType.Power;
+            power.voltage = ElLevelController.ColorLight.Red;
+            power.connections = new[] { 1 };
+            var light = Tile<ElLight>(level);
+            light.tileType = ElTile.TileType.Light;
+            light.tileDirection = ElTile.TileDirection.Right;
+            light.color = ElLevelController.ColorLight.Red;
+            light.lightOn = new GameObject("on");
+            var feed = Wire(0, 2);
+            var controller = level.AddComponent<ElLevelController>();
+            controller.grids = new[]
+            {
+                new ElLevelController.Grids { grids = new[] { power, Tile<ElTile>(level) } }, new ElLevelController.Grids { grids = new[] { feed, light } },
+                new ElLevelController.Grids { grids = new[] { Wire(3, 0, 1), Wire(1, 2, 3) } }, new ElLevelController.Grids { grids = new[] { Wire(3, 0), Wire(2, 3) } }
+            };
+            controller.powerSources = new[] { power };
+            controller.lights = new[] { light };
+            Set(manager, "levels", new[] { level });
+            Set(manager, "maxStoryLevels", 1);
+            Set(manager, "storySceneToLoad", Story(S2MissionName.TurnPowerOn));
+            Set(manager, "tutorialGameObject", new GameObject());
+            level.SetActive(true);
+            EngineHost.Frame();
+
+            Assert.False(light.isLightOn);
+            feed.SendMessage("OnMouseDown");
+            Assert.True(light.isLightOn);
+            EngineHost.Run(1.6f);
+            Assert.Equal(GameStatus.WinPopup, Status);
+        }
+
+        /// <summary>The same loop in the older set of the game's classes.</summary>
+        [Fact]
+        public void ElectrificationOldSet_AWireTurnedToFeedAClosedLoopLightsTheLight()
+        {
+            EngineHost.SetBuildScenes("MainMenu");
+            var manager = Make<LevelManager>();
+            var level = new GameObject("level");
+            level.SetActive(false);
+            manager.levels = new[] { level };
+            ElectricTile Wire(params int[] sides)
+            {
+                var wire = Tile<ElectricLine>(level);
+                wire.tileType = TileType.Line;
+                wire.connections = new[] { new ElectricLine.Connections { tileConnections = sides } };
+                return wire;
+            }
+
+            var power = Tile<PowerSource>(level);
+            power.tileType = TileType.Power;
+            power.voltage = ColorLight.Blue;
+            power.connections = new[] { 1 };
+            var light = Tile<Light>(level);
+            light.tileType = TileType.Light;
+            Set(light, "rotateNumber", 1);
+            light.color = ColorLight.Blue;
+            light.lightOn = new GameObject("on");
+            var feed = Wire(0, 2);
+            var puzzle = level.AddComponent<Electrification>();
+            puzzle.grids = new[]
+            {
+                new Electrification.Grids { grids = new[] { power, Tile<ElectricTile>(level) } }, new Electrification.Grids { grids = new[] { feed, light } },
+                new Electrification.Grids { grids = new[] { Wire(3, 0, 1), Wire(1, 2, 3) } }, new Electrification.Grids { grids = new[] { Wire(3, 0), Wire(2, 3) } }
+            };
+            puzzle.powerSources = new[] { power };
+            puzzle.lights = new[] { light };
+            level.SetActive(true);
+            EngineHost.Frame();
+
+            Assert.False(light.isLightOn);
+            feed.SendMessage("OnMouseDown");
+            Assert.True(light.isLightOn);
+            EngineHost.Run(1.6f);
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        }
     }
 }

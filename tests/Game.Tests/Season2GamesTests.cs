@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Assets.Season2.MiniGames.BookShelf.Script;
 using Season2.MiniGames.BookShelf.Script;
 using Season2.MiniGames.Bridge.Script;
@@ -160,10 +161,12 @@ namespace Game.Tests
             Assert.True(Plays(screw, "SetupItem"));
             Assert.Equal(Color.white, screw.GetComponent<SpriteRenderer>().color);
             Assert.False(Plays(wood, "SetupItem"));
+            Click(screw);
             bridge.CheckTutorialDone();
             Press(bridge, BridgeItemType.Wood);
             Assert.Equal(new Vector3(1.2f, 1.2f, 1.2f), ((Button[]) Get(bridge, "buttons"))[0].transform.parent.localScale);
             Click(wood);
+            Assert.Equal(new[] { screw, wood }, (List<BridgeItem>) Get(bridge, "_bridgeItemsCash"));
             Assert.True(Plays(bridge.changeColor, "ColorFull"));
             EngineHost.Run(1.6f);
             Assert.True(((ParticleSystem) Get(screw, "particleSystem")).gameObject.activeSelf);

@@ -3,7 +3,7 @@
  * call only sends them there, and a later call plays the timeline. Playing puts the game into
  * cutscene status; when this director stops, the status returns to in-game and the completion
  * event fires. The director is required on the same object and is fetched in Awake, before
- * OnEnable subscribes to it.
+ * OnEnable subscribes to it; OnDisable unsubscribes.
  */
 using ZalvaFen.ActionZone;
 using ZalvaFen.Character;
@@ -34,6 +34,11 @@ namespace Season2.StadiumSaloon.Script
         private void OnEnable()
         {
             playableDirector.stopped += OnPlayableDirectorStopped;
+        }
+
+        private void OnDisable()
+        {
+            playableDirector.stopped -= OnPlayableDirectorStopped;
         }
 
         public void SetActionBehaviour(Season2ActionManager actionManager)

@@ -15,6 +15,7 @@ namespace Season2.MiniGames.Bridge.Script
         [SerializeField] private bool hasTutorial;
         [SerializeField] private AudioClip winkAudio;
         private readonly int setupItem = Animator.StringToHash("SetupItem");
+        private bool isSetUp;
 
         void Start()
         {
@@ -24,12 +25,13 @@ namespace Season2.MiniGames.Bridge.Script
         void OnMouseDown()
         {
             // Clicks count only after the tutorial is done or on the item flagged for the
-            // tutorial; a wrong type is ignored, and a matching one leaves the manager's list and
-            // plays its sound.
+            // tutorial; a wrong type or a part already set is ignored, and a matching one leaves
+            // the manager's list and plays its sound.
             if (BridgeLevelManager.instance.TutorialDone || hasTutorial)
             {
-                if (itemType == BridgeLevelManager.instance.typeOfBridgeItem)
+                if (itemType == BridgeLevelManager.instance.typeOfBridgeItem && !isSetUp)
                 {
+                    isSetUp = true;
                     setupAnimator.Play(setupItem);
                     spriteRenderer.color = Color.white;
                     BridgeLevelManager.instance.RemoveItems(this);

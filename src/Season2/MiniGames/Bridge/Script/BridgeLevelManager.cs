@@ -180,6 +180,7 @@ namespace Season2.MiniGames.Bridge.Script
             levels[currentLevel].SetActive(false);
             yield return Yielding.Get(0.5f);
             
+            endGame = false;
             currentLevel++;
             levels[currentLevel].SetActive(true);
         }

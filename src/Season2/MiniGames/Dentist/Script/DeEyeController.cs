@@ -8,7 +8,7 @@ namespace Season2.MiniGames.Dentist.Script
 
         public void BrushSelected(bool state)
         {
-            int randomNumber = Random.Range(0, 1);
+            int randomNumber = Random.Range(0, closedEye.Length);
             closedEye[randomNumber].SetActive(state);
         }
     }

@@ -19,6 +19,7 @@ namespace Season2.MiniGames.Dentist.Script
         private void Start()
         {
             myCamera = Camera.main;
+            toolIndex = new int[tools.Length];
             for (var i = 0; i < tools.Length; i++)
             {
                 toolIndex[i] = tools[i].GetComponent<DeTool>().toolIndex;

@@ -29,10 +29,9 @@ namespace Season2.MiniGames.Dentist.Script
         {
             myCamera = Camera.main;
             
+            toolIndex = new int[tools.Length];
             for(int i = 0;i < tools.Length; i++)
             {
-                // toolIndex must already hold at least tools.Length entries, since it is filled by
-                // index and not allocated here.
                 toolIndex[i] = tools[i].GetComponent<Tools>().toolIndex;
             }
         }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Season2.MiniGames.Electrification.Script
@@ -29,6 +30,7 @@ namespace Season2.MiniGames.Electrification.Script
         public ElLight[] lights;
 
         private bool isGoNextLevel;
+        private readonly HashSet<(int, int, int, int)> reached = new HashSet<(int, int, int, int)>();
 
         private void Awake()
         {
@@ -74,6 +76,7 @@ namespace Season2.MiniGames.Electrification.Script
 
         private void SetStatus(int x, int y, int state, int voltage)
         {
+            if (!reached.Add((x, y, state, voltage))) return;
             switch (grids[x].grids[y].tileType)
             {
                 case ElTile.TileType.ConnectorLine:
@@ -114,6 +117,7 @@ namespace Season2.MiniGames.Electrification.Script
                     grids[i].grids[j].ResetLights();
                 }
             }
+            reached.Clear();
             StartPowerSource();
             if (!isGoNextLevel && IsLevelDone)
             {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Season2.MiniGames.Electrification.Script
@@ -14,6 +15,7 @@ namespace Season2.MiniGames.Electrification.Script
         public Light[] lights;
 
         private bool isGoNextLevel;
+        private readonly HashSet<(int, int, int, int)> reached = new HashSet<(int, int, int, int)>();
 
         [System.Serializable]
         public class Grids
@@ -62,6 +64,7 @@ namespace Season2.MiniGames.Electrification.Script
         }
         void SetStatus(int x, int y, int state, int voltage)
         {
+            if (!reached.Add((x, y, state, voltage))) return;
             switch (grids[x].grids[y].tileType)
             {
                 case TileType.Line:
@@ -99,6 +102,7 @@ namespace Season2.MiniGames.Electrification.Script
                     grids[i].grids[j].Reset();
                 }
             }
+            reached.Clear();
             StartPowerSource();
             if (!isGoNextLevel && IsLevelDone)
             {
