@@ -16,7 +16,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         internal enum Result
         {
@@ -148,6 +148,12 @@ namespace UnityEngine.Networking
         {
             result = failure;
             error = message;
+        }
+
+        /// <summary>As in Unity, the request lets go of its download handler and what it holds.</summary>
+        public void Dispose()
+        {
+            downloadHandler = null;
         }
     }
 

@@ -125,6 +125,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALostConnectionShowsTheMessageKeepsTheLoadedSeasonAndTheClipIsFetchedAtTheNextStart()
+        {
+            PlayerPrefsManager.SetFirstInformationStatus(true);
+            StartGame();
+            RunUntil(() => AssetLoader.Instance.dataItems.Count > 0, 0f); // the list is in: season 1's bundle is asked for
+            var kept = Path.Combine(Application.persistentDataPath, "UnityCache", "season1_scene_v3_1");
+            var clock = Stopwatch.StartNew();
+            while (!File.Exists(kept) && clock.Elapsed < TimeSpan.FromSeconds(15)) Thread.Sleep(5);
+            server.Dispose(); // the connection is lost before the clip is asked for
+            RunUntil(() => Shown("MessageCanvas"));
+            Assert.Equal("season1_scene_v3", AssetLoader.Instance.sceneAssetBundle.name);
+            Assert.Equal(0, PlayerPrefsManager.GetVideoCashStatus("Season1"));
+            Assert.True(SceneZero.Tap("confirmButtonAction"));
+            Assert.False(Shown("LoadingData") || Shown("MessageCanvas"));
+
+            Assert.True(SceneZero.Tap("PlayButton"));
+            EngineHost.Frame();
+            Assert.True(SceneZero.Tap("RightArrow")); // season 2's bundle can't be fetched either
+            RunUntil(() => Shown("MessageCanvas"));
+            Assert.Equal("season1_scene_v3", AssetLoader.Instance.sceneAssetBundle.name);
+
+            using var online = ContentServer.Start(0); // the next start is online: the clip is fetched and kept
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", online.Url);
+            NextStart();
+            StartGame();
+            RunUntil(() => Resources.Load<ClipData>("Clip/ClipData").clips.Count > 0);
+            Assert.Equal(1, PlayerPrefsManager.GetVideoCashStatus("Season1"));
+        }
+
+        [Fact]
         public void LoadingASceneFadesShowsTheLoadingPanelAndLoadsItByName()
         {
             StartGame();

@@ -670,6 +670,46 @@ namespace Game.Tests
             Assert.True(camera.ReachToTarget);
             Assert.InRange(camera.transform.position.x, 4.8f, 5f);
         }
+        [Fact]
+        public void ThePanStopsAtTheBoundAndTheScenesPanStartsAtItsFirstPointStopsAtItsTargetAndOffsetOrIsSentBack()
+        {
+            var status = new CameraStatus();
+            Set(status, "changeCameraPos", true);
+            status.SetStatusForNextScene();
+            Transform first = null, target = null;
+            World(new[] {0f}, l =>
+            {
+                first = Make("First").transform;
+                first.position = new Vector3(-5, 0, -10);
+                target = Make("Target").transform;
+                target.position = new Vector3(30, 0, -10);
+                Set(camera, "firstPosition", first);
+                Set(camera, "targetPosition", target);
+            }, cameraBoundWidth: 40);
+            EngineHost.Frame();
+            for (var i = 0; i < 900 && Status == GameStatus.InCutScene; i++) EngineHost.Frame();
+            Assert.Equal(GameStatus.InGame, Status);
+            Assert.InRange(camera.transform.position.x, 11f, 11.2f); // its view meets the bound (20)
+
+            target.position = new Vector3(5, 0, -10);
+            camera.offset = new Vector3(-1, 0, 0);
+            camera.ChangeCameraTypeMono(1); // a scene's event pans it again
+            EngineHost.Frame();
+            Assert.Equal(new Vector3(-5, 0, -10), first.position);
+            Assert.InRange(camera.transform.position.x, -5f, -4.8f);
+            for (var i = 0; i < 900 && camera.changeCameraPos; i++) EngineHost.Frame();
+            Assert.False(camera.changeCameraPos);
+            Assert.InRange(camera.transform.position.x, 3.8f, 4f);
+            Assert.Equal(GameStatus.InCutScene, Status);
+
+            camera.ChangeCameraTypeMono(1);
+            for (var i = 0; i < 900 && camera.transform.position.x < 3; i++) EngineHost.Frame();
+            camera.returnFirstPos = true; // the scene sends it back once it is there
+            EngineHost.Run(0.5f);
+            Assert.False(camera.CameraIsReturned);
+            for (var i = 0; i < 900 && !camera.CameraIsReturned; i++) EngineHost.Frame();
+            Assert.InRange(camera.transform.position.x, -4.6f, -4.5f);
+        }
 
         [Fact]
         public void EyesLookWhileTalkingPeopleTurnForTheTimelineAndThePlayerWearsTheDresserClothes()

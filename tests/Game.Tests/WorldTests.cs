@@ -451,6 +451,44 @@ namespace Game.Tests
             Assert.True(told);
             Assert.True(camera.changeCameraPos);
         }
+        [Fact]
+        public void TheNextSceneCameraPansZoomingInPlaceToItsTargetAndOffsetOrIsSentBackToItsFirstPoint()
+        {
+            var status = new CameraStatus();
+            Set(status, "zoomAtNextScene", true);
+            Set(status, "firstCameraZoom", 4f);
+            Set(status, "targetCameraZoom", 3f);
+            Set(status, "changeCameraPos", true);
+            status.SetStatusForNextScene();
+            System.Action scene = () => World(new[] {0f}, l =>
+            {
+                ((BoxCollider2D) Get(camera, "cameraBound")).size = new Vector2(40, 20);
+                var first = Make("First").transform;
+                first.position = new Vector3(-5, 0, -10);
+                var target = Make("Target").transform;
+                target.position = new Vector3(5, 0, -10);
+                Set(camera, "firstPosition", first);
+                Set(camera, "targetPosition", target);
+                camera.offset = new Vector3(-1, 0, 0);
+            });
+            scene();
+            EngineHost.Frame();
+            Assert.Equal(GameStatus.InCutScene, Status);
+            for (var i = 0; i < 900 && Status == GameStatus.InCutScene; i++) EngineHost.Frame();
+            Assert.Equal(GameStatus.InGame, Status); // at its target and offset, zoomed in where it pans
+            Assert.InRange(camera.transform.position.x, 3.8f, 4f);
+            Assert.InRange(Camera.main.orthographicSize, 3f, 3.25f);
+
+            EngineHost.RegisterScene("Back", scene);
+            SceneManager.LoadScene("Back");
+            EngineHost.Frame();
+            for (var i = 0; i < 600 && !camera.ReachToTarget; i++) EngineHost.Frame();
+            camera.returnFirstPos = true; // the scene sends it back once it is there
+            EngineHost.Run(0.5f);
+            Assert.False(camera.CameraIsReturned);
+            for (var i = 0; i < 900 && !camera.CameraIsReturned; i++) EngineHost.Frame();
+            Assert.InRange(camera.transform.position.x, -4.6f, -4.5f);
+        }
 
         [Fact]
         public void AtLoadTheWorldFollowsTheMissionsBoxesDayNightAndTheGameStatus()

@@ -405,7 +405,7 @@ namespace ZalvaFen.GameCamera
                             GameStatusData.Instance.StatusOfGame = GameStatus.InGame;
                             CameraTypes = nextTypeAfterMoving;
                         }
-                        if ((transform.position - targetPosition.position).sqrMagnitude < 0.040000003f)
+                        if ((transform.position - (targetPosition.position + offset)).sqrMagnitude < 0.040000003f)
                         {
                             changeCameraPos = false;
                             GameStatusData.Instance.StatusOfGame = GameStatus.InGame;
@@ -417,13 +417,13 @@ namespace ZalvaFen.GameCamera
                 {
                     if (waitToChangeCamera && ReachToTarget && readyToBackAfterDelayTime)
                     {
-                        if ((transform.position - firstPosition.position).sqrMagnitude > 1.21f)
+                        if ((transform.position - (firstPosition.position + offset)).sqrMagnitude > 1.21f)
                         {
                             transform.position = Vector3.Lerp(transform.position, firstPosition.position + offset, Time.deltaTime * changePosSpeed);
                             newCamera.orthographicSize = Mathf.LerpUnclamped(newCamera.orthographicSize, FirstZoom, Time.deltaTime * zoomSpeed);
                         }
 
-                        if ((transform.position - firstPosition.position).sqrMagnitude > 2.25f)
+                        if ((transform.position - (firstPosition.position + offset)).sqrMagnitude < 2.25f)
                         {
                             CameraIsReturned = true;
                         }
@@ -432,7 +432,7 @@ namespace ZalvaFen.GameCamera
                     
                 }
 
-                if ((transform.position - targetPosition.position).sqrMagnitude < 1.3225f)
+                if ((transform.position - (targetPosition.position + offset)).sqrMagnitude < 1.3225f)
                 {
                     ReachToTarget = true;
                     if (returnFirstPos)
@@ -495,7 +495,7 @@ namespace ZalvaFen.GameCamera
         /// <returns></returns>
         private float GetNewPosition()
         {
-            if(CameraTypes == CameraType.Follower)
+            if(CameraTypes == CameraType.Follower && SelectedObject)
             {
                 float distanceBetweenTargetAndPlayer = Mathf.Abs(fallowTarget.position.x - SelectedObject.position.x);
                 if (fallowTarget.position.x > SelectedObject.position.x)
@@ -507,7 +507,7 @@ namespace ZalvaFen.GameCamera
                     return fallowTarget.position.x + (distanceBetweenTargetAndPlayer / 2);
                 }
             }
-            return 0;
+            return newCamera.transform.position.x - offset.x;
         }
         #endregion
 

@@ -316,7 +316,6 @@ namespace ZalvaFen.GameCamera
                     return;
                 case CameraType.MovePointToPoint:
                     changeCameraPos = true;
-                    firstPosition.position = transform.position;
 
                     stayOnCutScene = true;
                     GameStatusData.Instance.StatusOfGame = GameStatus.InCutScene;
@@ -520,6 +519,7 @@ namespace ZalvaFen.GameCamera
                     if (!waitToChangeCamera)
                         return;
                     
+                    cameraCurrentPosition = transform.position;
                     if (cameraCurrentPosition.y + cameraSides.y < topBound && cameraCurrentPosition.x + cameraSides.x < rightBound && cameraCurrentPosition.x - cameraSides.x > leftBound)
                     {
                         transform.position = Vector3.Lerp(transform.position, targetPosition.position + offset, Time.deltaTime * changePosSpeed);
@@ -541,7 +541,7 @@ namespace ZalvaFen.GameCamera
                     }
 
 
-                    if ((transform.position - targetPosition.position).sqrMagnitude < distanceToReachTarget * distanceToReachTarget)
+                    if ((transform.position - (targetPosition.position + offset)).sqrMagnitude < distanceToReachTarget * distanceToReachTarget)
                     {
                         changeCameraPos = false;
 
@@ -555,20 +555,20 @@ namespace ZalvaFen.GameCamera
                 {
                     if (waitToChangeCamera && ReachToTarget && readyToBackAfterDelayTime)
                     {
-                        if ((transform.position - firstPosition.position).sqrMagnitude > 1.21f)
+                        if ((transform.position - (firstPosition.position + offset)).sqrMagnitude > 1.21f)
                         {
                             transform.position = Vector3.Lerp(transform.position, firstPosition.position + offset, Time.deltaTime * changePosSpeed);
                             newCamera.orthographicSize = Mathf.LerpUnclamped(newCamera.orthographicSize, FirstZoom, Time.deltaTime * zoomSpeed);
                         }
 
-                        if ((transform.position - firstPosition.position).sqrMagnitude > distanceToBackFirstPos * distanceToBackFirstPos)
+                        if ((transform.position - (firstPosition.position + offset)).sqrMagnitude < distanceToBackFirstPos * distanceToBackFirstPos)
                         {
                             CameraIsReturned = true;
                         }
                     }
                 }
 
-                if ((transform.position - targetPosition.position).sqrMagnitude < 1.1500f * 1.1500f)
+                if ((transform.position - (targetPosition.position + offset)).sqrMagnitude < 1.1500f * 1.1500f)
                 {
                     ReachToTarget = true;
 

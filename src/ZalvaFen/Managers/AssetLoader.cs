@@ -52,7 +52,7 @@ namespace ZalvaFen.Managers
 
         private IEnumerator WaitForRequest()
         {
-            var sceneRequest = UnityWebRequest.Get(sceneUrl);
+            using var sceneRequest = UnityWebRequest.Get(sceneUrl);
             loading.SetActive(true);
             loadingText.text = "در حال دریافت اطلاعات اولیه...";
             sceneRequest.timeout = 5;
@@ -98,7 +98,7 @@ namespace ZalvaFen.Managers
         {
             if (scenePath != string.Empty)
             {
-                var webRequestForScene = UnityWebRequestAssetBundle.GetAssetBundle(scenePath, version, 0);
+                using var webRequestForScene = UnityWebRequestAssetBundle.GetAssetBundle(scenePath, version, 0);
                 loading.SetActive(true);
                 webRequestForScene.SendWebRequest();
                 loadingText.text = "در حال بارگذاری اطلاعات ...";
@@ -110,11 +110,12 @@ namespace ZalvaFen.Managers
                     yield return null;
                 }
 
-                if (webRequestForScene.isNetworkError)
+                if (webRequestForScene.error != null)
                 {
                     messageData.messageActionResponse?.Invoke(true,
                         "بنظر مشکلی در دریافت اطلاعات پیش اومده. لطفا اینترنت خود را بررسی کنید!",
                         () => { loading.SetActive(false); }, null);
+                    yield break;
                 }
 
                 if (sceneAssetBundle != null)
@@ -190,7 +191,7 @@ namespace ZalvaFen.Managers
                 yield break;
             }
 
-            var webRequestForClip = UnityWebRequest.Get(clipPath);
+            using var webRequestForClip = UnityWebRequest.Get(clipPath);
             loading.SetActive(true);
             webRequestForClip.SendWebRequest();
             loadingText.text = "در حال بارگذاری اطلاعات ...";
@@ -202,11 +203,12 @@ namespace ZalvaFen.Managers
                 yield return null;
             }
 
-            if (webRequestForClip.isNetworkError)
+            if (webRequestForClip.error != null)
             {
                 messageData.messageActionResponse?.Invoke(true,
                     "بنظر مشکلی در دریافت اطلاعات پیش اومده. لطفا اینترنت خود را بررسی کنید!",
                     () => { loading.SetActive(false); }, null);
+                yield break;
             }
 
             File.WriteAllBytes(filePath, webRequestForClip.downloadHandler.data);
