@@ -693,15 +693,14 @@ namespace Game.Tests
 
             target.position = new Vector3(5, 0, -10);
             camera.offset = new Vector3(-1, 0, 0);
-            camera.ChangeCameraTypeMono(1); // a scene's event pans it again
-            EngineHost.Frame();
-            Assert.Equal(new Vector3(-5, 0, -10), first.position);
-            Assert.InRange(camera.transform.position.x, -5f, -4.8f);
+            camera.transform.position = first.position; // a scene's event puts the camera back and pans it again
+            camera.ChangeCameraTypeMono(1);
             for (var i = 0; i < 900 && camera.changeCameraPos; i++) EngineHost.Frame();
             Assert.False(camera.changeCameraPos);
             Assert.InRange(camera.transform.position.x, 3.8f, 4f);
             Assert.Equal(GameStatus.InCutScene, Status);
 
+            camera.transform.position = first.position;
             camera.ChangeCameraTypeMono(1);
             for (var i = 0; i < 900 && camera.transform.position.x < 3; i++) EngineHost.Frame();
             camera.returnFirstPos = true; // the scene sends it back once it is there

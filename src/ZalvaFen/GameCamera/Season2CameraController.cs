@@ -316,6 +316,7 @@ namespace ZalvaFen.GameCamera
                     return;
                 case CameraType.MovePointToPoint:
                     changeCameraPos = true;
+                    firstPosition.position = transform.position;
 
                     stayOnCutScene = true;
                     GameStatusData.Instance.StatusOfGame = GameStatus.InCutScene;
