@@ -22,8 +22,8 @@ public class TempScript : MonoBehaviour
 		var www = UnityWebRequest.Get(Path.Combine(Application.streamingAssetsPath, "season1_clips_v3"));
 		yield return www.SendWebRequest();
 		
-		File.WriteAllBytes(savePathPhoto + "intro", www.downloadHandler.data);
-        var bundle = AssetBundle.LoadFromFile(savePathPhoto + "intro");
+		File.WriteAllBytes(Path.Combine(savePathPhoto, "intro"), www.downloadHandler.data);
+        var bundle = AssetBundle.LoadFromFile(Path.Combine(savePathPhoto, "intro"));
         Debug.Log(bundle.LoadAllAssets());
         
         video.clip = bundle.LoadAsset<VideoClip>("intro");

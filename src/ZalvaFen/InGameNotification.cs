@@ -27,10 +27,20 @@ namespace ZalvaFen
         }
         private void OnEnable()
         {
+            messageData.yesAction -= YesChoice;
             messageData.yesAction += YesChoice;
+            messageData.noAction -= NoChoice;
             messageData.noAction += NoChoice;
+            messageData.confirmAction -= Confirm;
             messageData.confirmAction += Confirm;
             StartCoroutine(MissionAction());
+        }
+
+        private void OnDisable()
+        {
+            messageData.yesAction -= YesChoice;
+            messageData.noAction -= NoChoice;
+            messageData.confirmAction -= Confirm;
         }
 
         private IEnumerator MissionAction()

@@ -352,6 +352,35 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TabletMissionRowsStayTrueWhenMissionsAreRemovedClearedAndAddedAgain()
+        {
+            StartGame();
+            var tablet = manager.missionInformationOnTablet;
+            var rows = new Func<string>(() => string.Join(",", Enumerable.Range(0, 4).Select(i => Find<MissionControllerOnUi>("Mission" + i).text.text)));
+            void Add(Season2Missions.S2MissionName mission) => tablet.addSeason2SelectedMission((int) mission);
+            Add(Season2Missions.S2MissionName.Recovery);
+            Add(Season2Missions.S2MissionName.TalkAfterRecovery);
+            Add(Season2Missions.S2MissionName.FindTorch);
+            tablet.clearMission();
+            Add(Season2Missions.S2MissionName.PushTable);
+            Add(Season2Missions.S2MissionName.TableIsMoved);
+            Assert.Equal("PushTable,TableIsMoved,,", rows());
+
+            tablet.removeSelectedMission(0);
+            Add(Season2Missions.S2MissionName.FindFuse);
+            tablet.removeSelectedMission(1);
+            Assert.Equal("FindFuse,,,", rows());
+            Assert.Equal(new[] {"FindFuse"}, tablet.missionInfos);
+
+            Add(Season2Missions.S2MissionName.RepairFusBox);
+            Add(Season2Missions.S2MissionName.TurnPowerOn);
+            Add(Season2Missions.S2MissionName.SleepInClinic);
+            Add(Season2Missions.S2MissionName.RepairFusBox); // already on the full tablet
+            Assert.Equal("FindFuse,RepairFusBox,TurnPowerOn,SleepInClinic", rows());
+            Assert.Equal(4, tablet.missionInfos.Count);
+        }
+
+        [Fact]
         public void TabletGalleryChoosesTheWallpaperKeptForTheNextStartAndCameraPicturesOpenOnceTheirMissionIsDone()
         {
             StartGame();
@@ -440,6 +469,76 @@ namespace Game.Tests
             Assert.Null(fx.clip);
             Tap("MiniGamesButton");
             Assert.Equal(0, PlayerPrefs.GetInt("newMiniGame"));
+        }
+
+        [Fact]
+        public void APurchaseAnswerStartsThePurchaseOnceHoweverManyNotificationsAndSeasonCardsListen()
+        {
+            StartGame();
+            var purchases = 0;
+            GameStatusData.Instance.responseGameStatus += (status, time) => purchases += status == GameStatus.InAppPurchase ? 1 : 0;
+            S1.mission[2].infoForMission.missionIsDone = S2.s2Mission[6].infoForMission.missionIsDone = true;
+            var notes = new Component[]
+            {
+                Level<ZalvaFen.InGameNotification>("Note", ("missionName", Missions.MissionName.GoToSchool), ("messageType", MessageType.IAP)),
+                Level<ZalvaFen.InGameNotification>("OtherNote", ("missionName", Missions.MissionName.GoToSchool), ("messageType", MessageType.IAP)),
+                Level<Season2InGameNotification>("Note2", ("s2MissionName", Season2Missions.S2MissionName.FindFuse), ("messageType", MessageType.InGamePurchaseMessage))
+            };
+            foreach (var note in notes) note.gameObject.SetActive(true);
+            notes[0].gameObject.SetActive(false); // turned off and on again
+            notes[2].gameObject.SetActive(false);
+            notes[0].gameObject.SetActive(true);
+            notes[2].gameObject.SetActive(true);
+            EngineHost.Run(1.1f);
+            Asset<MessageData>("Manager/MessageData").messageAction(false, "Buy?", MessageType.IAP);
+            Tap("yesButton");
+            Assert.Equal(1, purchases);
+            Asset<MessageData>("Manager/MessageData").messageAction(false, "Buy?", MessageType.InGamePurchaseMessage);
+            Tap("yesButton");
+            Assert.Equal(2, purchases);
+            Send(GameStatus.SeasonMenu); // its three season cards
+            Frames();
+            Asset<MessageData>("Manager/MessageData").messageAction(false, "Next season?", MessageType.NewSeason);
+            Tap("yesButton");
+            Assert.Equal(3, purchases);
+        }
+
+        [Fact]
+        public void HudPartsOfAnUnloadedSceneNoLongerAnswerTheSharedMessageStatusAgeAndName()
+        {
+            StartGame(false);
+            MessagePopup popup = null;
+            Canvas gray = null;
+            UserAgeHandler age = null;
+            UserNameHandler name = null;
+            EngineHost.RegisterScene(ScenesList.StadiumSaloon.ToString(), () =>
+            {
+                popup = Level<MessagePopup>("LevelPopup", ("canvas", Level<Canvas>("LevelMessageCanvas")), ("messageText", Level<Text>("LevelText")));
+                foreach (var button in new[] {"yesButton", "yesButtonAction", "noButton", "noButtonAction", "confirmButton", "closeButtonAction", "confirmButtonAction"})
+                    Set(popup, button, Level<Button>("Level" + button));
+                gray = Level<Canvas>("LevelGrayCanvas");
+                var effect = Level<BackgroundGrayEffect>("LevelGray", ("grayScaleCanvas", gray));
+                age = Level<UserAgeHandler>("LevelAge", ("userAgeText", Level<Text>("LevelAgeText")), ("plusButton", Level<Button>("LevelPlus")), ("minusButton", Level<Button>("LevelMinus")));
+                name = Level<UserNameHandler>("LevelName");
+                name.nameInputField = Level<InputField>("LevelNameField");
+                foreach (var part in new Component[] {popup, effect, age, name}) part.gameObject.SetActive(true);
+            });
+            SceneManager.LoadScene(ScenesList.StadiumSaloon.ToString());
+            Frames();
+            EngineHost.RegisterScene(ScenesList.Depot.ToString(), () => { });
+            SceneManager.LoadScene(ScenesList.Depot.ToString());
+            Frames();
+            Assert.False(popup);
+
+            Asset<MessageData>("Manager/MessageData").messageAction(true, "Hi", MessageType.NewSeason);
+            Send(GameStatus.PausePopup);
+            Asset<UserInformationEvent>("UserInfo/UserInformationData").userAge(9);
+            Asset<UserInformationEvent>("UserInfo/UserInformationData").userName("Sara");
+            Assert.True(Shown("MessageCanvas") && Find<Text>("MessageText").text == "Hi");
+            Assert.False(((Canvas) Get(popup, "canvas")).gameObject.activeSelf);
+            Assert.False(gray.gameObject.activeSelf);
+            Assert.Equal("", ((Text) Get(age, "userAgeText")).text);
+            Assert.Equal("", name.nameInputField.text);
         }
 
         [Fact]

@@ -215,7 +215,7 @@ namespace Game.Tests
         [Fact]
         public void IntroClip_BundleFromStreamingAssetsIsWrittenLoadedAndGivenToThePlayer()
         {
-            var intro = Application.persistentDataPath + "intro";
+            var intro = Path.Combine(Application.persistentDataPath, "intro");
             var player = Make<VideoPlayer>();
             Make<TempScript>().video = player;
             try

@@ -101,7 +101,9 @@ namespace Game.Tests
             manager.eventManager.SetMissionStatus(true, (int) Missions.MissionName.CollectTravelItems, 0); // the key still in the bag
             Assert.Equal(new[] {"DepotKey", "Torch", "SleepBag", "Rope", "Hellmet", null}, slots.Select(s => s.enabled ? s.sprite.name : null));
             manager.inventory.RemoveItem(Missions.NameItem.SleepBag);
-            Assert.Equal(new[] {true, true, false, true, true, false}, slots.Select(s => s.enabled));
+            manager.eventManager.SetMissionStatus(true, (int) Missions.MissionName.GetConsentLetter, 0); // the next item: the others stay, once each
+            Assert.Equal(new[] {"DepotKey", "Torch", "Rope", "Hellmet", "ConsentLetter", null}, slots.Select(s => s.enabled ? s.sprite.name : null));
+            Assert.Equal(new[] {1, 3, 5, 6, 2}, manager.inventory.itemIndex);
             manager.inventory.ClearItems();
             Assert.DoesNotContain(slots, s => s.enabled);
             Assert.Empty(EventManager.ItemName);
@@ -183,6 +185,9 @@ namespace Game.Tests
             zone.Act(null);
             Assert.Equal(2f, SoundManagerData.Instance.GetCharacterBgTime());
             Assert.False(zone.actionBox.activeSelf);
+            zone.gameObject.SetActive(false); // the zone is turned off and on again, then tapped again: its question stays
+            zone.gameObject.SetActive(true);
+            zone.Act(null);
             Send(GameStatus.OptionPopupMode);
             Frames();
             Assert.Equal("Go to the depot?", Find<Text>("QuestionText").text);

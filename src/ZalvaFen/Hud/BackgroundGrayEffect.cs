@@ -12,6 +12,11 @@ namespace ZalvaFen.Hud
             GameStatusData.Instance.responseGameStatus += Effect;
         }
 
+        private void OnDestroy()
+        {
+            GameStatusData.Instance.responseGameStatus -= Effect;
+        }
+
         private void Effect(GameStatus status, float time)
         {
             grayScaleCanvas.gameObject.SetActive(status == GameStatus.PausePopup);

@@ -21,6 +21,11 @@ namespace ZalvaFen.Hud
            
         }
 
+        private void OnDestroy()
+        {
+            if (loadingPanelData) loadingPanelData.setLoadingPage -= SetActivate;
+        }
+
         private void SetActivate(bool status,int index)
         {
             if(canvas == null)

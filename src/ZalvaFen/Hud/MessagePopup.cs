@@ -39,6 +39,12 @@ namespace ZalvaFen.Hud
             messageData.messageActionResponse += MessageActionResponse;
         }
 
+        private void OnDestroy()
+        {
+            messageData.messageAction -= GetMessage;
+            messageData.messageActionResponse -= MessageActionResponse;
+        }
+
         private void GetMessage(bool confirmMessage, string text, MessageType message)
         {
             messageType = message;

@@ -18,7 +18,7 @@ namespace ZalvaFen.Hud
 
         private void OnDisable()
         {
-            OptionPopupManager.Instance.optionPopupData.Reset();
+            OptionPopupManager.Instance.optionPopupData = new OptionPopupData();
         }
 
         private void SetPopData()

@@ -38,9 +38,18 @@ namespace ZalvaFen.Hud
         private void Start()
         {
             messageData = Resources.Load<MessageData>(MessageDataPath);
+            messageData.yesAction -= YesChoice;
             messageData.yesAction += YesChoice;
+            messageData.noAction -= NoChoice;
             messageData.noAction += NoChoice;
             EnableUnlockedButton();
+        }
+
+        private void OnDestroy()
+        {
+            if (!messageData) return;
+            messageData.yesAction -= YesChoice;
+            messageData.noAction -= NoChoice;
         }
 
         private void EnableUnlockedButton()

@@ -31,11 +31,21 @@ namespace ZalvaFen.Hud
 
       private void OnEnable()
       {
+        messageData.yesAction -= YesChoice;
         messageData.yesAction += YesChoice;
+        messageData.noAction -= NoChoice;
         messageData.noAction += NoChoice;
+        messageData.confirmAction -= Confirm;
         messageData.confirmAction += Confirm;
 
         StartCoroutine(MissionAction());
+      }
+
+      private void OnDisable()
+      {
+         messageData.yesAction -= YesChoice;
+         messageData.noAction -= NoChoice;
+         messageData.confirmAction -= Confirm;
       }
 
       private IEnumerator MissionAction()

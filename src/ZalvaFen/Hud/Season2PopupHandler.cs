@@ -20,7 +20,7 @@ namespace ZalvaFen.Hud
 
       private void OnDisable()
       {
-         OptionPopupManager.Instance.optionPopupData.Reset();
+         OptionPopupManager.Instance.optionPopupData = new OptionPopupData();
       }
 
       private void SetPopData()

@@ -207,7 +207,7 @@ namespace ZalvaFen.Hud
 
                 seasonList[0].image.sprite = seasonList[0].onSprite;
                 seasonList[1].image.sprite = seasonList[1].onSprite;
-                seasonList[2].image.sprite = seasonList[2].offSprite;
+                seasonList[2].image.sprite = seasonList[2].onSprite;
             }
         }
 

@@ -47,6 +47,12 @@ namespace ZalvaFen.Hud
             s2ChangeSceneData.lastMenuStatus += GetLastMenuStatus;
         }
 
+        private void OnDisable()
+        {
+            changeSceneData.lastMenuStatus -= GetLastMenuStatus;
+            s2ChangeSceneData.lastMenuStatus -= GetLastMenuStatus;
+        }
+
         public void Enable()
         {
             if (canvas)

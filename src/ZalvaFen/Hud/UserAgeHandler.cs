@@ -36,6 +36,11 @@ namespace ZalvaFen.Hud
             minusButton.onClick.AddListener(DecreaseAge);
         }
 
+        private void OnDestroy()
+        {
+            if (informationEvent) informationEvent.userAge -= ShowAge;
+        }
+
         private void ShowAge(int age)
         {
             currentAge = age;

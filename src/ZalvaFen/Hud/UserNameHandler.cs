@@ -29,6 +29,11 @@ namespace ZalvaFen.Hud
             }
         }
 
+        private void OnDestroy()
+        {
+            userInformationEvent.userName -= ShowName;
+        }
+
         public void SaveName()
         {
             userInformationEvent.userName(nameInputField.text);

@@ -39,29 +39,31 @@ namespace ZalvaFen.MissionAndItems
 
         public void RemoveItem(Missions.NameItem unlockKeyName)
         {
-            for (var i = 0; i < itemIndex.Count; i++)
-                if (itemIndex[i] == (int) unlockKeyName)
-                {
-                    itemImages[i].sprite = null;
-                    itemImages[i].enabled = false;
-                }
+            var slot = itemIndex.IndexOf((int) unlockKeyName);
+            for (var i = slot; slot >= 0 && i < itemIndex.Count; i++)
+            {
+                itemImages[i].sprite = null;
+                itemImages[i].enabled = false;
+            }
 
-            itemIndex.Remove((int) unlockKeyName);
+            if (slot >= 0) itemIndex.RemoveRange(slot, itemIndex.Count - slot);
             EventManager.ItemName.Remove(unlockKeyName);
+            AddItem();
         }
 
 
         public void RemoveSeason2Item(Season2Missions.NameItem unlockKeyName)
         {
-            for (var i = 0; i < itemIndex.Count; i++)
-                if (itemIndex[i] == (int) unlockKeyName)
-                {
-                    itemImages[i].sprite = null;
-                    itemImages[i].enabled = false;
-                }
+            var slot = itemIndex.IndexOf((int) unlockKeyName);
+            for (var i = slot; slot >= 0 && i < itemIndex.Count; i++)
+            {
+                itemImages[i].sprite = null;
+                itemImages[i].enabled = false;
+            }
 
-            itemIndex.Remove((int) unlockKeyName);
+            if (slot >= 0) itemIndex.RemoveRange(slot, itemIndex.Count - slot);
             Season2EventManager.ItemName.Remove(unlockKeyName);
+            AddSeason2Items();
         }
 
 

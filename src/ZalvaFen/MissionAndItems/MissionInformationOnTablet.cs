@@ -75,6 +75,7 @@ namespace ZalvaFen.MissionAndItems
                     return;
                 }
 
+                if (s2missionsSource.s2Mission[index].infoForMission.missionAssigned) return;
                 for (var k = 0; k < lineIndex.Length; k++)
                 {
                     lineIndex[k] = 0;
@@ -88,7 +89,7 @@ namespace ZalvaFen.MissionAndItems
 
         private void RemoveMission(int index)
         {
-            missionInfos.RemoveAt(index);
+            if (missionInfos.Remove(missionControllersOnUi[index].text.text) && missionCount > 0) missionCount--;
             missionControllersOnUi[index].ClearText(string.Empty);
             missionControllersOnUi[index].SetIconActiveStatus(false);
         }
@@ -97,6 +98,7 @@ namespace ZalvaFen.MissionAndItems
         private void ClearMissions()
         {
             missionInfos.Clear();
+            missionCount = 0;
             for (var i = 0; i < missionControllersOnUi.Length; i++)
             {
                 missionControllersOnUi[i].ClearText(string.Empty);
