@@ -19,7 +19,7 @@ public class TempScript : MonoBehaviour
 		InitPath();
 		// Reading through UnityWebRequest allows StreamingAssets to be read on platforms such as
 		// Android, where the folder sits inside the compressed package.
-		var www = UnityWebRequest.Get(Path.Combine(Application.streamingAssetsPath, "season1_clips_v3"));
+		using var www = UnityWebRequest.Get(Path.Combine(Application.streamingAssetsPath, "season1_clips_v3"));
 		yield return www.SendWebRequest();
 		
 		File.WriteAllBytes(Path.Combine(savePathPhoto, "intro"), www.downloadHandler.data);
