@@ -99,6 +99,9 @@ namespace Game.Tests
             Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Season1")));
             RunUntil(() => Resources.Load<ClipData>("Clip/ClipData").clips.Count > 0);
             Assert.Equal("season1_clips_v3", AssetLoader.Instance.clipAssetBundle.name);
+
+            AssetLoader.Instance.CleanAssetCash(); // the kept clip's version goes with the cache
+            Assert.Equal(0, PlayerPrefsManager.GetVideoCashStatus("Season1"));
         }
 
         [Fact]

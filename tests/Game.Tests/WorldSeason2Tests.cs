@@ -298,10 +298,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ADoorWritesTheNextEntryAndCameraThenLoadsTheNextSceneAndTicksTheMission()
+        public void ADoorOpenedByTheKeyInTheBagWritesTheNextEntryAndCameraThenLoadsTheNextSceneAndTicksTheMission()
         {
             Season2ActionManager door = null;
-            Boot(() =>
+            var manager = Boot(() =>
             {
                 World(new[] {1f});
                 door = Zone("Door", 0, z =>
@@ -310,6 +310,9 @@ namespace Game.Tests
                     z.whenClickedCurrentMissionDone = true;
                     z.s2MissionNameToDone = S2.FindTorch;
                     var entrance = z.GetComponent<Season2Entrance>();
+                    entrance.needKeyToUnlock = true;
+                    entrance.unlockKeyName = Season2Missions.NameItem.Fuse;
+                    entrance.audioDatas = new[] {Sound("locked")};
                     entrance.nextScene = ScenesList.StadiumHallWay;
                     Set(entrance, "nextScenePos", (ScenePos) 2);
                     entrance.nextSceneStatus = z.GetComponent<Season2NextSceneStatus>();
@@ -320,7 +323,12 @@ namespace Game.Tests
                 }, typeof(Season2NextSceneStatus), typeof(Season2Entrance));
             });
             EngineHost.Frame();
+            // The key among other items: the door opens with no locked line, and the other items stay.
+            var items = new[] {(int) Season2Missions.NameItem.BridgeItem, (int) Season2Missions.NameItem.DentalItems};
+            manager.inventory.itemIndex.AddRange(items.Append((int) Season2Missions.NameItem.Fuse));
             TapIcon(door);
+            Assert.False(Source(manager, "dialogSource").isPlaying);
+            Assert.Equal(items, manager.inventory.itemIndex);
             Assert.Equal(2, PlayerPrefsManager.GetCharacterPos());
             Assert.True(PlayerPrefsManager.GetZoomStatus());
             Assert.Equal(3f, PlayerPrefsManager.GetFirstCameraZoom());
@@ -509,6 +517,7 @@ namespace Game.Tests
             Assert.True(hint.activeSelf);
 
             TapIcon(zone);
+            Assert.False(hint.activeSelf);
             Assert.True(light.activeSelf);
             Assert.False(dark.activeSelf);
             Assert.True(told);
@@ -518,8 +527,8 @@ namespace Game.Tests
         public void TheWorldFollowsTheMissionsAtLoadAndWhenOneIsDone()
         {
             Missions.s2Mission[(int) S2.TurnPowerOn].infoForMission.missionIsDone = true;
-            Season2ActionManager zone = null, box = null;
-            GameObject people = null, lamp = null, dayObject = null;
+            Season2ActionManager zone = null, box = null, fuseBox = null;
+            GameObject people = null, lamp = null, sign = null, board = null, dayObject = null;
             Boot(() =>
             {
                 World(new[] {1f});
@@ -551,12 +560,28 @@ namespace Game.Tests
                     Set(c, "s2MissionName", S2.FindFuse);
                     Set(c, "newShaderOnAction", "Glow");
                 });
+                sign = Make("Sign", typeof(SpriteRenderer));
+                sign.SetActive(false);
+                Built(sign, (ChangeShader c) =>
+                {
+                    c.changeOnAction = true;
+                    Set(c, "s2MissionName", S2.FindFuse);
+                    Set(c, "newShaderOnAction", "Glow");
+                });
+                board = Make("Board", typeof(MeshRenderer));
+                Built<ChangeShader>("BoardShader", c =>
+                {
+                    c.hasMeshRenderer = c.changeOnAction = true;
+                    c.meshRenderer = board.GetComponent<MeshRenderer>();
+                    Set(c, "s2MissionName", S2.FindFuse);
+                    Set(c, "newShaderOnAction", "Glow");
+                });
                 dayObject = Make("Daylight");
                 Built<Season2DayNightController>("DayNight", d =>
                 {
                     Set(d, "gameObject", dayObject);
-                    d.s2ListOfMission = new[] {S2.TurnPowerOn};
-                    Set(d, "isActive", new[] {false});
+                    d.s2ListOfMission = new[] {S2.TurnPowerOn, S2.RepairFusBox};
+                    Set(d, "isActive", new[] {false, true});
                 });
                 Built<Season2ChangeStatus>("StatusByMission", c =>
                 {
@@ -568,6 +593,12 @@ namespace Game.Tests
                     z.typeOfAct = Season2ActionManager.ActType.Direct;
                     z.whenClickedCurrentMissionDone = z.refreshOnMissionDone = true;
                     z.s2MissionNameToDone = S2.FindFuse;
+                }, typeof(Season2ZoneEventHandler));
+                fuseBox = Zone("FuseBox", 2, z =>
+                {
+                    z.typeOfAct = Season2ActionManager.ActType.Direct;
+                    z.whenClickedCurrentMissionDone = z.refreshOnMissionDone = true;
+                    z.s2MissionNameToDone = S2.RepairFusBox;
                 }, typeof(Season2ZoneEventHandler));
             });
             EngineHost.Run(0.1f);
@@ -582,6 +613,11 @@ namespace Game.Tests
             Assert.True(Missions.s2Mission[(int) S2.FindFuse].infoForMission.missionIsDone);
             Assert.False(box.actionBox.activeSelf);
             Assert.Equal("Glow", lamp.GetComponent<SpriteRenderer>().sharedMaterial.shader.name);
+            Assert.Equal("Glow", sign.GetComponent<SpriteRenderer>().sharedMaterial.shader.name);
+            Assert.Equal("Glow", board.GetComponent<MeshRenderer>().sharedMaterial.shader.name);
+
+            TapIcon(fuseBox); // a later mission of the day-night list
+            Assert.True(dayObject.activeSelf);
         }
 
         [Fact]

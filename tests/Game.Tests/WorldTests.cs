@@ -250,6 +250,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASavedEntryBeyondThisLevelsZonesPutsThePlayerAtTheFirstZone()
+        {
+            PlayerPrefsManager.SetCharacterPos(3); // written by a scene with more entries
+            World(new[] {-3f, 5f});
+            EngineHost.Frame();
+            Assert.Equal(-3, player.transform.position.x);
+            Assert.Equal(1, player.transform.localScale.x);
+        }
+
+        [Fact]
         public void TooCloseToTalkTheIconSendsThePlayerToTheTalkSpotThenTheDialogPlaysAndListsTheMission()
         {
             ActionManager zone = null;
@@ -334,9 +344,11 @@ namespace Game.Tests
             EngineHost.Run(3);
             Assert.Equal(ScenesList.StadiumSaloon.ToString(), SceneManager.GetActiveScene().name);
 
-            manager.inventory.itemIndex.Add((int) Missions.NameItem.DepotKey);
+            // The key among other items: the door opens once, with no locked line, and the other items stay.
+            manager.inventory.itemIndex.AddRange(new[] {(int) Missions.NameItem.Torch, (int) Missions.NameItem.Rope, (int) Missions.NameItem.DepotKey});
             TapOn(door.actionBox);
-            Assert.Empty(manager.inventory.itemIndex);
+            Assert.False(Source(manager, "dialogSource").isPlaying);
+            Assert.Equal(new[] {(int) Missions.NameItem.Torch, (int) Missions.NameItem.Rope}, manager.inventory.itemIndex);
             EngineHost.Run(3);
             Assert.Equal(ScenesList.Depot.ToString(), SceneManager.GetActiveScene().name);
 
@@ -426,10 +438,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheLightSwitchShowsTheLightBackgroundAndTellsTheCameraAndItsListeners()
+        public void TheLightSwitchHintsUntilUsedThenShowsTheLightBackgroundAndTellsTheCameraAndItsListeners()
         {
             ActionManager zone = null;
-            GameObject dark = null, light = null;
+            GameObject dark = null, light = null, hint = Make("Hint", typeof(ParticleSystem));
+            hint.SetActive(false);
             World(new[] {1.5f});
             Set(camera, "cameraType", CameraController.CameraType.MovePointToPoint);
             Set(camera, "targetPosition", Make("PanTarget").transform);
@@ -440,12 +453,14 @@ namespace Game.Tests
                 Set(button, "switchOn", true);
                 Set(button, "darkBackGround", dark = Make("Dark"));
                 Set(button, "lightBackGround", light = Make("Light"));
-                Set(button, "hintParticle", Make<ParticleSystem>("Hint"));
+                Set(button, "hintParticle", hint.GetComponent<ParticleSystem>());
             }, typeof(SwitchButton));
             var told = false;
             SwitchButton.instance.switchStatus += on => told = on;
-            EngineHost.Run(0.1f);
+            EngineHost.Run(8.5f);
+            Assert.True(hint.activeSelf);
             TapOn(zone.actionBox);
+            Assert.False(hint.activeSelf);
             Assert.True(light.activeSelf);
             Assert.False(dark.activeSelf);
             Assert.True(told);

@@ -31,7 +31,7 @@ namespace ZalvaFen.ActionZone
             actionManager.MyMissions.refresh += Disable;
         }
 
-        void OnDisable()
+        void OnDestroy()
         {
             actionManager.MyMissions.refresh -= Disable;
         }

@@ -39,7 +39,7 @@ namespace ZalvaFen.ActionZone
             actionManager.MyMissions.refresh += DisableOnMission2;
         }
 
-        void OnDisable()
+        void OnDestroy()
         {
             actionManager.MyMissions.refresh -= EnableOnMission2;
             actionManager.MyMissions.refresh -= DisableOnMission2;

@@ -47,37 +47,19 @@ namespace ZalvaFen.ActionZone
 
             if (needKeyToUnlock)
             {
-                if (GameManager.Instance.inventory.itemIndex.Count > 0)
+                if (GameManager.Instance.inventory.itemIndex.Contains((int)unlockKeyName))
                 {
-                    for (int i = 0; i < GameManager.Instance.inventory.itemIndex.Count; i++)
+                    if (actionManager.hasOptionPopupMenu)
                     {
-                        if (GameManager.Instance.inventory.itemIndex[ i ] == (int)unlockKeyName)
-                        {
-                            if (actionManager.hasOptionPopupMenu)
-                            {
-                                GameStatusData.Instance.responseGameStatus(GameStatus.OptionPopupMode, 0.0f);
-                                CurrentMissionDone(actionManager);
-                            }
-                            else
-                            {
-                                GameManager.Instance.inventory.RemoveItem(unlockKeyName);
-                                GoNextScene();
-                                CurrentMissionDone(actionManager);
-                                SetMiniBusForNextScene(actionManager);
-                            }
-                        }
-                        else
-                        {
-                            if (audioIndex < audioDatas.Length)
-                            {
-                                SoundManagerData.Instance.PlayCharacterBg(audioDatas[ audioIndex ], delayToPlaySound);
-                                audioIndex++;
-                            }
-                            else
-                            {
-                                audioIndex = 0;
-                            }
-                        }
+                        GameStatusData.Instance.responseGameStatus(GameStatus.OptionPopupMode, 0.0f);
+                        CurrentMissionDone(actionManager);
+                    }
+                    else
+                    {
+                        GameManager.Instance.inventory.RemoveItem(unlockKeyName);
+                        GoNextScene();
+                        CurrentMissionDone(actionManager);
+                        SetMiniBusForNextScene(actionManager);
                     }
                 }
                 else

@@ -29,6 +29,7 @@ namespace ZalvaFen.ActionZone
             }
 
             useHint = false;
+            hintParticle.gameObject.SetActive(false);
         }
 
         public void TurnOnAutomatic()
@@ -45,6 +46,7 @@ namespace ZalvaFen.ActionZone
             }
 
             useHint = false;
+            hintParticle.gameObject.SetActive(false);
         }
 
         private void Update()

@@ -43,6 +43,7 @@ namespace ZalvaFen.ActionZone
             lightBackGround.SetActive(switchOn);
             darkBackGround.SetActive(!switchOn);
             useHint = false;
+            hintParticle.gameObject.SetActive(false);
         }
 
         void Update()

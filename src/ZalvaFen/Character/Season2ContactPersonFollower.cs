@@ -95,6 +95,8 @@ namespace ZalvaFen.Character
             else
             {
                 SetAnimation(animationOnIdle);
+                currentTimeScale = idleTimeScale;
+                characterSkeletonAnimation.timeScale = currentTimeScale;
             }
         }
         

@@ -103,11 +103,16 @@ namespace ZalvaFen.Graphic
             {
                 if (hasMeshRenderer)
                 {
-                    meshRenderer = GetComponent<MeshRenderer>();
+                    if (meshRenderer == null)
+                        meshRenderer = GetComponent<MeshRenderer>();
                     meshRenderer.sharedMaterial.shader = Shader.Find(newShaderOnAction);
                 }
                 else
+                {
+                    if (spriteRenderer == null)
+                        spriteRenderer = GetComponent<SpriteRenderer>();
                     spriteRenderer.sharedMaterial.shader = Shader.Find(newShaderOnAction);
+                }
             }
         }
     }

@@ -25,6 +25,12 @@ namespace ZalvaFen.Managers
             messageData.noAction += StayAtGame;
         }
 
+        private void OnDestroy()
+        {
+            messageData.yesAction -= QuitConfirm;
+            messageData.noAction -= StayAtGame;
+        }
+
         private void Update()
         {
             EscapeMenuResponse();

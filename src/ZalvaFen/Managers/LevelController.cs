@@ -59,7 +59,7 @@ namespace ZalvaFen.Managers
             var pos = PlayerPrefsManager.GetCharacterPos();
             for (int i = 0; i < actionZone.Length; i++)
             {
-                if (pos <= actionZone.Length && actionZone[i].isActiveAndEnabled)
+                if (actionZone[i].isActiveAndEnabled)
                 {
                     var transform1 = mainCharacter.transform;
                     if (pos < actionZone.Length)

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
 using UnityEngine;
 using ZalvaFen.MissionAndItems;
 using static ZalvaFen.MissionAndItems.Missions;
@@ -418,6 +420,8 @@ namespace ZalvaFen.Managers {
 		
 		public static void ClearVideoStatusCash() {
 			PlayerPrefs.DeleteKey(VideoCashStatusKey);
+			foreach (var item in JsonConvert.DeserializeObject<List<DataItems>>(GetDataStatus()) ?? new List<DataItems>())
+				PlayerPrefs.DeleteKey(VideoCashStatusKey + item.Title);
 		}
 
 		// dataManager

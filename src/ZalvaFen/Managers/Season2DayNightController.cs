@@ -25,7 +25,7 @@ namespace ZalvaFen.Managers {
 			SetActivationOnStart ();
 		}
 
-		void OnDisable () {
+		void OnDestroy () {
 			missionsSource.refresh -= SetActivationOnClick;
 		}
 
@@ -46,6 +46,7 @@ namespace ZalvaFen.Managers {
 						gameObject.SetActive(isActive[i]);
 					}
 				}
+				actionCalled = false;
 			}
 		}
 	}

@@ -65,7 +65,7 @@ namespace ZalvaFen.Managers
             int pos = PlayerPrefsManager.GetCharacterPos();
             for (int i = 0; i < actionZone.Length; i++)
             {
-                if (pos <= actionZone.Length && actionZone[i].isActiveAndEnabled)
+                if (actionZone[i].isActiveAndEnabled)
                 {
                     Transform mainCharacterPos = mainCharacter.transform;
                     if (pos < actionZone.Length)
