@@ -47,19 +47,39 @@ namespace ZalvaFen.ActionZone
 
             if (needKeyToUnlock)
             {
-                if (GameManager.Instance.inventory.itemIndex.Contains((int)unlockKeyName))
+                if (GameManager.Instance.inventory.itemIndex.Count > 0)
                 {
-                    if (actionManager.hasOptionPopupMenu)
+                    for (int i = 0; i < GameManager.Instance.inventory.itemIndex.Count; i++)
                     {
-                        GameStatusData.Instance.responseGameStatus(GameStatus.OptionPopupMode, 0.0f);
-                        CurrentMissionDone(actionManager);
-                    }
-                    else
-                    {
-                        GameManager.Instance.inventory.RemoveItem(unlockKeyName);
-                        GoNextScene();
-                        CurrentMissionDone(actionManager);
-                        SetMiniBusForNextScene(actionManager);
+                        if (GameManager.Instance.inventory.itemIndex[ i ] == (int)unlockKeyName)
+                        {
+                            if (actionManager.hasOptionPopupMenu)
+                            {
+                                GameStatusData.Instance.responseGameStatus(GameStatus.OptionPopupMode, 0.0f);
+                                CurrentMissionDone(actionManager);
+                            }
+                            else
+                            {
+                                GameManager.Instance.inventory.RemoveItem(unlockKeyName);
+                                GoNextScene();
+                                CurrentMissionDone(actionManager);
+                                SetMiniBusForNextScene(actionManager);
+                            }
+                            break;
+                        }
+                        else if (i < GameManager.Instance.inventory.itemIndex.Count - 1) continue;
+                        else
+                        {
+                            if (audioIndex < audioDatas.Length)
+                            {
+                                SoundManagerData.Instance.PlayCharacterBg(audioDatas[ audioIndex ], delayToPlaySound);
+                                audioIndex++;
+                            }
+                            else
+                            {
+                                audioIndex = 0;
+                            }
+                        }
                     }
                 }
                 else
