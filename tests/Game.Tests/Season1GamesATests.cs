@@ -214,12 +214,22 @@ namespace Game.Tests
             Assert.True(ai.transform.position.x > 0f);
 
             var speed = ai.GetComponent<AiSpeedController>();
+            var around = new[] {"frontPoint", "topPoint", "downPoint"}.Select(ai.transform.Find).ToArray();
+            Array.ForEach(around, point => point.SendMessage("OnTriggerEnter2D", Body(player))); // boxed in past the two-second slowdown
+            EngineHost.Run(2.5f);
+            Array.ForEach(around, point => point.SendMessage("OnTriggerExit2D", Body(player)));
             var back = ai.transform.Find("backPoint");
             back.SendMessage("OnTriggerEnter2D", Body(player)); // a racer close behind: boost
             EngineHost.Run(2f);
             Assert.True(speed.IsBoostForward && speed.CurrentSpeed > 2.5f);
             back.SendMessage("OnTriggerExit2D", Body(player));
-            EngineHost.Run(16f);
+            EngineHost.Run(6f);
+            Assert.False(speed.IsBoostForward);
+            Array.ForEach(around, point => point.SendMessage("OnTriggerEnter2D", Body(player))); // boxed in again: slows down again
+            EngineHost.Run(1f);
+            Assert.True(speed.CurrentSpeed < 3f);
+            Array.ForEach(around, point => point.SendMessage("OnTriggerExit2D", Body(player)));
+            EngineHost.Run(10f);
             Assert.False(speed.IsBoostForward);
             Assert.Equal(2f, speed.CurrentSpeed, 1); // Normal (age 10) minimum
 
@@ -531,6 +541,7 @@ namespace Game.Tests
             Assert.True(character.position.x < 0f);
 
             Swipe(600f, 300f);
+            Swipe(600f, 300f); // a second quick swipe the same way: there is no lane past the last
             EngineHost.Run(1f);
             Assert.Equal(1f, character.position.z, 1);
             Hit();

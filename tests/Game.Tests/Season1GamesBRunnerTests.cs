@@ -186,7 +186,8 @@ namespace Game.Tests
             Assert.Equal(20f, player.GetComponent<Rigidbody2D>().velocity.y);
             Assert.True(Is(player, "MahdiarJump"));
             Assert.Equal(10.7f, Manager_Camera.Instance.CameraZoom, 3);
-            player.SendMessage("OnCollisionEnter2D", new Collision2D(ground));
+            player.SendMessage("OnCollisionEnter2D", new Collision2D(ground)); // lands: runs again
+            Assert.True(Is(player, "MahdiarRun"));
             Swipe(-300);
             Assert.True(Is(player, "MahdiarSlide"));
             Assert.Equal(10.3f, Manager_Camera.Instance.CameraZoom, 3);
@@ -208,6 +209,7 @@ namespace Game.Tests
             Assert.Equal(1.2f, music.pitch);
             Assert.True(Is(player, "MahdiarMorghRun"));
             EngineHost.Run(1.5f);
+            Assert.Equal(1f, boostButton.transform.localScale.x, 2); // the pulse stopped at its own size
             Assert.Equal(10f, player.runSpeed);
             Assert.Equal(0.9f, music.pitch);
             Assert.True(Is(player, "MahdiarRun"));

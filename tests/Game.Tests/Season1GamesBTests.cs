@@ -223,6 +223,8 @@ namespace Game.Tests
                 picture.SendMessage("OnTriggerStay2D", bowl.GetComponent<Collider2D>());
             }
 
+            var first = pictures[0].imageIndex;
+            foreach (var picture in pictures.Where(p => p.imageIndex != first)) Drop(picture, boxes.Single(b => Kind(b) == picture.imageIndex)); // one bowl filled before two seconds
             EngineHost.Run(2.5f);
             var wrong = boxes.Single(b => Kind(b) == 2); // no picture of its kind: counted filled after two seconds
             Drop(pictures[0], wrong); // a wrong picture goes in, shown black, and opens the bowl again
@@ -232,7 +234,7 @@ namespace Game.Tests
             clone.Click(); // taken out again: the picture slides home and does not drop by itself
             pictures[0].SendMessage("OnTriggerStay2D", wrong.GetComponent<Collider2D>());
             Assert.True(pictures[0].gameObject.activeSelf);
-            foreach (var picture in pictures.Skip(1)) Drop(picture, boxes.Single(b => Kind(b) == picture.imageIndex));
+            foreach (var picture in pictures.Skip(1).Where(p => p.imageIndex == first)) Drop(picture, boxes.Single(b => Kind(b) == first));
             Assert.NotEqual(GameStatus.WinPopup, Status);
             Drop(pictures[0], boxes.Single(b => Kind(b) == pictures[0].imageIndex));
             Assert.Equal(GameStatus.WinPopup, Status);

@@ -48,6 +48,7 @@ namespace Season1.MiniGames.Depot_HiddenObject.Script
 
         public HiddenObjectUiItems hiddenObjectUiItems;
 
+        private Coroutine hintRoutine;
 
         private void Awake()
         {
@@ -111,7 +112,9 @@ namespace Season1.MiniGames.Depot_HiddenObject.Script
                 hiddenObjectList.Remove(touched);
                 touched.Click();
                 soundHandler.PlaySearchingSound();
-                StartCoroutine(Hint());
+                if (hintRoutine != null)
+                    StopCoroutine(hintRoutine);
+                hintRoutine = StartCoroutine(Hint());
             }
 
             if (hiddenObjectList.Count == 0)
@@ -165,7 +168,7 @@ namespace Season1.MiniGames.Depot_HiddenObject.Script
                 }
             }
 
-            StartCoroutine(Hint());
+            hintRoutine = StartCoroutine(Hint());
         }
 
         private IEnumerator Hint()

@@ -51,10 +51,9 @@ namespace Season1.MiniGames.Depot_HiddenObject.Script
 
         public void PlaySearchingSound()
         {
-            index++;
             if (index < searchAudioDatas.Length)
                 SoundManagerData.Instance.PlayCharacterBg(searchAudioDatas[index]);
-            else
+            if (++index >= searchAudioDatas.Length)
                 index = 0;
         }
 

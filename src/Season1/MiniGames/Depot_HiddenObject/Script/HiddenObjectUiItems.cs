@@ -7,7 +7,7 @@ namespace Season1.MiniGames.Depot_HiddenObject.Script
     public class HiddenObjectUiItems : MonoBehaviour
     {
         public int itemIndex;
-        public Vector3 ItemPositionInWorld => rectTransform.TransformPoint(transform.position);
+        public Vector3 ItemPositionInWorld => transform.position;
         [SerializeField] private Image image;
         [SerializeField] private Animator animator;
         private static readonly int UiSelect = Animator.StringToHash("UiSelect");

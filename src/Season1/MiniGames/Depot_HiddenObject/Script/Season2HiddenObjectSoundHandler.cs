@@ -66,14 +66,13 @@ namespace Season1.MiniGames.Depot_HiddenObject.Script
         //If player clicked the item, after the click sound occurs
         public void PlaySearchingSound()
         {
-            //increase index to select audioData from the array
-            index++;
             //This control required because we continue with the same index
             if (index < searchAudioDatas.Length)
             {
                 SoundManagerData.Instance.PlayCharacterBg(searchAudioDatas[index]);
             }
-            else
+            //increase index to select the next audioData from the array
+            if (++index >= searchAudioDatas.Length)
             {
                 //if audioData index is finished, restart from zero index
                 index = 0;

@@ -64,10 +64,10 @@ namespace Season1.MiniGames.Dodge.Script
         }
         private IEnumerator Doge(int index)
         {
+            pointIndex += index;
             skeletonAnimation.loop = false;
             skeletonAnimation.AnimationName = "walk_skip";
             yield return Yielding.Get(0.1f);
-            pointIndex += index;
             yield return Yielding.Get(0.5f);
             skeletonAnimation.loop = true;
             if (GameStatusData.Instance.StatusOfGame!=GameStatus.InCutScene)

@@ -48,6 +48,7 @@ namespace Season1.MiniGames.Dresser.Script
         private void ChangeRandomlyAnimation()
         {
             skeletonAnimation.AnimationName = animations[Random.Range(0, animations.Length)];
+            skeletonAnimation.state.Complete -= BackToIdle;
             skeletonAnimation.state.Complete += BackToIdle;
         }
         private void BackToIdle(TrackEntry trackEntry)

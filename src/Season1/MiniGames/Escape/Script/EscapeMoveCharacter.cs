@@ -66,12 +66,12 @@ namespace Season1.MiniGames.Escape.Script
                             if (speed < -1)
                             {
                                 speed += secondPower * speedDownCurve.Evaluate(1) * Time.deltaTime;
-                                animationSpeed += firstPower * speedDownCurve.Evaluate(1) * Time.deltaTime;
+                                animationSpeed += secondPower * speedDownCurve.Evaluate(1) * Time.deltaTime;
                             }
                             else
                             {
                                 speed += secondPower * Time.deltaTime;
-                                animationSpeed += firstPower * Time.deltaTime;
+                                animationSpeed += secondPower * Time.deltaTime;
                             }
                         }
                         if ((character.transform.position - targetPos.position).sqrMagnitude < 0.5f)

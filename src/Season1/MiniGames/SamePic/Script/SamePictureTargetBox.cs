@@ -39,10 +39,10 @@ namespace Season1.MiniGames.SamePic.Script
         private System.Collections.IEnumerator Start()
         {
             // Waits 2 seconds so the level's setup has counted matches; a box with no matching
-            // pictures counts as filled at once.
+            // pictures counts as filled then, unless a drop has filled it already.
             yield return new WaitForSeconds(2f);
 
-            if (TrueImageNumber == 0)
+            if (TrueImageNumber == 0 && !isTargetFilled)
             {
                 SamePictureLevel.instance.DecreaseFilledBox();
                 isTargetFilled = true;

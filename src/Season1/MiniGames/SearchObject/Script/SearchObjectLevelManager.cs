@@ -86,8 +86,8 @@ namespace Season1.MiniGames.SearchObject.Script
 
         public void Win()
         {
-            // The items won are passed as a one-element array holding the default item value.
-            changeSceneData.SetWinStatus(true, storySceneToLoad.missionHasDone, new Missions.NameItem[1]);
+            // The item won is the scene's nameItem.
+            changeSceneData.SetWinStatus(true, storySceneToLoad.missionHasDone, new[] {nameItem});
             GameManager.Instance.missionInformationOnTablet.checkSelectedMission((int) storySceneToLoad.missionHasDone);
             GameStatusData.Instance.responseGameStatus.Invoke(GameStatus.WinPopup, 0f);
         }

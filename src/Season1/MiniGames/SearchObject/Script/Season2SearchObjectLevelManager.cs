@@ -69,8 +69,8 @@ namespace Season1.MiniGames.SearchObject.Script
             storySceneToLoad.SetNextSceneInformation(storySceneToLoad.nextScene, storySceneToLoad.comicName,
                 storySceneToLoad.sceneToLoadAfterComic, storySceneToLoad.posToLoad);
 
-            // Each run starts with no items to take.
-            itemToTake = new Season2Missions.NameItem[] { };
+            // A scene that sets no items to take has none.
+            itemToTake = itemToTake ?? new Season2Missions.NameItem[] { };
             
             SetSceneToChange();
             GameManager.Instance.goNextScene += SetCameraForNextScene;

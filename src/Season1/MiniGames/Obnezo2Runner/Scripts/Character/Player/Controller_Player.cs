@@ -161,7 +161,7 @@ namespace Season1.MiniGames.Obnezo2Runner.Scripts.Character.Player
     
         void OnCollisionEnter2D(Collision2D col)
         {
-            if (!state.Equals("Run"))
+            if (!obnezoAnimator.GetCurrentAnimatorStateInfo(0).IsName(obnezoAnimationState + "Run"))
             {
                 Animator_SetState("Run");
             }

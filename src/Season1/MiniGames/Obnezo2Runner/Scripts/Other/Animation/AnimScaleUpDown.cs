@@ -1,7 +1,8 @@
 /*
  * Pulses an object's scale between minSize and maxSize. A coroutine flips a target size every
  * scaleTime while AutoStart is true, and Update eases localScale toward that target each frame.
- * CancelScaleChange sets the target back to one and ends the loop.
+ * Setting AutoStart stops the last loop before it starts one, so CancelScaleChange sets the
+ * target back to one and ends the loop at once.
  */
 using System.Collections;
 using UnityEngine;
@@ -16,6 +17,7 @@ namespace Season1.MiniGames.Obnezo2Runner.Scripts.Other.Animation
         [Range(0.1f, 2f)] [SerializeField] private float scaleTime = 0.3f;
         [SerializeField] private bool autoStart;
         private Vector3 tempSize = new Vector3(1, 1, 1);
+        private Coroutine scaleRoutine;
 
         public bool AutoStart
         {
@@ -33,7 +35,9 @@ namespace Season1.MiniGames.Obnezo2Runner.Scripts.Other.Animation
         }
         private void StartToChangeScale()
         {
-            StartCoroutine(StartChangeScale());
+            if (scaleRoutine != null)
+                StopCoroutine(scaleRoutine);
+            scaleRoutine = StartCoroutine(StartChangeScale());
         }
 
         public IEnumerator StartChangeScale()
