@@ -112,6 +112,8 @@ namespace Game.Tests
             Assert.True(S2.s2Mission[6].infoForMission.missionIsDone);
             Season2EventManager.Instance.SetMissionStatus(true, (int) Season2Missions.S2MissionName.FindBridgeItems);
             Assert.Equal(new[] {"Fuse", "BridgeItem"}, slots.Take(2).Select(s => s.sprite.name));
+            manager.inventory.RemoveSeason2Item(Season2Missions.NameItem.Fuse);
+            Assert.Equal(new[] {"BridgeItem", null}, slots.Take(2).Select(s => s.enabled ? s.sprite.name : null));
             manager.inventory.ClearSeason2Items();
             Assert.False(slots[0].enabled);
 
