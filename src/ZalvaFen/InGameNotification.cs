@@ -36,13 +36,6 @@ namespace ZalvaFen
             StartCoroutine(MissionAction());
         }
 
-        private void OnDisable()
-        {
-            messageData.yesAction -= YesChoice;
-            messageData.noAction -= NoChoice;
-            messageData.confirmAction -= Confirm;
-        }
-
         private IEnumerator MissionAction()
         {
             yield return Yielding.Get(1f);

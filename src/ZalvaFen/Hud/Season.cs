@@ -45,13 +45,6 @@ namespace ZalvaFen.Hud
             EnableUnlockedButton();
         }
 
-        private void OnDestroy()
-        {
-            if (!messageData) return;
-            messageData.yesAction -= YesChoice;
-            messageData.noAction -= NoChoice;
-        }
-
         private void EnableUnlockedButton()
         {
             if (PlayerPrefsManager.GetSeason() != index ||!lockedButton)

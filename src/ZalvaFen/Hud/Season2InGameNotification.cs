@@ -41,13 +41,6 @@ namespace ZalvaFen.Hud
         StartCoroutine(MissionAction());
       }
 
-      private void OnDisable()
-      {
-         messageData.yesAction -= YesChoice;
-         messageData.noAction -= NoChoice;
-         messageData.confirmAction -= Confirm;
-      }
-
       private IEnumerator MissionAction()
       {
          yield return Yielding.Get(1f);
