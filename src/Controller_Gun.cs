@@ -68,11 +68,11 @@ public class Controller_Gun : MonoBehaviour
 
     private void AddProjectile(Transform itemPosition)
     {
-        var t = ObjectPooling.instance.GetPooledObject("EnemyProjectile");
+        var projectile = ObjectPooling.instance.GetPooledObject("EnemyProjectile");
         // Position and rotation are set before activation because a pooled object keeps whatever
         // transform it had when it was last used.
-        t.transform.position = itemPosition.position;
-        t.transform.rotation = Quaternion.identity;
-        t.SetActive(true);
+        projectile.transform.position = itemPosition.position;
+        projectile.transform.rotation = Quaternion.identity;
+        projectile.SetActive(true);
     }
 }

@@ -30,9 +30,9 @@ public class ObjectPooling : MonoBehaviour {
 		for(var i = 0; i<itemsToPool.Count; i++){
 			var item = itemsToPool[i];
 			for(var j = 0; j < item.amountToPool; j++){
-				var obj = Instantiate(item.objectToPool);
-				obj.SetActive(false);
-				pooledObjects.Add(obj);
+				var copy = Instantiate(item.objectToPool);
+				copy.SetActive(false);
+				pooledObjects.Add(copy);
 			}
 		}
 	}
@@ -49,10 +49,10 @@ public class ObjectPooling : MonoBehaviour {
 			var item = itemsToPool[i];
 			if (item.objectToPool.CompareTag(objectTag)){
 				if (item.shouldExpand){
-					var obj = Instantiate(item.objectToPool);
-					obj.SetActive(false);
-					pooledObjects.Add(obj);
-					return obj;
+					var copy = Instantiate(item.objectToPool);
+					copy.SetActive(false);
+					pooledObjects.Add(copy);
+					return copy;
 				}
 			}
 		}

@@ -29,8 +29,8 @@ public class S2MovingParticle : MonoBehaviour {
     {
         if (!targetParticleIsCreated)
         {
-            var _a = Instantiate(targetBurstPrefab, TargetPosition, Quaternion.identity);
-            _a.gameObject.SetActive(true);
+            var burst = Instantiate(targetBurstPrefab, TargetPosition, Quaternion.identity);
+            burst.gameObject.SetActive(true);
             targetParticleIsCreated = true;
             gameObject.SetActive(false);
         }

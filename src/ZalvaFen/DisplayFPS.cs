@@ -37,11 +37,11 @@ namespace ZalvaFen
         
             fpsStyle.normal.textColor = Color.Lerp(Color.red, Color.green, fps / 60);
         
-            string text = string.Format("{0:0.} FPS", fps);
-            string text2 = string.Format("{0:0.0} MS", ms);
+            string fpsText = string.Format("{0:0.} FPS", fps);
+            string msText = string.Format("{0:0.0} MS", ms);
         
-            GUI.Label(msRect, text2, msStyle);
-            GUI.Label(fpsRect,text,fpsStyle);
+            GUI.Label(msRect, msText, msStyle);
+            GUI.Label(fpsRect,fpsText,fpsStyle);
         }
     }
 }

@@ -98,8 +98,8 @@ namespace ZalvaFen.Hud
 
             }
             var localPosition = content.localPosition;
-            var vector2 = new Vector2(localPosition.x, localPosition.y) - targetX;
-            if (vector2.sqrMagnitude > 0.010000001f)
+            var gap = new Vector2(localPosition.x, localPosition.y) - targetX;
+            if (gap.sqrMagnitude > 0.010000001f)
             {
                 return;
             }

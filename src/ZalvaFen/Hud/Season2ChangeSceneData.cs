@@ -27,9 +27,9 @@ namespace ZalvaFen.Hud
         {
             if (itemIsTaken)
             {
-                foreach (var no in itemsName)
+                foreach (var itemName in itemsName)
                 {
-                    Season2EventManager.Instance.SetMissionStatus(itemIsTaken, (int) nameOfMission, (int) no);
+                    Season2EventManager.Instance.SetMissionStatus(itemIsTaken, (int) nameOfMission, (int) itemName);
                 }
             }
             else
