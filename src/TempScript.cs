@@ -11,7 +11,7 @@ using UnityEngine.Video;
 
 public class TempScript : MonoBehaviour 
 {
-	private string savePathPhoto;
+	private string savePath;
 	public VideoPlayer video;
 
 	private IEnumerator Start () 
@@ -22,8 +22,8 @@ public class TempScript : MonoBehaviour
 		using var www = UnityWebRequest.Get(Path.Combine(Application.streamingAssetsPath, "season1_clips_v3"));
 		yield return www.SendWebRequest();
 		
-		File.WriteAllBytes(Path.Combine(savePathPhoto, "intro"), www.downloadHandler.data);
-        var bundle = AssetBundle.LoadFromFile(Path.Combine(savePathPhoto, "intro"));
+		File.WriteAllBytes(Path.Combine(savePath, "intro"), www.downloadHandler.data);
+        var bundle = AssetBundle.LoadFromFile(Path.Combine(savePath, "intro"));
         Debug.Log(bundle.LoadAllAssets());
         
         video.clip = bundle.LoadAsset<VideoClip>("intro");
@@ -33,11 +33,11 @@ public class TempScript : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor)
 		{
-			savePathPhoto = Application.streamingAssetsPath;
+			savePath = Application.streamingAssetsPath;
 		}
 		else
 		{
-			savePathPhoto = Application.persistentDataPath;
+			savePath = Application.persistentDataPath;
 		}
 	}
 }

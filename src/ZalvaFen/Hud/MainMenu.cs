@@ -44,11 +44,11 @@ namespace ZalvaFen.Hud
             if (informationSent)
             { return;}
             
-            SenInformationToServer();
+            SendInformationToServer();
             informationSent = true;
         }
 
-        private void SenInformationToServer()
+        private void SendInformationToServer()
         {
             if (gameCenterController.isActiveAndEnabled)
             {

@@ -11,7 +11,7 @@ namespace ZalvaFen.Hud
         private Camera newCamera;
 
         private Vector2 pos;
-        private Vector2 viewportPoint;
+        private Vector2 screenPoint;
         
         private void OnEnable()
         {
@@ -21,8 +21,8 @@ namespace ZalvaFen.Hud
         private void Update()
         {
             pos = Player.Instance.transform.position+offset;
-            viewportPoint = newCamera.WorldToScreenPoint(pos);
-            boardRectTransform.position = viewportPoint;
+            screenPoint = newCamera.WorldToScreenPoint(pos);
+            boardRectTransform.position = screenPoint;
         }
     }
 }
