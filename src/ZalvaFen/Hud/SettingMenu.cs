@@ -38,7 +38,7 @@ namespace ZalvaFen.Hud
       {
          SetListenerForButtons();
          
-         if (PlayerPrefsManager.GetSoundStatus() == 1)
+         if (PlayerPrefsManager.GetSoundStatus() == IntStatus.ON)
          {
             SoundManagerData.Instance.UnMute();
             soundOnImage.enabled = true;
@@ -71,7 +71,7 @@ namespace ZalvaFen.Hud
       
       void ChangeVolume()
       {
-         if (PlayerPrefsManager.GetSoundStatus() == 0)
+         if (PlayerPrefsManager.GetSoundStatus() == IntStatus.OFF)
          {
             SoundOn();
          }
@@ -83,21 +83,21 @@ namespace ZalvaFen.Hud
       
       void SetSoundVolumeOn()
       {
-         if (PlayerPrefsManager.GetSoundStatus() != 0) return;
+         if (PlayerPrefsManager.GetSoundStatus() != IntStatus.OFF) return;
 
          SoundOn();
       }
 
       void SetSoundVolumeOff()
       {
-         if (PlayerPrefsManager.GetSoundStatus() != 1) return;
+         if (PlayerPrefsManager.GetSoundStatus() != IntStatus.ON) return;
          
          SoundOff();
       }
 
       void SoundOff()
       {
-         PlayerPrefsManager.SetSoundStatus(0);
+         PlayerPrefsManager.SetSoundStatus(IntStatus.OFF);
          
          SoundManagerData.Instance.Mute();
          soundAnimator.Play(Off);
@@ -110,7 +110,7 @@ namespace ZalvaFen.Hud
       
       void SoundOn()
       {
-         PlayerPrefsManager.SetSoundStatus(1);
+         PlayerPrefsManager.SetSoundStatus(IntStatus.ON);
          
          SoundManagerData.Instance.PlayFx(buttonFx);
          SoundManagerData.Instance.UnMute();

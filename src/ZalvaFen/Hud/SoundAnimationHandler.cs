@@ -12,7 +12,7 @@ namespace ZalvaFen.Hud
 
       private void Start()
       {
-         soundAnimator.Play(PlayerPrefsManager.GetSoundStatus() == 0 ? Off : On);
+         soundAnimator.Play(PlayerPrefsManager.GetSoundStatus() == IntStatus.OFF ? Off : On);
       }
    }
 }
