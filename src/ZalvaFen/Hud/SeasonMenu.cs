@@ -226,9 +226,9 @@ namespace ZalvaFen.Hud
             
             SoundManagerData.Instance.PlayFx(buttonFx);
 
-            GameManager.Instance.sceneController.LoadNextScene(1);
+            GameManager.Instance.sceneController.LoadNextScene((int)ScenesList.ComicSeason1);
             PlayerPrefsManager.SetNextComic(0);
-            PlayerPrefsManager.SetNextScene(3);
+            PlayerPrefsManager.SetNextScene((int)ScenesList.ObnezoRoom);
             PlayerPrefsManager.SetZoomStatus(false);
             PlayerPrefsManager.SetCameraPosStatus(true);
             PlayerPrefsManager.SetDelayStatusForChangeCameraPos(true);
@@ -254,8 +254,8 @@ namespace ZalvaFen.Hud
             
             PlayerPrefsManager.SetBagActivation(true);
             
-            GameManager.Instance.sceneController.LoadNextScene(21);
-            PlayerPrefsManager.SetNextScene(21);
+            GameManager.Instance.sceneController.LoadNextScene((int)ScenesList.StadiumClinic);
+            PlayerPrefsManager.SetNextScene((int)ScenesList.StadiumClinic);
             
             PlayerPrefsManager.SetZoomStatus(false);
             PlayerPrefsManager.SetDelayStatusForCameraZoom(false);
