@@ -16,8 +16,8 @@ namespace Season1.MiniGames.Escape.Script
         
         private IEnumerator PlayLightEffect()
         {
-            var count  = Random.Range(0, playTime.Length);
-            yield return Yielding.Get(playTime[count]);
+            var index  = Random.Range(0, playTime.Length);
+            yield return Yielding.Get(playTime[index]);
             thunderAnimator.SetTrigger(Enable);
             yield return Yielding.Get(0.3f);
             thunderSource.Play();

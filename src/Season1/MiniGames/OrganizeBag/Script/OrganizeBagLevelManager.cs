@@ -42,11 +42,11 @@ namespace Season1.MiniGames.OrganizeBag.Script
 
         void Update()
         {
-            bool itemInBad = organizeBag.CheckItemsInBag();
+            bool itemsInBag = organizeBag.CheckItemsInBag();
             // loadScene latches after the first success. That way the popup request and
             // SetWinStatus run once, even though CheckItemsInBag keeps returning true on every
             // later frame.
-            if (itemInBad && !loadScene)
+            if (itemsInBag && !loadScene)
             {
                 GameStatusData.Instance.responseGameStatus(GameStatus.WinPopup, 0.5f);
                 changeSceneData.SetWinStatus(false, storySceneToLoad.missionHasDone);

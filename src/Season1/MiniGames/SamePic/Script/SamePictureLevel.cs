@@ -137,10 +137,10 @@ namespace Season1.MiniGames.SamePic.Script
             for (var i = 0; i < categoryIndex.Count; i++)
             {
                 //Choose a random Dahi
-                var z = Random.Range(0, categoryIndex.Count);
+                var randomIndex = Random.Range(0, categoryIndex.Count);
 
-                int temp = categoryIndex[z];
-                categoryIndex[z] = categoryIndex[i];
+                int temp = categoryIndex[randomIndex];
+                categoryIndex[randomIndex] = categoryIndex[i];
                 categoryIndex[i] = temp;
 
                 // The boxes are reassigned after every swap, so the last pass decides what each
