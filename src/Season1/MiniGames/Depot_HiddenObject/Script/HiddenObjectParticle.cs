@@ -29,7 +29,7 @@ namespace Season1.MiniGames.Depot_HiddenObject.Script
 
         private void Start()
         {
-            showMovingParticle += Particle;
+            showMovingParticle += ShowMovingParticle;
             showStartParticle += ShowStartParticle;
         }
 
@@ -50,7 +50,7 @@ namespace Season1.MiniGames.Depot_HiddenObject.Script
             }
         }
 
-        private void Particle(Vector3 firstPos)
+        private void ShowMovingParticle(Vector3 firstPos)
         {
             movingParticle.gameObject.SetActive(false);
             targetBurstPrefab.gameObject.SetActive(false);

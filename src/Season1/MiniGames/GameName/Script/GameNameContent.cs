@@ -23,7 +23,7 @@ namespace Season1.MiniGames.GameName.Script
         public bool CanNotMove { private get; set; }
 
 
-        private Vector3 CameraPos => newCamera.ScreenToWorldPoint(Input.mousePosition);
+        private Vector3 MousePos => newCamera.ScreenToWorldPoint(Input.mousePosition);
 
         private void Start()
         {
@@ -66,7 +66,7 @@ namespace Season1.MiniGames.GameName.Script
 
         private void WordMove()
         {
-            mousePos = CameraPos;
+            mousePos = MousePos;
             mousePos.z = 0;
             if (!Input.GetMouseButton(0))
                 return;
