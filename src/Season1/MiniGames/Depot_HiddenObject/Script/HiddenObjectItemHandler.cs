@@ -177,7 +177,7 @@ namespace Season1.MiniGames.Depot_HiddenObject.Script
             int index = Random.Range(0, hiddenObjectList.Count);
             for (int i = hiddenObjectList.Count - 1; i >= 0; i--)
             {
-                if ((bool)hiddenObjectList[i])
+                if (hiddenObjectList[i])
                 {
                     hiddenObjectList[index].ShowItem();
                 }
