@@ -113,7 +113,7 @@ namespace Season1.MiniGames.GameName.Script
             {
                 for (var j = 0; j < RowCount; j++)
                 {
-                    characters[j + i * 9].rect.anchoredPosition = new Vector2(290 - 70 * j, 60 - 53 * i);
+                    characters[j + i * RowCount].rect.anchoredPosition = new Vector2(290 - 70 * j, 60 - 53 * i);
                 }
             }
         }
