@@ -79,8 +79,8 @@ namespace ZalvaFen.ActionZone
             List<int> list = new List<int>();
             for (int i = 0; i < Enum.GetValues(typeof(Missions.MissionName)).Length; i++)
             {
-                int layer = 1 << i;
-                if ((missionToAction & (Missions.MissionName)layer) != 0)
+                int missionFlag = 1 << i;
+                if ((missionToAction & (Missions.MissionName)missionFlag) != 0)
                     list.Add(i);
             }
 

@@ -153,8 +153,8 @@ namespace ZalvaFen.ActionZone
 
         public bool PlayDialogAnimation(bool assignMissionOnTablet)
         {
-            int randomize = Random.Range(0, dialogueLists.Length);
-            playableDirector.playableAsset = dialogueLists[randomize];
+            int index = Random.Range(0, dialogueLists.Length);
+            playableDirector.playableAsset = dialogueLists[index];
             playableDirector.Play();
 
             GameStatusData.Instance.responseGameStatus.Invoke(GameStatus.InCutScene, 0);

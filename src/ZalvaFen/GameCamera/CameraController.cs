@@ -176,15 +176,15 @@ namespace ZalvaFen.GameCamera
         /// </summary>
         private void CameraBoundSet()
         {
-            Bounds mainBoundBound = cameraBound.bounds;
+            Bounds bounds = cameraBound.bounds;
 
-            rightBound = mainBoundBound.max.x;
+            rightBound = bounds.max.x;
 
-            leftBound = mainBoundBound.min.x;
+            leftBound = bounds.min.x;
 
-            topBound = mainBoundBound.max.y;
+            topBound = bounds.max.y;
 
-            bottomBound = mainBoundBound.min.y;
+            bottomBound = bounds.min.y;
         }
         /// <summary>
         /// change camera zoom when the scene is loaded

@@ -227,8 +227,8 @@ namespace ZalvaFen.Managers
 
         public IEnumerator LoadScene(int sceneIndex)
         {
-            var scenes = (ScenesList) sceneIndex;
-            var fileName = Path.GetFileNameWithoutExtension(scenes.ToString());
+            var scene = (ScenesList) sceneIndex;
+            var fileName = Path.GetFileNameWithoutExtension(scene.ToString());
             yield return SceneManager.LoadSceneAsync(fileName);
         }
 

@@ -61,11 +61,11 @@ namespace ZalvaFen.Managers
             {
                 if (actionZone[i].isActiveAndEnabled)
                 {
-                    var transform1 = mainCharacter.transform;
+                    var characterTransform = mainCharacter.transform;
                     if (pos < actionZone.Length)
                     {
-                        transform1.position = actionZone[pos].loadPoint.position;
-                        transform1.localScale = actionZone[pos].isLeftDirection
+                        characterTransform.position = actionZone[pos].loadPoint.position;
+                        characterTransform.localScale = actionZone[pos].isLeftDirection
                             ? lookRight * characterSize
                             : lookLeft * characterSize;
 
@@ -73,8 +73,8 @@ namespace ZalvaFen.Managers
                     }
                     else
                     {
-                        transform1.position = actionZone[0].loadPoint.position;
-                        transform1.localScale = actionZone[0].isLeftDirection
+                        characterTransform.position = actionZone[0].loadPoint.position;
+                        characterTransform.localScale = actionZone[0].isLeftDirection
                             ? lookRight * characterSize
                             : lookLeft * characterSize;
 

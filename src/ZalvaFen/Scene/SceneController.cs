@@ -38,8 +38,8 @@ namespace ZalvaFen.Scene
             if (GameStatusData.Instance.CurrentGameStatus == GameStatus.MiniGame ||GameStatusData.Instance.CurrentGameStatus == GameStatus.NestedMiniGame)
             {
                 string miniGameName = ((ScenesList)index).ToString();
-                string SceneNameInPP = PlayerPrefsManager.GetScenePlayedCount((ScenesList)index).ToString();
-                return "Mini Game Played : " + miniGameName + " : " + SceneNameInPP;
+                string playedCount = PlayerPrefsManager.GetScenePlayedCount((ScenesList)index).ToString();
+                return "Mini Game Played : " + miniGameName + " : " + playedCount;
             }
             return null;
         }
