@@ -132,13 +132,13 @@ namespace ZalvaFen.GameCamera
         
         private Vector3 TransformPos { get {  return new Vector3(transformPosition.x, transformPosition.y, -10); } }
 
-        private Vector3 TargetToFallow { get { return new Vector3(fallowTarget.position.x, transformPosition.y, -10) + offset; } }
+        private Vector3 TargetToFollow { get { return new Vector3(fallowTarget.position.x, transformPosition.y, -10) + offset; } }
         public Vector3 offset;
         [SerializeField]
         private CameraType nextTypeAfterMoving = new CameraType();
         [SerializeField]
         private Transform fallowTarget = null;
-        private float fallowSpeed;
+        private float followSpeed;
         /// <summary>
         /// tell the status of camera when its position change with time
         /// </summary>
@@ -254,7 +254,7 @@ namespace ZalvaFen.GameCamera
             switch (CameraTypes)
             {
                 case CameraType.Follower:
-                    FallowTheTarget();
+                    FollowTheTarget();
                     break;
                 case CameraType.MovePointToPoint:
                     MoveCameraToTargetPosition();
@@ -464,21 +464,21 @@ namespace ZalvaFen.GameCamera
         /// <summary>
         /// make camera folow selected target
         /// </summary>
-        private void FallowTheTarget()
+        private void FollowTheTarget()
         {
             if (!changeCameraPos)
             {
                 transformPosition = transform.position;
-                fallowSpeed = Mathf.Lerp(fallowSpeed, Mathf.Abs((transformPosition.x - fallowTarget.position.x)) < 0.25 ? 0.1f : 5, Time.deltaTime * 10);
+                followSpeed = Mathf.Lerp(followSpeed, Mathf.Abs((transformPosition.x - fallowTarget.position.x)) < 0.25 ? 0.1f : 5, Time.deltaTime * 10);
 
                 if (fallowTarget.position.x > transform.position.x && cameraTopRight.x < rightBound)
                 {
-                    transformPosition = Vector3.Lerp(TransformPos, TargetToFallow, fallowSpeed * Time.deltaTime);
+                    transformPosition = Vector3.Lerp(TransformPos, TargetToFollow, followSpeed * Time.deltaTime);
                 }
 
                 if (fallowTarget.position.x < transform.position.x && cameraBottomLeft.x > leftBound)
                 {
-                    transformPosition = Vector3.Lerp(TransformPos, TargetToFallow, fallowSpeed * Time.deltaTime);
+                    transformPosition = Vector3.Lerp(TransformPos, TargetToFollow, followSpeed * Time.deltaTime);
                 }
 
                 transform.position = transformPosition;

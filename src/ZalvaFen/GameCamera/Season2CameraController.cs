@@ -218,8 +218,8 @@ namespace ZalvaFen.GameCamera
 
             GetCameraVector();
 
-            resolutionCash = cameraResolution;
-            cameraSideCash = cameraSides;
+            resolutionCache = cameraResolution;
+            cameraSideCache = cameraSides;
 
             CameraBoundSet();
 
@@ -592,8 +592,8 @@ namespace ZalvaFen.GameCamera
 
         private void OnZoomBack(CameraType _cameraType)
         {
-            cameraResolution = resolutionCash;
-            cameraSides = cameraSideCash;
+            cameraResolution = resolutionCache;
+            cameraSides = cameraSideCache;
 
             if (_cameraType == CameraType.Follower)
             {
@@ -723,8 +723,8 @@ namespace ZalvaFen.GameCamera
 
         private const float Depth = -10;
 
-        private Vector2 resolutionCash;
-        private Vector2 cameraSideCash;
+        private Vector2 resolutionCache;
+        private Vector2 cameraSideCache;
 
         private float alphaColor;
 
