@@ -399,7 +399,7 @@ namespace ZalvaFen.GameCamera
                 newCamera.orthographicSize = Mathf.LerpUnclamped(newCamera.orthographicSize, TargetZoom, Time.deltaTime * zoomSpeed);
 
                 cameraPosition = newCamera.transform.position;
-                cameraPosition = Vector3.Lerp(cameraPosition, new Vector3(xPosOnZoom, cameraPosition.y, -10) + offset, Time.deltaTime);
+                cameraPosition = Vector3.Lerp(cameraPosition, new Vector3(xPosOnZoom, cameraPosition.y, Depth) + offset, Time.deltaTime);
 
                 newCamera.transform.position = cameraPosition;
             }

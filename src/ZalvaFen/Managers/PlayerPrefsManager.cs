@@ -95,7 +95,7 @@ namespace ZalvaFen.Managers {
 		}
 
 		public static int GetSoundStatus() {
-			return PlayerPrefs.GetInt(SoundKey, 1);
+			return PlayerPrefs.GetInt(SoundKey, IntStatus.ON);
 		}
 		
 		// save last checkpoint status in SceneManagement
