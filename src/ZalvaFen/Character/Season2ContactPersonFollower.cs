@@ -104,11 +104,11 @@ namespace ZalvaFen.Character
         {
             if (playerToFollow.SingleTouch)
             {
-                currentSpeed = Mathf.MoveTowards(currentSpeed, walkSpeed, Time.deltaTime * 5);;
+                currentSpeed = Mathf.MoveTowards(currentSpeed, walkSpeed, Time.deltaTime * 5);
             }
             else if (playerToFollow.DoubleTouch)
             {
-                currentSpeed = Mathf.MoveTowards(currentSpeed, runSpeed, Time.deltaTime * 5);;
+                currentSpeed = Mathf.MoveTowards(currentSpeed, runSpeed, Time.deltaTime * 5);
             }
             else
             {
@@ -140,17 +140,17 @@ namespace ZalvaFen.Character
             if (playerToFollow.SingleTouch)
             {
                 currentTimeScale = 
-                    Mathf.MoveTowards(currentTimeScale, walkTimeScale, Time.deltaTime * 5);;
+                    Mathf.MoveTowards(currentTimeScale, walkTimeScale, Time.deltaTime * 5);
             }
             else if (playerToFollow.DoubleTouch)
             {
                 currentTimeScale = 
-                    Mathf.MoveTowards(currentTimeScale, runTimeScale, Time.deltaTime * 5);;
+                    Mathf.MoveTowards(currentTimeScale, runTimeScale, Time.deltaTime * 5);
             }
             else
             {
                 currentTimeScale = 
-                    Mathf.MoveTowards(currentTimeScale, idleTimeScale, Time.deltaTime * 5);;
+                    Mathf.MoveTowards(currentTimeScale, idleTimeScale, Time.deltaTime * 5);
             }
 
             characterSkeletonAnimation.timeScale = currentTimeScale;

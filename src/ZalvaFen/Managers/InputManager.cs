@@ -46,9 +46,7 @@ namespace ZalvaFen.Managers
 
         private void MenusResponse()
         {
-            var gameStatus = GameStatusData.Instance.StatusOfGame;
-
-            switch (gameStatus)
+            switch (GameStatusData.Instance.StatusOfGame)
             {
                 case GameStatus.InGame:
                     GameStatusData.Instance.CurrentGameStatus = GameStatus.InGame;
