@@ -218,8 +218,8 @@ namespace ZalvaFen.GameCamera
 
             GetCameraVector();
 
-            resolutionCash = cameraResolution;
-            cameraSideCash = cameraSides;
+            resolutionCache = cameraResolution;
+            cameraSideCache = cameraSides;
 
             CameraBoundSet();
 
@@ -399,7 +399,7 @@ namespace ZalvaFen.GameCamera
                 newCamera.orthographicSize = Mathf.LerpUnclamped(newCamera.orthographicSize, TargetZoom, Time.deltaTime * zoomSpeed);
 
                 cameraPosition = newCamera.transform.position;
-                cameraPosition = Vector3.Lerp(cameraPosition, new Vector3(xPosOnZoom, cameraPosition.y, -10) + offset, Time.deltaTime);
+                cameraPosition = Vector3.Lerp(cameraPosition, new Vector3(xPosOnZoom, cameraPosition.y, Depth) + offset, Time.deltaTime);
 
                 newCamera.transform.position = cameraPosition;
             }
@@ -592,8 +592,8 @@ namespace ZalvaFen.GameCamera
 
         private void OnZoomBack(CameraType _cameraType)
         {
-            cameraResolution = resolutionCash;
-            cameraSides = cameraSideCash;
+            cameraResolution = resolutionCache;
+            cameraSides = cameraSideCache;
 
             if (_cameraType == CameraType.Follower)
             {
@@ -723,8 +723,8 @@ namespace ZalvaFen.GameCamera
 
         private const float Depth = -10;
 
-        private Vector2 resolutionCash;
-        private Vector2 cameraSideCash;
+        private Vector2 resolutionCache;
+        private Vector2 cameraSideCache;
 
         private float alphaColor;
 
