@@ -10,7 +10,7 @@ namespace Season2.MiniGames.Dentist.Script
 
         private void OnTriggerEnter2D(Collider2D other)
         {
-            if ((bool)other.GetComponent<DeMouth>() && particle != null)
+            if (other.GetComponent<DeMouth>() && particle != null)
             {
                 ParticleSystem.EmissionModule emission = particle.emission;
                 emission.enabled = true;
@@ -19,7 +19,7 @@ namespace Season2.MiniGames.Dentist.Script
 
         private void OnTriggerExit2D(Collider2D other)
         {
-            if ((bool)other.GetComponent<DeMouth>() && particle != null)
+            if (other.GetComponent<DeMouth>() && particle != null)
             {
                 ParticleSystem.EmissionModule emission = particle.emission;
                 emission.enabled = false;

@@ -18,7 +18,7 @@ namespace Season2.MiniGames.Dentist.Script
         
         private void Awake()
         {
-            tr = base.transform;
+            tr = transform;
             myCamera = Camera.main;
         }
         private void FixedUpdate()
