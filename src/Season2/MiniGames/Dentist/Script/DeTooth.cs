@@ -42,28 +42,28 @@ namespace Season2.MiniGames.Dentist.Script
         {
             spriteRenderer = GetComponent<SpriteRenderer>();
 
-            ZalvaFen.MonoBehaviourSingleton<DeGameStep>.Instance.initTooth +=
+            DeGameStep.Instance.initTooth +=
                 () =>
                 {
-                    if (ZalvaFen.MonoBehaviourSingleton<DeGameStep>.Instance.ToothIndex == toothIndex)
+                    if (DeGameStep.Instance.ToothIndex == toothIndex)
                     {
                         remove = false;
-                        ZalvaFen.MonoBehaviourSingleton<DeGameStep>.Instance.InitTooth(this);
+                        DeGameStep.Instance.InitTooth(this);
                     }
                 };
 
             // The event handlers react only to later index changes, so a tooth that is already
             // current initializes and shows its stroke here.
-            if (ZalvaFen.MonoBehaviourSingleton<DeGameStep>.Instance.ToothIndex == toothIndex)
+            if (DeGameStep.Instance.ToothIndex == toothIndex)
             {
-                ZalvaFen.MonoBehaviourSingleton<DeGameStep>.Instance.InitTooth(this);
+                DeGameStep.Instance.InitTooth(this);
                 ShowStroke();
             }
 
-            ZalvaFen.MonoBehaviourSingleton<DeGameStep>.Instance.strokeAction +=
+            DeGameStep.Instance.strokeAction +=
                 () =>
                 {
-                    if (ZalvaFen.MonoBehaviourSingleton<DeGameStep>.Instance.ToothIndex == toothIndex)
+                    if (DeGameStep.Instance.ToothIndex == toothIndex)
                     {
                         ShowStroke();
                     }
@@ -82,7 +82,7 @@ namespace Season2.MiniGames.Dentist.Script
             if (!(alpha <= .1f)) return;
             spriteRenderer.color = new Color(1, 1, 1, 0);
             toothIsCleaned = true;
-            ZalvaFen.MonoBehaviourSingleton<DeGameStep>.Instance.InitClean(this);
+            DeGameStep.Instance.InitClean(this);
             deToothController.ShowCleanParticle();
             deToothController.HideStroke();
         }
@@ -90,9 +90,9 @@ namespace Season2.MiniGames.Dentist.Script
         public void CanAffect(bool state)
         {
             canBeAffected = state;
-            if (ZalvaFen.MonoBehaviourSingleton<DeGameStep>.Instance.ToothIndex != toothIndex || remove) return;
+            if (DeGameStep.Instance.ToothIndex != toothIndex || remove) return;
 
-            ZalvaFen.MonoBehaviourSingleton<DeGameStep>.Instance.RemoveFromList(this);
+            DeGameStep.Instance.RemoveFromList(this);
             remove = true;
             deToothController.ShowCleanParticle();
             deToothController.HideStroke();
