@@ -32,7 +32,7 @@ namespace Game.Tests
             var line = Tile<ElLine>(level);
             line.tileType = ElTile.TileType.ConnectorLine;
             line.tileDirection = ElTile.TileDirection.Right;
-            line.connections = new[] { new ElLine.Connection1 { tileConnections = new[] { 0, 2 } } };
+            line.connections = new[] { new ElLine.Connection { tileConnections = new[] { 0, 2 } } };
             var light = Tile<ElLight>(level);
             light.tileType = ElTile.TileType.Light;
             light.tileDirection = ElTile.TileDirection.Down;
@@ -142,7 +142,7 @@ namespace Game.Tests
             {
                 var wire = Tile<ElLine>(level);
                 wire.tileType = ElTile.TileType.ConnectorLine;
-                wire.connections = new[] { new ElLine.Connection1 { tileConnections = sides } };
+                wire.connections = new[] { new ElLine.Connection { tileConnections = sides } };
                 return wire;
             }
 

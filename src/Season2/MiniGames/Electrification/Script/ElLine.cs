@@ -6,7 +6,7 @@ namespace Season2.MiniGames.Electrification.Script
     public class ElLine : ElTile
     {
         [System.Serializable]
-        public class Connection1
+        public class Connection
         {
             public int[] tileConnections;
 
@@ -38,7 +38,7 @@ namespace Season2.MiniGames.Electrification.Script
             }
         }
 
-        public Connection1[] connections;
+        public Connection[] connections;
 
         public void CheckConnection(int status, int voltage)
         {
