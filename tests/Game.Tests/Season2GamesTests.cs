@@ -166,7 +166,7 @@ namespace Game.Tests
             Press(bridge, BridgeItemType.Wood);
             Assert.Equal(new Vector3(1.2f, 1.2f, 1.2f), ((Button[]) Get(bridge, "buttons"))[0].transform.parent.localScale);
             Click(wood);
-            Assert.Equal(new[] { screw, wood }, (List<BridgeItem>) Get(bridge, "_bridgeItemsCash"));
+            Assert.Equal(new[] { screw, wood }, (List<BridgeItem>) Get(bridge, "_setUpBridgeItems"));
             Assert.True(Plays(bridge.changeColor, "ColorFull"));
             EngineHost.Run(1.6f);
             Assert.True(((ParticleSystem) Get(screw, "particleSystem")).gameObject.activeSelf);

@@ -17,7 +17,7 @@ namespace Season2.MiniGames.Bridge.Script
         public static BridgeLevelManager instance;
 
         private readonly List<BridgeItem> _bridgeItems = new List<BridgeItem>();
-        private readonly List<BridgeItem> _bridgeItemsCash = new List<BridgeItem>();
+        private readonly List<BridgeItem> _setUpBridgeItems = new List<BridgeItem>();
 
         public BridgeItemType typeOfBridgeItem;
 
@@ -59,10 +59,10 @@ namespace Season2.MiniGames.Bridge.Script
             if (!endGame) return;
 
             timer += Time.deltaTime;
-            if (!(timer >= delayTime) || counter >= _bridgeItemsCash.Count) return;
+            if (!(timer >= delayTime) || counter >= _setUpBridgeItems.Count) return;
 
             timer = 0;
-            _bridgeItemsCash[counter++].PlayParticle();
+            _setUpBridgeItems[counter++].PlayParticle();
         }
 
         private void GoNextScene()
@@ -93,7 +93,7 @@ namespace Season2.MiniGames.Bridge.Script
         public void RemoveItems(BridgeItem bridgeItem)
         {
             _bridgeItems.Remove(bridgeItem);
-            _bridgeItemsCash.Add(bridgeItem);
+            _setUpBridgeItems.Add(bridgeItem);
 
             Refresh();
         }
