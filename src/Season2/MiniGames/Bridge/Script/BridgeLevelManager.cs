@@ -119,7 +119,7 @@ namespace Season2.MiniGames.Bridge.Script
 
         public void SelectItem(int typeIndex)
         {
-            if (TutorialDone || typeIndex == 3)
+            if (TutorialDone || typeIndex == (int) BridgeItemType.Screw)
                 typeOfBridgeItem = (BridgeItemType) typeIndex;
 
             sfxSource.clip = audioClip[0];
