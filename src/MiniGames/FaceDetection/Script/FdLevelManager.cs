@@ -153,7 +153,7 @@ namespace MiniGames.FaceDetection.Script
             // Shows the whole seconds left, so 7.4 shows 7; the % 60 keeps the value under a
             // minute.
             var showText = Mathf.Floor(textTimer % 60).ToString(CultureInfo.CurrentCulture);
-            faceShowTimer.text = $"{showText}";
+            faceShowTimer.text = showText;
             if (textTimer >= 0) return;
             faceShowTimer.enabled = false;
             // Each later frame takes textTimer below zero again and repeats these steps, so the
@@ -176,14 +176,14 @@ namespace MiniGames.FaceDetection.Script
             if (firstContentIndex.SequenceEqual(changedContentIndex))
             {
                 showResult.enabled = true;
-                showResult.text = $"Yes";
+                showResult.text = "Yes";
                 // Tells the HUD the check succeeded; a wrong answer only shows No.
                 MiniGameHudController.Instance.checkNow = true;
             }
             else
             {
                 showResult.enabled = true;
-                showResult.text = $"No";
+                showResult.text = "No";
             }
         }
         
@@ -196,8 +196,7 @@ namespace MiniGames.FaceDetection.Script
                 {
                     // The indices in firstContentIndex line up with faceContents, so the part gets
                     // back its remembered choice; each hint fixes one part.
-                    var currentVector = firstContentIndex[i];
-                    faceContents[i].UseHint(currentVector);
+                    faceContents[i].UseHint(firstContentIndex[i]);
                     break;
                 }
             }
