@@ -39,9 +39,9 @@ namespace MiniGames.Fingerprint.Script
         /// Each piece adds -1 when it starts off-angle and +1 when it comes back within range, so a
         /// count that starts at zero returns to zero only when every piece is aligned.
         /// </summary>
-        public void GetTrueRotate(int total)
+        public void GetTrueRotate(int change)
         {
-            number += total;
+            number += change;
             gameIsDone = number == 0;
         }
 

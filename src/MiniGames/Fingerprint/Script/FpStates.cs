@@ -15,7 +15,7 @@ namespace MiniGames.Fingerprint.Script
         
         [Range(1, 10)] public float speed;
         private int percentage;
-        private float starTime;
+        private float progress;
         private bool isStateTextNotNull;
 
         private void Start()
@@ -29,10 +29,10 @@ namespace MiniGames.Fingerprint.Script
         private void Update()
         {
             if (!isStateTextNotNull) return;
-            starTime += Time.deltaTime * speed;
-            percentage = Mathf.FloorToInt(starTime);
+            progress += Time.deltaTime * speed;
+            percentage = Mathf.FloorToInt(progress);
             stateText.text = percentage + "%";
-            if(starTime > 99) starTime = 0;
+            if(progress > 99) progress = 0;
 
         }
     }
