@@ -92,7 +92,7 @@ namespace Game.Tests
         public void ContentIsDownloadedAndKept()
         {
             StartGame();
-            RunUntil(() => PlayerPrefsManager.GetVideoCashStatus("Season1") == 1);
+            RunUntil(() => PlayerPrefsManager.GetVideoCacheStatus("Season1") == 1);
 
             Assert.Contains("season1_scene_v3", PlayerPrefsManager.GetDataStatus());
             Assert.Equal("season1_scene_v3", AssetLoader.Instance.sceneAssetBundle.name);
@@ -100,8 +100,8 @@ namespace Game.Tests
             RunUntil(() => Resources.Load<ClipData>("Clip/ClipData").clips.Count > 0);
             Assert.Equal("season1_clips_v3", AssetLoader.Instance.clipAssetBundle.name);
 
-            AssetLoader.Instance.CleanAssetCash(); // the kept clip's version goes with the cache
-            Assert.Equal(0, PlayerPrefsManager.GetVideoCashStatus("Season1"));
+            AssetLoader.Instance.CleanAssetCache(); // the kept clip's version goes with the cache
+            Assert.Equal(0, PlayerPrefsManager.GetVideoCacheStatus("Season1"));
         }
 
         [Fact]
@@ -139,7 +139,7 @@ namespace Game.Tests
             server.Dispose(); // the connection is lost before the clip is asked for
             RunUntil(() => Shown("MessageCanvas"));
             Assert.Equal("season1_scene_v3", AssetLoader.Instance.sceneAssetBundle.name);
-            Assert.Equal(0, PlayerPrefsManager.GetVideoCashStatus("Season1"));
+            Assert.Equal(0, PlayerPrefsManager.GetVideoCacheStatus("Season1"));
             Assert.True(SceneZero.Tap("confirmButtonAction"));
             Assert.False(Shown("LoadingData") || Shown("MessageCanvas"));
 
@@ -154,7 +154,7 @@ namespace Game.Tests
             NextStart();
             StartGame();
             RunUntil(() => Resources.Load<ClipData>("Clip/ClipData").clips.Count > 0);
-            Assert.Equal(1, PlayerPrefsManager.GetVideoCashStatus("Season1"));
+            Assert.Equal(1, PlayerPrefsManager.GetVideoCacheStatus("Season1"));
         }
 
         [Fact]

@@ -305,8 +305,8 @@ namespace ZalvaFen.GameCamera
 
         public void ChangeCameraTypeMono(int _typeIndex)
         {
-            PlayerPrefsManager.ClearZoomCameraCash();
-            PlayerPrefsManager.ClearPositionCameraCash();
+            PlayerPrefsManager.ClearZoomCameraCache();
+            PlayerPrefsManager.ClearPositionCameraCache();
 
             cameraType = (CameraType)_typeIndex;
 

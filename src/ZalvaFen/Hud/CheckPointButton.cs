@@ -58,9 +58,9 @@ namespace ZalvaFen.Hud
 
                 }
                 
-                PlayerPrefsManager.ClearZoomCameraCash();
-                PlayerPrefsManager.ClearPositionCameraCash();
-                PlayerPrefsManager.ClearBusInsideCash();
+                PlayerPrefsManager.ClearZoomCameraCache();
+                PlayerPrefsManager.ClearPositionCameraCache();
+                PlayerPrefsManager.ClearBusInsideCache();
 
                 for (int i = 0; i < Materials.Length; i++)
                 {

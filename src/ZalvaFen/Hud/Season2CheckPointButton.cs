@@ -67,9 +67,9 @@ namespace ZalvaFen.Hud
                         missionsSource.s2Mission[int.Parse(cutPoint[i])].items[j].itemIsTaken = true;
                     }
                 }
-                PlayerPrefsManager.ClearZoomCameraCash();
-                PlayerPrefsManager.ClearPositionCameraCash();
-                PlayerPrefsManager.ClearBusInsideCash();
+                PlayerPrefsManager.ClearZoomCameraCache();
+                PlayerPrefsManager.ClearPositionCameraCache();
+                PlayerPrefsManager.ClearBusInsideCache();
                 PlayerPrefsManager.SetCharacterPos((int) scenePos);
             }
         }

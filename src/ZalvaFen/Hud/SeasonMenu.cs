@@ -282,9 +282,9 @@ namespace ZalvaFen.Hud
             missionsSource = Resources.Load<Missions>(MissionPath);
             
             PlayerPrefsManager.SetNextSceneDoorSound(false);
-            PlayerPrefsManager.ClearZoomCameraCash();
-            PlayerPrefsManager.ClearPositionCameraCash();
-            PlayerPrefsManager.ClearBusInsideCash();
+            PlayerPrefsManager.ClearZoomCameraCache();
+            PlayerPrefsManager.ClearPositionCameraCache();
+            PlayerPrefsManager.ClearBusInsideCache();
             PlayerPrefsManager.SetCloth(CharacterClothes.BlueCloth);
             PlayerPrefsManager.SetClothesMaterial(0);
             

@@ -165,7 +165,7 @@ namespace ZalvaFen.Managers
                 return;
             }
 
-            if (PlayerPrefsManager.GetVideoCashStatus(title) < (int) version)
+            if (PlayerPrefsManager.GetVideoCacheStatus(title) < (int) version)
             {
                 StartCoroutine(CreatNewFile(title, clipPath, version));
                 return;
@@ -212,7 +212,7 @@ namespace ZalvaFen.Managers
             }
 
             File.WriteAllBytes(filePath, webRequestForClip.downloadHandler.data);
-            PlayerPrefsManager.SetVideoCashStatus(title, (int) version);
+            PlayerPrefsManager.SetVideoCacheStatus(title, (int) version);
             loading.SetActive(false);
 
             if (clipAssetBundle != null)
@@ -233,11 +233,11 @@ namespace ZalvaFen.Managers
         }
 
         [ContextMenu("Clean Asset Cash")]
-        public void CleanAssetCash()
+        public void CleanAssetCache()
         {
             if (Caching.ClearCache())
             {
-                PlayerPrefsManager.ClearVideoStatusCash();
+                PlayerPrefsManager.ClearVideoStatusCache();
                 PlayerPrefsManager.ClearDataStatus();
                 Caching.ClearCache();
                 Debug.Log("Successfully cleaned the cache.");

@@ -81,7 +81,7 @@ namespace ZalvaFen.Managers {
 		const string PlayedCountKey = "playedCount";
 		const string SeasonEndingKey = "seasonEnd";
 		
-		const string VideoCashStatusKey = "videoCashStatus";
+		const string VideoCacheStatusKey = "videoCashStatus";
 		const string DataReceivedStatusKey = "dataReceivedStatus";
 
 		// when user use firstPress after sleep in bagInventory
@@ -269,7 +269,7 @@ namespace ZalvaFen.Managers {
 			return PlayerPrefs.GetFloat(DelayTimeForZoomKey);
 		}
 		
-		public static void ClearZoomCameraCash () {
+		public static void ClearZoomCameraCache () {
 			PlayerPrefs.DeleteKey(ZoomStatusKey);
 			PlayerPrefs.DeleteKey(FirstZoomKey);
 			PlayerPrefs.DeleteKey(TargetZoomKey);
@@ -301,7 +301,7 @@ namespace ZalvaFen.Managers {
 			return PlayerPrefs.GetFloat(DelayTimeForChangeCameraPos, 0f);
 		}
 
-		public static void ClearPositionCameraCash () {
+		public static void ClearPositionCameraCache () {
 			PlayerPrefs.DeleteKey(CameraPosStatusKey);
 			PlayerPrefs.DeleteKey(DelayStatusForCameraChangeKeyPos);
 			PlayerPrefs.DeleteKey(DelayTimeForChangeCameraPos);
@@ -410,18 +410,18 @@ namespace ZalvaFen.Managers {
 		}
 		
 		//Video Manager
-		public static void SetVideoCashStatus(string _dataName, int version) {
-			PlayerPrefs.SetInt(VideoCashStatusKey + _dataName, version);
+		public static void SetVideoCacheStatus(string _dataName, int version) {
+			PlayerPrefs.SetInt(VideoCacheStatusKey + _dataName, version);
 		}
 
-		public static int GetVideoCashStatus(string _dataName) {
-			return PlayerPrefs.GetInt(VideoCashStatusKey + _dataName, 0);
+		public static int GetVideoCacheStatus(string _dataName) {
+			return PlayerPrefs.GetInt(VideoCacheStatusKey + _dataName, 0);
 		}
 		
-		public static void ClearVideoStatusCash() {
-			PlayerPrefs.DeleteKey(VideoCashStatusKey);
+		public static void ClearVideoStatusCache() {
+			PlayerPrefs.DeleteKey(VideoCacheStatusKey);
 			foreach (var item in JsonConvert.DeserializeObject<List<DataItems>>(GetDataStatus()) ?? new List<DataItems>())
-				PlayerPrefs.DeleteKey(VideoCashStatusKey + item.Title);
+				PlayerPrefs.DeleteKey(VideoCacheStatusKey + item.Title);
 		}
 
 		// dataManager
@@ -496,7 +496,7 @@ namespace ZalvaFen.Managers {
 			return PlayerPrefs.GetInt(FirstBusInside) == 1;
 		}
 
-		public static void ClearBusInsideCash() {
+		public static void ClearBusInsideCache() {
 			PlayerPrefs.DeleteKey(FirstBusInside);
 		}
 	}

@@ -34,7 +34,7 @@ namespace ZalvaFen.Tutorials
         }
 
         [ContextMenu("Clear Tutorial Cash")]
-        public void ClearTutorialCash()
+        public void ClearTutorialCache()
         {
             PlayerPrefsManager.SetTutorialDone(TutorialItems.Instance.items[nameOfTutorial.index],false);
         }

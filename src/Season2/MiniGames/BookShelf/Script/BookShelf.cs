@@ -86,7 +86,7 @@ namespace Season2.MiniGames.BookShelf.Script
             RefreshSort();
         }
 
-        public void ClearBookCash()
+        public void ClearBookCache()
         {
             firstBook = null;
             secondBook = null;

@@ -72,7 +72,7 @@ namespace Assets.Season2.MiniGames.BookShelf.Script
         {
             // Clearing the flag lets the book be clicked again; no animation plays here.
             isSelected = false;
-            shelf.ClearBookCash();
+            shelf.ClearBookCache();
         }
 
         public void SetTutorialEvent(bool _status)
